@@ -1,0 +1,1040 @@
+using UnityEngine;
+
+/// <summary>
+/// Index tables for every loadable resource kind. Where a member has an explicit number, that
+/// number is the resource id, not a position. Renumbering a member changes which asset it names.
+/// </summary>
+public class ResourceDefine
+{
+	/// <summary>
+	/// Categories run 0, 1, 2, and so on, in declaration order. TOTAL is the count (31), so new
+	/// categories must go before TOTAL. Moving an existing member shifts every later value.
+	/// </summary>
+	public enum ECategory
+	{
+		CHARA = 0,
+		CHARA_S,
+		MENU,
+		SE,
+		MESSAGE,
+		FONT,
+		EFFECT,
+		ITEM,
+		STAGE,
+		BG,
+		EVENT,
+		BGM,
+		BANNER,
+		CHARAICON,
+		CHARA_B,
+		CHARABATTLEICON,
+		ENEMY,
+		MENUBANNER,
+		GACHABANNER,
+		DBMESSAGE,
+		BOSS,
+		JINGLE,
+		VOICE,
+		EVENTBG,
+		BATTLECHARAMESSAGE,
+		ATTACKVOICELIST,
+		DAMAGEVOICELIST,
+		SKILLVOICELIST,
+		PROFILEVOICELIST,
+		EVENTQUESTBANNER,
+		MENUBG,
+		TOTAL
+	}
+	/// <summary>
+	/// Character ids are sparse: 10, 16, 20 ... 490, then 10010 ... 10090, then 20010. TOTAL is the
+	/// last id plus one (20011), not the number of members. Use it as an upper bound only, never as
+	/// an array size or a loop count.
+	/// </summary>
+	public enum EIndexChara
+	{
+		CHARA00010 = 10,
+		CHARA00016 = 16,
+		CHARA00020 = 20,
+		CHARA00030 = 30,
+		CHARA00040 = 40,
+		CHARA00050 = 50,
+		CHARA00060 = 60,
+		CHARA00070 = 70,
+		CHARA00080 = 80,
+		CHARA00090 = 90,
+		CHARA00100 = 100,
+		CHARA00110 = 110,
+		CHARA00111 = 111,
+		CHARA00112 = 112,
+		CHARA00120 = 120,
+		CHARA00121 = 121,
+		CHARA00130 = 130,
+		CHARA00140 = 140,
+		CHARA00150 = 150,
+		CHARA00151 = 151,
+		CHARA00160 = 160,
+		CHARA00170 = 170,
+		CHARA00180 = 180,
+		CHARA00181 = 181,
+		CHARA00190 = 190,
+		CHARA00200 = 200,
+		CHARA00210 = 210,
+		CHARA00211 = 211,
+		CHARA00220 = 220,
+		CHARA00221 = 221,
+		CHARA00230 = 230,
+		CHARA00231 = 231,
+		CHARA00240 = 240,
+		CHARA00250 = 250,
+		CHARA00260 = 260,
+		CHARA00270 = 270,
+		CHARA00280 = 280,
+		CHARA00285 = 285,
+		CHARA00290 = 290,
+		CHARA00300 = 300,
+		CHARA00301 = 301,
+		CHARA00310 = 310,
+		CHARA00320 = 320,
+		CHARA00330 = 330,
+		CHARA00340 = 340,
+		CHARA00350 = 350,
+		CHARA00360 = 360,
+		CHARA00365 = 365,
+		CHARA00370 = 370,
+		CHARA00380 = 380,
+		CHARA00390 = 390,
+		CHARA00391 = 391,
+		CHARA00400 = 400,
+		CHARA00405 = 405,
+		CHARA00410 = 410,
+		CHARA00440 = 440,
+		CHARA00445 = 445,
+		CHARA00460 = 460,
+		CHARA00470 = 470,
+		CHARA00490 = 490,
+		CHARA10010 = 10010,
+		CHARA10020 = 10020,
+		CHARA10030 = 10030,
+		CHARA10040 = 10040,
+		CHARA10080 = 10080,
+		CHARA10090 = 10090,
+		CHARA20010 = 20010,
+		TOTAL = 20011
+	}
+	/// <summary>
+	/// Uses the same ids as EIndexChara, EIndexCharaIcon, EIndexChara_B and EIndexCharaBattleIcon.
+	/// A character added to one of these tables needs the same number in all five.
+	/// </summary>
+	public enum EIndexChara_S
+	{
+		CHARA_S00010 = 10,
+		CHARA_S00016 = 16,
+		CHARA_S00020 = 20,
+		CHARA_S00030 = 30,
+		CHARA_S00040 = 40,
+		CHARA_S00050 = 50,
+		CHARA_S00060 = 60,
+		CHARA_S00070 = 70,
+		CHARA_S00080 = 80,
+		CHARA_S00090 = 90,
+		CHARA_S00100 = 100,
+		CHARA_S00110 = 110,
+		CHARA_S00111 = 111,
+		CHARA_S00112 = 112,
+		CHARA_S00120 = 120,
+		CHARA_S00121 = 121,
+		CHARA_S00130 = 130,
+		CHARA_S00140 = 140,
+		CHARA_S00150 = 150,
+		CHARA_S00151 = 151,
+		CHARA_S00160 = 160,
+		CHARA_S00170 = 170,
+		CHARA_S00180 = 180,
+		CHARA_S00181 = 181,
+		CHARA_S00190 = 190,
+		CHARA_S00200 = 200,
+		CHARA_S00210 = 210,
+		CHARA_S00211 = 211,
+		CHARA_S00220 = 220,
+		CHARA_S00221 = 221,
+		CHARA_S00230 = 230,
+		CHARA_S00231 = 231,
+		CHARA_S00240 = 240,
+		CHARA_S00250 = 250,
+		CHARA_S00260 = 260,
+		CHARA_S00270 = 270,
+		CHARA_S00280 = 280,
+		CHARA_S00285 = 285,
+		CHARA_S00290 = 290,
+		CHARA_S00300 = 300,
+		CHARA_S00301 = 301,
+		CHARA_S00310 = 310,
+		CHARA_S00320 = 320,
+		CHARA_S00330 = 330,
+		CHARA_S00340 = 340,
+		CHARA_S00350 = 350,
+		CHARA_S00360 = 360,
+		CHARA_S00365 = 365,
+		CHARA_S00370 = 370,
+		CHARA_S00380 = 380,
+		CHARA_S00390 = 390,
+		CHARA_S00391 = 391,
+		CHARA_S00400 = 400,
+		CHARA_S00405 = 405,
+		CHARA_S00410 = 410,
+		CHARA_S00440 = 440,
+		CHARA_S00445 = 445,
+		CHARA_S00460 = 460,
+		CHARA_S00470 = 470,
+		CHARA_S00490 = 490,
+		CHARA_S10010 = 10010,
+		CHARA_S10020 = 10020,
+		CHARA_S10030 = 10030,
+		CHARA_S10040 = 10040,
+		CHARA_S10080 = 10080,
+		CHARA_S10090 = 10090,
+		CHARA_S20010 = 20010,
+		TOTAL = 20011
+	}
+	/// <summary>
+	/// The menu ids are dense from 0, so TOTAL equals the member count. Inserting a member in the
+	/// middle renumbers every member after it.
+	/// </summary>
+	public enum EIndexMenu
+	{
+		TITLE = 0,
+		COMMON,
+		LOAD,
+		WIPE,
+		FRAME,
+		HOME,
+		LOGINBONUS,
+		MENU_LIST,
+		QUEST_MENU,
+		EVENT_QUEST,
+		CHALLENGE_BATTLE,
+		QUEST_CONFIRM,
+		QUEST_RESULT,
+		EVENT_RESULT,
+		RESULT_GACHA,
+		GET_CHARA,
+		CHARA,
+		CHARA_TOP,
+		CHARA_COMMAND,
+		CHARA_EVOLUTION,
+		CHARA_EVOLUTION_EFFECT,
+		CHARA_EXPULSION,
+		CHARA_DETAIL,
+		FRIEND_INFOMATION,
+		FRIEND_REQUEST,
+		GACHA_TOP,
+		GACHA_EFFECT,
+		GACHA_EFFECT_BG_NORMAL,
+		GACHA_EFFECT_BG_SPECIAL,
+		GACHA_RETRY_WINDOW,
+		PRESENT,
+		ITEM_LIST,
+		SETTINGS,
+		MYPAGE_COMMON,
+		CHARA_BOARD,
+		ACTIVE_SKILL,
+		REEL_FRAME,
+		GAME_UI,
+		GAME_INTRODUCTION,
+		GAME_COFFIN,
+		BOSS_HP,
+		EVENT,
+		EVENT_WINDOW,
+		EVENT_SELECT_WINDOW,
+		TUTORIAL,
+		DOWNLOAD,
+		PROLOGUE,
+		CREATE_USER,
+		CREATE_USER_WINDOW,
+		INHERIT,
+		TOTAL
+	}
+	public enum EIndexItem
+	{
+		DROP_ITEM = 0,
+		TOTAL
+	}
+	public enum EIndexFont
+	{
+		PREFAB000 = 0,
+		TOTAL
+	}
+	/// <summary>
+	/// Sound ids are grouped by hundreds: 1xx for menu, 2xx for battle, 4xx for skill and 5xx for
+	/// event sounds.
+	/// </summary>
+	public enum EIndexSE
+	{
+		DECISION = 101,
+		CANCEL = 102,
+		PUSH = 103,
+		EVENT = 104,
+		ITEM_GET = 105,
+		BLESSING = 106,
+		COUNT = 107,
+		EVOLUTION = 110,
+		GACHA_HIT000 = 111,
+		GACHA_HIT001 = 112,
+		GACHA_HIT002 = 113,
+		NORMAL_HIT = 201,
+		CRITICAL_HIT = 202,
+		BLOW_OFF000 = 203,
+		BOARD_MOVE = 205,
+		CURE = 206,
+		MAGIC_SQUARE = 207,
+		ENTER = 208,
+		QUEST_START = 209,
+		FRIEND_BONUS = 210,
+		BLOW_OFF001 = 211,
+		COIN = 218,
+		ATTACK = 219,
+		GET_STAR = 220,
+		SKILL_FIRE = 401,
+		SKILL_WATER = 402,
+		SKILL_WIND = 403,
+		SKILL_THUNDER = 404,
+		SKILL_HOLY = 405,
+		SKILL_DARK = 406,
+		EXPLOSION = 407,
+		CURE_BUFF = 408,
+		BUFF = 409,
+		RESIST = 410,
+		CLOCK = 411,
+		EVENT000 = 500,
+		EVENT001 = 501,
+		EVENT002 = 502,
+		EVENT003 = 503,
+		EVENT004 = 504,
+		EVENT005 = 505,
+		EVENT006 = 506,
+		EVENT007 = 507,
+		EVENT008 = 508,
+		EVENT009 = 509,
+		EVENT010 = 510,
+		EVENT011 = 511,
+		EVENT012 = 512,
+		EVENT013 = 513,
+		EVENT014 = 514,
+		EVENT015 = 515,
+		EVENT016 = 516,
+		EVENT017 = 517,
+		/// <summary>
+		/// LVUP and TOTAL are declared last but carry the small values 3 and 4. TOTAL is therefore
+		/// below almost every other member and cannot bound this table.
+		/// </summary>
+		LVUP = 3,
+		TOTAL = 4
+	}
+	public enum EIndexStage
+	{
+		STAGE000 = 0,
+		STAGE001 = 1,
+		TOTAL
+	}
+	/// <summary>
+	/// BG000 to BG016 are 1 to 17, and BG017 to BG020 jump to 1001 to 1004. TOTAL is 1005, one past
+	/// the highest id.
+	/// </summary>
+	public enum EIndexBG
+	{
+		BG000 = 1,
+		BG001 = 2,
+		BG002 = 3,
+		BG003 = 4,
+		BG004 = 5,
+		BG005 = 6,
+		BG006 = 7,
+		BG007 = 8,
+		BG008 = 9,
+		BG009 = 10,
+		BG010 = 11,
+		BG011 = 12,
+		BG012 = 13,
+		BG013 = 14,
+		BG014 = 15,
+		BG015 = 16,
+		BG016 = 17,
+		BG017 = 1001,
+		BG018 = 1002,
+		BG019 = 1003,
+		BG020 = 1004,
+		TOTAL = 1005
+	}
+	/// <summary>
+	/// Starts at 1, so BG016 is 17 and TOTAL is 18. Id 0 names no event background.
+	/// </summary>
+	public enum EIndexEventBG
+	{
+		BG000 = 1,
+		BG001,
+		BG002,
+		BG003,
+		BG004,
+		BG005,
+		BG006,
+		BG007,
+		BG008,
+		BG009,
+		BG010,
+		BG011,
+		BG012,
+		BG013,
+		BG014,
+		BG015,
+		BG016,
+		TOTAL
+	}
+	/// <summary>
+	/// Members without a value take the previous value plus one. For example, EVENT1102 to
+	/// EVENT1104 become 1102 to 1104. Adding an unnumbered member after a block start would shift
+	/// the rest of that run, so give new members explicit values. TOTAL is 4902, one past
+	/// EVENT4901.
+	/// </summary>
+	public enum EIndexEvent
+	{
+		EVENT101 = 101,
+		EVENT201 = 201,
+		EVENT301 = 301,
+		EVENT401 = 401,
+		EVENT1101 = 1101,
+		EVENT1102,
+		EVENT1103,
+		EVENT1104,
+		EVENT1111 = 1111,
+		EVENT1112,
+		EVENT1121 = 1121,
+		EVENT1122,
+		EVENT1201 = 1201,
+		EVENT1202,
+		EVENT1203,
+		EVENT1204,
+		EVENT1301 = 1301,
+		EVENT1302,
+		EVENT1303,
+		EVENT1304,
+		EVENT1401 = 1401,
+		EVENT1402,
+		EVENT1403,
+		EVENT1404,
+		EVENT1501 = 1501,
+		EVENT1502,
+		EVENT1503,
+		EVENT1504,
+		EVENT1601 = 1601,
+		EVENT1602,
+		EVENT1603,
+		EVENT1604,
+		EVENT1701 = 1701,
+		EVENT1702,
+		EVENT1703,
+		EVENT1704,
+		EVENT1801 = 1801,
+		EVENT1802,
+		EVENT1803,
+		EVENT1804,
+		EVENT1901 = 1901,
+		EVENT1902,
+		EVENT1903,
+		EVENT1904,
+		EVENT2001 = 2001,
+		EVENT2002,
+		EVENT2003,
+		EVENT2004,
+		EVENT2101 = 2101,
+		EVENT2102,
+		EVENT2103,
+		EVENT2104,
+		EVENT2105,
+		EVENT2201 = 2201,
+		EVENT2202,
+		EVENT2203,
+		EVENT2204,
+		EVENT2205,
+		EVENT2301 = 2301,
+		EVENT2302,
+		EVENT2303,
+		EVENT2304,
+		EVENT2305,
+		EVENT2401 = 2401,
+		EVENT2402,
+		EVENT2403,
+		EVENT2404,
+		EVENT2501 = 2501,
+		EVENT2502,
+		EVENT2503,
+		EVENT2504,
+		EVENT2601 = 2601,
+		EVENT2602,
+		EVENT2603,
+		EVENT2604,
+		EVENT2701 = 2701,
+		EVENT2702,
+		EVENT2703,
+		EVENT2704,
+		EVENT2801 = 2801,
+		EVENT2802,
+		EVENT2803,
+		EVENT2804,
+		EVENT2901 = 2901,
+		EVENT2902,
+		EVENT2903,
+		EVENT2904,
+		EVENT2905,
+		EVENT3001 = 3001,
+		EVENT3002,
+		EVENT3003,
+		EVENT3004,
+		EVENT3011 = 3011,
+		EVENT3101 = 3101,
+		EVENT3102,
+		EVENT3103,
+		EVENT3104,
+		EVENT3201 = 3201,
+		EVENT3202,
+		EVENT3203,
+		EVENT3204,
+		EVENT3301 = 3301,
+		EVENT3302,
+		EVENT3303,
+		EVENT3304,
+		EVENT3401 = 3401,
+		EVENT3501 = 3501,
+		EVENT3502,
+		EVENT3503,
+		EVENT3504,
+		EVENT3601 = 3601,
+		EVENT3701 = 3701,
+		EVENT3801 = 3801,
+		EVENT3802,
+		EVENT3803,
+		EVENT3804,
+		EVENT3901 = 3901,
+		EVENT3911 = 3911,
+		EVENT4001 = 4001,
+		EVENT4002 = 4002,
+		EVENT4101 = 4101,
+		EVENT4401 = 4401,
+		EVENT4451 = 4451,
+		EVENT4601 = 4601,
+		EVENT4901 = 4901,
+		TOTAL = 4902
+	}
+	/// <summary>
+	/// Enemies are numbered 1 to 35, and TOTAL is 36. Id 0 is unused.
+	/// </summary>
+	public enum EIndexEnemy
+	{
+		ENEMY001 = 1,
+		ENEMY002,
+		ENEMY003,
+		ENEMY004,
+		ENEMY005,
+		ENEMY006,
+		ENEMY007,
+		ENEMY008,
+		ENEMY009,
+		ENEMY010,
+		ENEMY011,
+		ENEMY012,
+		ENEMY013,
+		ENEMY014,
+		ENEMY015,
+		ENEMY016,
+		ENEMY017,
+		ENEMY018,
+		ENEMY019,
+		ENEMY020,
+		ENEMY021,
+		ENEMY022,
+		ENEMY023,
+		ENEMY024,
+		ENEMY025,
+		ENEMY026,
+		ENEMY027,
+		ENEMY028,
+		ENEMY029,
+		ENEMY030,
+		ENEMY031,
+		ENEMY032,
+		ENEMY033,
+		ENEMY034,
+		ENEMY035,
+		TOTAL
+	}
+	/// <summary>
+	/// GAME is 2, and 3 is skipped because TITLE is set to 4. Then EVENT000 to PROLOGUE take 5 to
+	/// 9, and TOTAL is 10.
+	/// </summary>
+	public enum EIndexBGM
+	{
+		HOME = 1,
+		GAME,
+		TITLE = 4,
+		EVENT000,
+		EVENT001,
+		EVENT002,
+		BOSS,
+		PROLOGUE,
+		TOTAL
+	}
+	/// <summary>
+	/// These keys reuse character ids: 110 to 112, 240, 250 and 290. TOTAL is 291, one past the
+	/// highest id.
+	/// </summary>
+	public enum EIndexSkillVoiceList
+	{
+		RISA006 = 110,
+		RISA007 = 111,
+		RISA008 = 112,
+		RIN004 = 240,
+		RIN005 = 250,
+		SERI002 = 290,
+		TOTAL = 291
+	}
+	/// <summary>
+	/// This table has no entries, so TOTAL is 0.
+	/// </summary>
+	public enum EIndexAttackVoiceList
+	{
+		TOTAL = 0
+	}
+	/// <summary>
+	/// RISA004 and RISA005 continue implicitly as 111 and 112.
+	/// </summary>
+	public enum EIndexDamageVoiceList
+	{
+		RISA003 = 110,
+		RISA004,
+		RISA005,
+		RIN002 = 240,
+		RIN003 = 250,
+		SERI001 = 290,
+		TOTAL = 291
+	}
+	public enum EIndexProfileVoiceList
+	{
+		RISA009 = 110,
+		RISA010,
+		RISA011,
+		RIN006 = 240,
+		RIN007 = 250,
+		SERI003 = 290,
+		TOTAL = 291
+	}
+	/// <summary>
+	/// Boss ids start at 10001, so TOTAL is 10004.
+	/// </summary>
+	public enum EIndexBoss
+	{
+		BOSS000 = 10001,
+		BOSS001,
+		BOSS002,
+		TOTAL
+	}
+	public enum EIndexBattleCharaMessage
+	{
+		INTRODUCTION,
+		CUTIN,
+		TOTAL
+	}
+	/// <summary>
+	/// This is the kind of resource source, not a category of resources.
+	/// </summary>
+	public enum EType
+	{
+		RESOURCE,
+		ASSETBUNDLE,
+		TUTORIAL,
+		TOTAL
+	}
+	/// <summary>
+	/// Banner ids start at 1, so TOTAL is 9. EIndexMenuBanner, further down, starts at 0 instead.
+	/// </summary>
+	public enum EIndexBanner
+	{
+		BANNER000 = 1,
+		BANNER001,
+		BANNER002,
+		BANNER003,
+		BANNER004,
+		BANNER005,
+		BANNER006,
+		BANNER007,
+		TOTAL
+	}
+	/// <summary>
+	/// This table starts at 1, so BANNER009 is 10 and TOTAL is 11.
+	/// </summary>
+	public enum EIndexEventQuestBanner
+	{
+		BANNER000 = 1,
+		BANNER001,
+		BANNER002,
+		BANNER003,
+		BANNER004,
+		BANNER005,
+		BANNER006,
+		BANNER007,
+		BANNER008,
+		BANNER009,
+		TOTAL
+	}
+	/// <summary>
+	/// Unlike the other banner tables, this one starts at 0.
+	/// </summary>
+	public enum EIndexMenuBanner
+	{
+		BANNER000 = 0,
+		TOTAL
+	}
+	/// <summary>
+	/// Starts at 1, so TOTAL is 7.
+	/// </summary>
+	public enum EIndexGachaBanner
+	{
+		BANNER000 = 1,
+		BANNER001,
+		BANNER002,
+		BANNER003,
+		BANNER004,
+		BANNER005,
+		TOTAL
+	}
+	public enum EIndexDBMessage
+	{
+		CHARA_DESCRIPTION,
+		CHARA_INTRODUCTION,
+		CHARA_NAME,
+		CHARA_SHORT_NAME,
+		CV,
+		ILLUSTRATOR,
+		SKILL_NAME,
+		SKILL_DESCRIPTION,
+		STELLA,
+		ITEM_NAME,
+		ITEM_DESCRIPTION,
+		PRESENT,
+		QUEST,
+		ITEM_PACK,
+		POWERUP,
+		TOTAL
+	}
+	public enum EIndexMenuBG
+	{
+		DETAIL00,
+		DETAIL01,
+		DETAIL02,
+		TOTAL
+	}
+	/// <summary>
+	/// Must mirror EIndexChara id for id.
+	/// </summary>
+	public enum EIndexCharaIcon
+	{
+		CHARA00010 = 10,
+		CHARA00016 = 16,
+		CHARA00020 = 20,
+		CHARA00030 = 30,
+		CHARA00040 = 40,
+		CHARA00050 = 50,
+		CHARA00060 = 60,
+		CHARA00070 = 70,
+		CHARA00080 = 80,
+		CHARA00090 = 90,
+		CHARA00100 = 100,
+		CHARA00110 = 110,
+		CHARA00111 = 111,
+		CHARA00112 = 112,
+		CHARA00120 = 120,
+		CHARA00121 = 121,
+		CHARA00130 = 130,
+		CHARA00140 = 140,
+		CHARA00150 = 150,
+		CHARA00151 = 151,
+		CHARA00160 = 160,
+		CHARA00170 = 170,
+		CHARA00180 = 180,
+		CHARA00181 = 181,
+		CHARA00190 = 190,
+		CHARA00200 = 200,
+		CHARA00210 = 210,
+		CHARA00211 = 211,
+		CHARA00220 = 220,
+		CHARA00221 = 221,
+		CHARA00230 = 230,
+		CHARA00231 = 231,
+		CHARA00240 = 240,
+		CHARA00250 = 250,
+		CHARA00260 = 260,
+		CHARA00270 = 270,
+		CHARA00280 = 280,
+		CHARA00285 = 285,
+		CHARA00290 = 290,
+		CHARA00300 = 300,
+		CHARA00301 = 301,
+		CHARA00310 = 310,
+		CHARA00320 = 320,
+		CHARA00330 = 330,
+		CHARA00340 = 340,
+		CHARA00350 = 350,
+		CHARA00360 = 360,
+		CHARA00365 = 365,
+		CHARA00370 = 370,
+		CHARA00380 = 380,
+		CHARA00390 = 390,
+		CHARA00391 = 391,
+		CHARA00400 = 400,
+		CHARA00405 = 405,
+		CHARA00410 = 410,
+		CHARA00440 = 440,
+		CHARA00445 = 445,
+		CHARA00460 = 460,
+		CHARA00470 = 470,
+		CHARA00490 = 490,
+		CHARA10010 = 10010,
+		CHARA10020 = 10020,
+		CHARA10030 = 10030,
+		CHARA10040 = 10040,
+		CHARA10080 = 10080,
+		CHARA10090 = 10090,
+		CHARA20010 = 20010,
+		TOTAL = 20011
+	}
+	/// <summary>
+	/// Must mirror EIndexChara id for id, with the CHARA_B prefix.
+	/// </summary>
+	public enum EIndexChara_B
+	{
+		CHARA_B00010 = 10,
+		CHARA_B00016 = 16,
+		CHARA_B00020 = 20,
+		CHARA_B00030 = 30,
+		CHARA_B00040 = 40,
+		CHARA_B00050 = 50,
+		CHARA_B00060 = 60,
+		CHARA_B00070 = 70,
+		CHARA_B00080 = 80,
+		CHARA_B00090 = 90,
+		CHARA_B00100 = 100,
+		CHARA_B00110 = 110,
+		CHARA_B00111 = 111,
+		CHARA_B00112 = 112,
+		CHARA_B00120 = 120,
+		CHARA_B00121 = 121,
+		CHARA_B00130 = 130,
+		CHARA_B00140 = 140,
+		CHARA_B00150 = 150,
+		CHARA_B00151 = 151,
+		CHARA_B00160 = 160,
+		CHARA_B00170 = 170,
+		CHARA_B00180 = 180,
+		CHARA_B00181 = 181,
+		CHARA_B00190 = 190,
+		CHARA_B00200 = 200,
+		CHARA_B00210 = 210,
+		CHARA_B00211 = 211,
+		CHARA_B00220 = 220,
+		CHARA_B00221 = 221,
+		CHARA_B00230 = 230,
+		CHARA_B00231 = 231,
+		CHARA_B00240 = 240,
+		CHARA_B00250 = 250,
+		CHARA_B00260 = 260,
+		CHARA_B00270 = 270,
+		CHARA_B00280 = 280,
+		CHARA_B00285 = 285,
+		CHARA_B00290 = 290,
+		CHARA_B00300 = 300,
+		CHARA_B00301 = 301,
+		CHARA_B00310 = 310,
+		CHARA_B00320 = 320,
+		CHARA_B00330 = 330,
+		CHARA_B00340 = 340,
+		CHARA_B00350 = 350,
+		CHARA_B00360 = 360,
+		CHARA_B00365 = 365,
+		CHARA_B00370 = 370,
+		CHARA_B00380 = 380,
+		CHARA_B00390 = 390,
+		CHARA_B00391 = 391,
+		CHARA_B00400 = 400,
+		CHARA_B00405 = 405,
+		CHARA_B00410 = 410,
+		CHARA_B00440 = 440,
+		CHARA_B00445 = 445,
+		CHARA_B00460 = 460,
+		CHARA_B00470 = 470,
+		CHARA_B00490 = 490,
+		CHARA_B10010 = 10010,
+		CHARA_B10020 = 10020,
+		CHARA_B10030 = 10030,
+		CHARA_B10040 = 10040,
+		CHARA_B10080 = 10080,
+		CHARA_B10090 = 10090,
+		CHARA_B20010 = 20010,
+		TOTAL = 20011
+	}
+	/// <summary>
+	/// Must mirror EIndexChara id for id.
+	/// </summary>
+	public enum EIndexCharaBattleIcon
+	{
+		CHARA00010 = 10,
+		CHARA00016 = 16,
+		CHARA00020 = 20,
+		CHARA00030 = 30,
+		CHARA00040 = 40,
+		CHARA00050 = 50,
+		CHARA00060 = 60,
+		CHARA00070 = 70,
+		CHARA00080 = 80,
+		CHARA00090 = 90,
+		CHARA00100 = 100,
+		CHARA00110 = 110,
+		CHARA00111 = 111,
+		CHARA00112 = 112,
+		CHARA00120 = 120,
+		CHARA00121 = 121,
+		CHARA00130 = 130,
+		CHARA00140 = 140,
+		CHARA00150 = 150,
+		CHARA00151 = 151,
+		CHARA00160 = 160,
+		CHARA00170 = 170,
+		CHARA00180 = 180,
+		CHARA00181 = 181,
+		CHARA00190 = 190,
+		CHARA00200 = 200,
+		CHARA00210 = 210,
+		CHARA00211 = 211,
+		CHARA00220 = 220,
+		CHARA00221 = 221,
+		CHARA00230 = 230,
+		CHARA00231 = 231,
+		CHARA00240 = 240,
+		CHARA00250 = 250,
+		CHARA00260 = 260,
+		CHARA00270 = 270,
+		CHARA00280 = 280,
+		CHARA00285 = 285,
+		CHARA00290 = 290,
+		CHARA00300 = 300,
+		CHARA00301 = 301,
+		CHARA00310 = 310,
+		CHARA00320 = 320,
+		CHARA00330 = 330,
+		CHARA00340 = 340,
+		CHARA00350 = 350,
+		CHARA00360 = 360,
+		CHARA00365 = 365,
+		CHARA00370 = 370,
+		CHARA00380 = 380,
+		CHARA00390 = 390,
+		CHARA00391 = 391,
+		CHARA00400 = 400,
+		CHARA00405 = 405,
+		CHARA00410 = 410,
+		CHARA00440 = 440,
+		CHARA00445 = 445,
+		CHARA00460 = 460,
+		CHARA00470 = 470,
+		CHARA00490 = 490,
+		CHARA10010 = 10010,
+		CHARA10020 = 10020,
+		CHARA10030 = 10030,
+		CHARA10040 = 10040,
+		CHARA10080 = 10080,
+		CHARA10090 = 10090,
+		CHARA20010 = 20010,
+		TOTAL = 20011
+	}
+	/// <summary>
+	/// This table is dense from 0. SETTINGS sits between the two prologue groups, so inserting a
+	/// member before it moves every later voice id.
+	/// </summary>
+	public enum EIndexVoice
+	{
+		LOGO000 = 0,
+		LOGO001,
+		LOGO002,
+		TITLE000,
+		TITLE001,
+		TITLE002,
+		TITLE003,
+		GAME_CLEAR,
+		GAME_OVER,
+		PROLOGUE_RISA000,
+		PROLOGUE_RISA001,
+		PROLOGUE_RISA002,
+		PROLOGUE_RISA003,
+		PROLOGUE_RISA004,
+		SETTINGS,
+		PROLOGUE_RIN000,
+		PROLOGUE_RIN001,
+		PROLOGUE_RIN002,
+		PROLOGUE_RIN003,
+		PROLOGUE_RIN004,
+		PROLOGUE_SERI000,
+		PROLOGUE_SERI001,
+		PROLOGUE_SERI002,
+		PROLOGUE_SERI003,
+		PROLOGUE_SERI004,
+		TOTAL
+	}
+	/// <summary>
+	/// Dense from 0; TOTAL is 11.
+	/// </summary>
+	public enum EIndexCharaBoard
+	{
+		CHARAICON = 0,
+		BOARD,
+		COIN,
+		GAUGE,
+		ATTACKPOINT,
+		SKILLPOINT,
+		STARPOINT,
+		SKILLFRAME,
+		BOARDEFFECT,
+		BARRIER,
+		CHARAINFO,
+		TOTAL
+	}
+	public enum EIndexEffect
+	{
+		EFFECT000 = 0,
+		ATTACK000,
+		TOTAL
+	}
+	public enum EIndexJingle
+	{
+		VICTORY = 0,
+		DEFEAT,
+		LVUP,
+		GET_CHARA,
+		HELPER,
+		EVOLUTION,
+		GACHA,
+		EVENT_RESULT,
+		RESULT_GACHA,
+		TOTAL
+	}
+	public enum EIndexMessage
+	{
+		SYSTEM = 0,
+		TITLE,
+		COMMON,
+		MYPAGE,
+		GAME,
+		EVENT,
+		TUTORIAL,
+		TOTAL
+	}
+	public ResourceDefine()
+	{
+	}
+}

@@ -7,7 +7,7 @@ using UnityEngine;
 public class ResourceDefine
 {
 	/// <summary>
-	/// Categories run 0, 1, 2, and so on, in declaration order. TOTAL is the count (31), so new
+	/// Categories run 0, 1, 2, and so on, in declaration order. TOTAL is the count (33), so new
 	/// categories must go before TOTAL. Moving an existing member shifts every later value.
 	/// </summary>
 	public enum ECategory
@@ -43,6 +43,8 @@ public class ResourceDefine
 		PROFILEVOICELIST,
 		EVENTQUESTBANNER,
 		MENUBG,
+		RESOURCE,
+		CHECK_TEST,
 		TOTAL
 	}
 	/// <summary>

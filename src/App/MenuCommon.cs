@@ -228,6 +228,29 @@ namespace App
 			{
 				//--------------------------------------------
 
+				/// <summary>アニメーション番号</summary>
+				public enum EAnimationNo
+				{
+					IN = 0,
+					OUT,
+				}
+
+				/// <summary>パーツ番号</summary>
+				private enum EParts
+				{
+					WINDOW = 0,
+					TEXT_BODY,
+					ACTION_BTN_01,
+					ACTION_BTN_02,
+					ACTION_BTN_03,
+				}
+
+				/// <summary>テキスト番号</summary>
+				private enum ETag
+				{
+					TEXT_BODY = EParts.TEXT_BODY,
+				}
+
 				/// <summary>パーツ帰化ボタンタスク</summary>
 				private abstract class BaseTask : Task
 				{
@@ -762,7 +785,7 @@ namespace App
 					{
 						base.initialize();
 
-						this.playAnimation( (this.m_Data.type==App.Network.Stone.BuyStone.TYPE_SALE) ? c_m_iSaleLoopNo : c_m_iLoopNo );
+						this.playAnimation( (this.m_Data.type==(int)App.Network.Stone.BuyStone.EType.Sale) ? c_m_iSaleLoopNo : c_m_iLoopNo );
 
 						// 数字.
 						string value = string.Format( Control.GetCommonMessage( (int)ValueTable.EMessage.MAGIC_STONE_NUM ), m_Data.value );
@@ -774,7 +797,7 @@ namespace App
 
 						// 割引(制限時間).
 						value = "";
-						if( this.m_Data.type == App.Network.Stone.BuyStone.TYPE_SALE ){
+						if( this.m_Data.type == (int)App.Network.Stone.BuyStone.EType.Sale ){
 							value = Utility.GetRemainingTimeString( m_Data.sale_time );
 
 							// オファーマーク更新.
@@ -794,8 +817,8 @@ namespace App
 						this.setText( (int)MenuParts.common.bonusbox_window_price_03.ETag.DEALS, value );
 					}
 
-					protected override int getPushAnimation(){ return( (this.m_Data.type==App.Network.Stone.BuyStone.TYPE_SALE) ? c_m_iSalePushNo : c_m_iPushNo ); }
-					protected override int getReleaseAnimation(){ return( (this.m_Data.type==App.Network.Stone.BuyStone.TYPE_SALE) ? c_m_iSaleReleaseNo : c_m_iReleaseNo ); }
+					protected override int getPushAnimation(){ return( (this.m_Data.type==(int)App.Network.Stone.BuyStone.EType.Sale) ? c_m_iSalePushNo : c_m_iPushNo ); }
+					protected override int getReleaseAnimation(){ return( (this.m_Data.type==(int)App.Network.Stone.BuyStone.EType.Sale) ? c_m_iSaleReleaseNo : c_m_iReleaseNo ); }
 					protected override int getButtonPartNo(){ return( (int)MenuParts.common.bonusbox_window_price_03.EParts.PANEL ); }
 				}
 
@@ -892,7 +915,7 @@ namespace App
 						// A TIME_OUT result calls the expiration path instead of starting the
 						// store purchase. Any other result goes on to the purchase for the tapped
 						// panel.
-						if( this.GetResponseData<App.Network.Stone.SCheckResult>().result == (int)App.Network.Stone.SCheckResult.ERROR.TIME_OUT ){
+						if( this.GetResponseData<App.Network.Stone.SCheckResult>().result == (int)App.Network.Stone.SCheckResult.EResult.ERROR_EXPIRATION ){
 							this.m_ErrorCallback.Invoke();
 						} else {
 							this.m_SuccessCallback.Invoke( this.m_iTapPanelNo );

@@ -1,7 +1,6 @@
 using UnityEngine;
 using SpriteStudio;
 using AppSystem;
-using Converter;
 
 namespace App {
 /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using SpriteStudio;
 using AppSystem;
+using Camera = UnityEngine.Camera;
 using App.Network;
 
 namespace App
@@ -971,7 +972,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 
 			Vector3[] avWorldBounds = getWorldBounds();
 
-			return isContainsPoint(avWorldBounds, getPushWorldPosition());
+			return MenuObj.isContainsPoint(avWorldBounds, getPushWorldPosition());
 		}
 
 		/// <summary>
@@ -990,7 +991,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 
 			Vector3[] avWorldBounds = getWorldBounds();
 
-			return isContainsPoint(avWorldBounds, getPushWorldPosition());
+			return MenuObj.isContainsPoint(avWorldBounds, getPushWorldPosition());
 		}
 
 		/// <summary>
@@ -1005,7 +1006,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 
 			Vector3[] avWorldBounds = getWorldBounds();
 
-			return isContainsPoint(avWorldBounds, getTouchWorldPosition());
+			return MenuObj.isContainsPoint(avWorldBounds, getTouchWorldPosition());
 		}
 
 		/// <summary>
@@ -1025,7 +1026,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 
 			Vector3[] avWorldBounds = getWorldBounds();
 
-			return isContainsPoint(avWorldBounds, getTouchWorldPosition());
+			return MenuObj.isContainsPoint(avWorldBounds, getTouchWorldPosition());
 		}
 
 		/// <summary>
@@ -1281,7 +1282,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 				return false;
 			}
 
-			return isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetPushPosition()));
+			return MenuObj.isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetPushPosition()));
 		}
 		/// <summary>
 		/// タップしているか.
@@ -1297,7 +1298,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 				return false;
 			}
 
-			return isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetPushPosition()));
+			return MenuObj.isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetPushPosition()));
 		}
 
 		/// <summary>
@@ -1310,7 +1311,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 				return false;
 			}
 
-			return isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetTouchPosition()));
+			return MenuObj.isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetTouchPosition()));
 		}
 
 		/// <summary>
@@ -1328,7 +1329,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 				return false;
 			}
 
-			return isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetTouchPosition()));
+			return MenuObj.isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetTouchPosition()));
 		}
 
 		/// <summary>
@@ -1342,7 +1343,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 				return false;
 			}
 
-			return isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetTouchPosition()));
+			return MenuObj.isContainsPoint(getWorldBounds(), screenPositionToWorldPosition(getGameObject(), AppSystem.Control.GetTouchPosition()));
 		}
 
 		public Vector3 GetPosition()
@@ -3335,7 +3336,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 
 					for(int i = 0; i < iNumFont; i++)
 					{
-						aFontData[i] = AppSystem.Control.GetResource(ResourceDefine.ECategory.FONT, (int)ResourceDefine.EFont.NORMAL + i);
+						aFontData[i] = AppSystem.Control.GetResource(ResourceDefine.ECategory.FONT, (int)ResourceDefine.EIndexFont.PREFAB000 + i);
 					}
 
 					// TextManagerクラス.
@@ -4479,7 +4480,7 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 			/// </summary>
 			private void start()
 			{
-				m_FrameTask = addTask(MenuCommonControl.GetPurchaseFrame(m_ParentGameObject));
+				m_FrameTask = (CommonPurchaseFrameTask)addTask(MenuCommonControl.GetPurchaseFrame(m_ParentGameObject));
 				m_FrameTask.ShowSCTButton(isShowSCTButton());
 				m_ProductListWindow = getProductListWindow();
 				m_ProductListWindow.StartUp();

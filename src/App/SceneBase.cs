@@ -8,6 +8,7 @@ using SpriteStudio;
 using Common;
 using Message;
 using AppSystem;
+using Camera = UnityEngine.Camera;
 
 namespace App
 {

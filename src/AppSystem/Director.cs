@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Common;
+using ECallbackType = BehaviourObj.ECallbackType;
 
 namespace AppSystem
 {
@@ -351,7 +352,7 @@ namespace AppSystem
 			{
 				if (bOBVEVIO)
 				{
-					AppSystem.Network.RemotoNotification.Register(Define.RemotNotificationSenderID);
+					global::Network.RemotoNotification.Register(Define.RemotNotificationSenderID);
 				}
 			}
 

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using AppSystem;
 using Scene;
-using ResourceDefine;
+using static ResourceDefine;
 
 namespace AppSystem
 {

@@ -239,7 +239,7 @@ public class ResourceManager : Base
 
         // Path-based entries all carry key 0, because they are looked up by dictionary key and
         // path, never through GetKey.
-        m_ResourceDictionary[m_iResourceDictionaryKey] = new Resource(0, successCallback, (bAssetBundle) ? ResourceDefine.EType.ASSET_BUNDLE : ResourceDefine.EType.RESOURCE, dataPath);
+        m_ResourceDictionary[m_iResourceDictionaryKey] = new Resource(0, successCallback, (bAssetBundle) ? ResourceDefine.EType.ASSETBUNDLE : ResourceDefine.EType.RESOURCE, dataPath);
         m_iResourceDictionaryKey++;
         // Keys run from 0 to 100000 and then wrap. The entry stored under 100000 is returned with
         // that key before the counter goes back to 0. After a wrap, the indexer above replaces any
@@ -366,11 +366,11 @@ public class ResourceManager : Base
     {
         // One slot per category, indexed by the category's integer value. Category numbers from
         // the lists are used directly as indexes.
-        m_aResourceInfo = new ResourceInfo[(int)ResourceDefine.ECategory.MAX];
-        m_aResourceList = new List<Resource>[(int)ResourceDefine.ECategory.MAX];
+        m_aResourceInfo = new ResourceInfo[(int)ResourceDefine.ECategory.TOTAL];
+        m_aResourceList = new List<Resource>[(int)ResourceDefine.ECategory.TOTAL];
         m_ResourceDictionary = new Dictionary<int, Resource>();
         m_iResourceDictionaryKey = 0;
-        for ( int i = 0;i < (int)ResourceDefine.ECategory.MAX;i++ ) {
+        for ( int i = 0;i < (int)ResourceDefine.ECategory.TOTAL;i++ ) {
             m_aResourceInfo[i] = new ResourceInfo();
             m_aResourceList[i] = new List<Resource>();
         }

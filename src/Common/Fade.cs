@@ -195,7 +195,7 @@ namespace Common
 
 		// スクリプトインスタンスが破棄された時に呼ばれる
 		private void onDestroy() {
-			Destroy(m_Mesh);
+			UnityEngine.Object.Destroy(m_Mesh);
 			m_Mesh = null;
 		}
 

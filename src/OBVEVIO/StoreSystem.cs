@@ -1,3 +1,5 @@
+using ECallbackType = BehaviourObj.ECallbackType;
+
 namespace OBVEVIO {
 public abstract class StoreSystem : AppSystem.Base {
 	//===============================

@@ -473,7 +473,7 @@ namespace SpriteStudio
 
 		protected sealed override void cleanUp()
 		{
-			Destroy( getGameObject() );
+			UnityEngine.Object.Destroy( getGameObject() );
 		}
 
 		protected virtual void initialize()
@@ -649,7 +649,7 @@ namespace SpriteStudio
 
 			initialized();
 
-			Destroy( m_InitBehaviour );
+			UnityEngine.Object.Destroy( m_InitBehaviour );
 		}
 	};
 }

@@ -5,7 +5,7 @@ namespace App.Network
 	/// <summary>
 	/// リモート通知使用サーバー or ゲームサーバーから認証情報を取得する処理
 	/// </summary>
-	public class OAuthTask : Task
+	public class OAuthTask : AppSystem.Task
 	{
 		/// <summary>
 		/// フェイズ
@@ -207,7 +207,7 @@ namespace App.Network
 					Data.GetUserData().SessionID = null;
 
 					m_ReqFetchToken = new RequsetFetchToken();
-					Control.NetworkRequest(m_ReqFetchToken);
+					AppSystem.Control.NetworkRequest(m_ReqFetchToken);
 					m_Step = EStep.FETCH_TOKEN;
 				}
 				break;
@@ -227,7 +227,7 @@ namespace App.Network
 					ResponseFetchToken responseData = m_ReqFetchToken.GetResponseData<ResponseFetchToken>();
 					m_TempSessionID = responseData.session_id;
 					m_ReqAuthToken = new AuthorizeTokenObject(responseData.oauth_token);
-					Control.NetworkRequest(m_ReqAuthToken);
+					AppSystem.Control.NetworkRequest(m_ReqAuthToken);
 					
 					// 使い終わったので解放しておく
 					m_ReqFetchToken = null;
@@ -249,7 +249,7 @@ namespace App.Network
 
 					OBVEVIO.ResponseAuthorizeToken response1 = m_ReqAuthToken.GetResponseData<OBVEVIO.ResponseAuthorizeToken>();
 					m_ReqVerifier = new RequsetVerifier(response1.verifier, m_TempSessionID);
-					Control.NetworkRequest(m_ReqVerifier);
+					AppSystem.Control.NetworkRequest(m_ReqVerifier);
 					
 					// 使い終わったので解放しておく
 					m_ReqAuthToken = null;

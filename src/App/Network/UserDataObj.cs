@@ -23,7 +23,7 @@ namespace App.Network
 		/// <summary>
 		/// 認証タスク
 		/// </summary>
-		private Task m_Task;
+		private AppSystem.Task m_Task;
 		#endregion
 
 		/// <summary>

@@ -498,12 +498,12 @@ namespace App.Title
 		/// </summary>
 		private IEnumerator playBgm()
 		{
-			loadResource( null, ResourceDefine.ECategory.BGM, (int)ResourceDefine.EBgmIndex.TITLE );
+			loadResource( null, ResourceDefine.ECategory.BGM, (int)ResourceDefine.EIndexBGM.TITLE );
 			while( isLoading( ResourceDefine.ECategory.BGM ) == true ){
 				yield return null;
 			}
 
-			AppSystem.Control.UnLoopPlayBGM( (int)ResourceDefine.EBgmIndex.TITLE );
+			AppSystem.Control.UnLoopPlayBGM( (int)ResourceDefine.EIndexBGM.TITLE );
 		}
 	}
 }

@@ -1,0 +1,55 @@
+// The host example: does Unity's part. It builds a scene the way Unity would load it (a
+// GameObject holding StartUp with its director's name), loads every later scene the same way from
+// the scene name that App.Define gives, and runs the frame loop.
+//
+//   dotnet run --project examples/Host -- [Director] [frames] [--taps file] [--text value]... [--data dir]
+//
+// Director defaults to the title scene's (App.Title.Director); frames defaults to 600 (20 s at
+// 30 fps). --taps feeds taps from a file of "frame x y" lines (screen pixels, origin at the bottom
+// left, 640x1136); each --text is what the touch-screen keyboard returns, one per keyboard opened;
+// --data sets the data folder (default .data/ under the working folder).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+
+static class Program
+{
+	static int Main(string[] args)
+	{
+		var positional = new List<string>();
+		for (int i = 0; i < args.Length; i++)
+		{
+			switch (args[i])
+			{
+				case "--taps":
+					foreach (var line in File.ReadAllLines(args[++i]))
+					{
+						var f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+						if (f.Length == 3 && !line.TrimStart().StartsWith("#")) Input.AddTap(int.Parse(f[0]), float.Parse(f[1]), float.Parse(f[2]));
+					}
+					break;
+				case "--text": TouchScreenKeyboard.AddText(args[++i]); break;
+				case "--data": Application.SetPersistentDataPath(args[++i]); break;
+				default: positional.Add(args[i]); break;
+			}
+		}
+		string director = positional.Count > 0 ? positional[0] : "App.Title.Director";
+		int frames = positional.Count > 1 ? int.Parse(positional[1]) : 600;
+
+		Engine.SceneLoader = scene => StartScene("App." + scene + ".Director");
+		StartScene(director);
+		int run = Engine.Run(frames);
+		Console.WriteLine("[host] ran " + run + " frames" + (Engine.IsQuit ? " (quit)" : ""));
+		return 0;
+	}
+
+	// As in a Unity scene, the StartUp's serialized director name is set before its Awake runs.
+	public static void StartScene(string director)
+	{
+		var go = new GameObject("StartUp");
+		go.SetActive(false);
+		go.AddComponent<StartUp>().m_DirectorName = director;
+		go.SetActive(true);
+	}
+}

@@ -1,0 +1,249 @@
+// Stand-in for the Unity engine: time, application, screen, input, keyboard, log, PlayerPrefs and
+// the device queries that the game's code reads.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		public static float deltaTime { get; internal set; }
+		public static float unscaledDeltaTime { get; internal set; }
+		public static float time { get; internal set; }
+		public static float realtimeSinceStartup { get; internal set; }
+		public static int frameCount { get; internal set; }
+		public static float timeScale { get; set; } = 1f;
+	}
+
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+	public static class Application
+	{
+		static string s_m_DataPath;
+
+		public static int targetFrameRate { get; set; } = 30;
+		public static bool runInBackground { get; set; }
+		public static string loadedLevelName { get; internal set; } = "";
+		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+		// The host may set the data folder; by default it is .data/ under the working folder.
+		public static string persistentDataPath
+		{
+			get
+			{
+				if (s_m_DataPath == null) SetPersistentDataPath(Path.Combine(Directory.GetCurrentDirectory(), ".data"));
+				return s_m_DataPath;
+			}
+		}
+
+		public static void SetPersistentDataPath(string path)
+		{
+			s_m_DataPath = Path.GetFullPath(path);
+			Directory.CreateDirectory(s_m_DataPath);
+			PlayerPrefs.Reload();
+		}
+
+		public static string temporaryCachePath
+		{
+			get
+			{
+				string path = Path.Combine(persistentDataPath, "cache");
+				Directory.CreateDirectory(path);
+				return path;
+			}
+		}
+
+		public static void LoadLevel(string name) { Engine.LoadLevel(name, false); }
+		public static AsyncOperation LoadLevelAdditiveAsync(string name) { return Engine.LoadLevel(name, true); }
+		public static void Quit() { Engine.Quit(); }
+		public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
+		public const int SystemSetting = -2;
+	}
+
+	public static class Screen
+	{
+		public static int width { get { return 640; } }
+		public static int height { get { return 1136; } }
+		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public Vector2 position { get; internal set; }
+		public TouchPhase phase { get; internal set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Exclaim = 33, DoubleQuote = 34,
+		Hash = 35, Dollar = 36, Percent = 37, Ampersand = 38, Quote = 39, LeftParen = 40, RightParen = 41,
+		Asterisk = 42, Plus = 43, Comma = 44, Minus = 45, Period = 46, Slash = 47,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		Colon = 58, Semicolon = 59, Less = 60, Equals = 61, Greater = 62, Question = 63, At = 64,
+		LeftBracket = 91, Backslash = 92, RightBracket = 93, Caret = 94, Underscore = 95, BackQuote = 96,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		LeftCurlyBracket = 123, Pipe = 124, RightCurlyBracket = 125, Tilde = 126, Delete = 127, KeypadEnter = 271,
+	}
+
+	public class Gyroscope
+	{
+		public bool enabled { get; set; }
+	}
+
+	// No touch unless the host feeds one: a tap is a touch that begins on one frame and ends on
+	// the next at the same place (screen pixels, origin at the bottom left as in Unity).
+	public static class Input
+	{
+		static readonly List<Touch> s_m_Touches = new List<Touch>();
+		static readonly Dictionary<int, List<Vector2>> s_m_Taps = new Dictionary<int, List<Vector2>>();
+		static readonly List<Vector2> s_m_Ending = new List<Vector2>();
+
+		public static bool multiTouchEnabled { get; set; }
+		public static Gyroscope gyro { get; } = new Gyroscope();
+		public static string inputString { get { return ""; } }
+		public static int touchCount { get { return s_m_Touches.Count; } }
+		public static Touch GetTouch(int index) { return s_m_Touches[index]; }
+		public static bool GetKey(KeyCode key) { return false; }
+
+		public static void AddTap(int frame, float x, float y)
+		{
+			if (!s_m_Taps.TryGetValue(frame, out var list)) s_m_Taps[frame] = list = new List<Vector2>();
+			list.Add(new Vector2(x, y));
+		}
+
+		internal static void NewFrame(int frame)
+		{
+			s_m_Touches.Clear();
+			foreach (var p in s_m_Ending) s_m_Touches.Add(new Touch { position = p, phase = TouchPhase.Ended });
+			s_m_Ending.Clear();
+			if (s_m_Touches.Count == 0 && s_m_Taps.TryGetValue(frame, out var list))
+			{
+				s_m_Taps.Remove(frame);
+				s_m_Touches.Add(new Touch { position = list[0], phase = TouchPhase.Began });
+				s_m_Ending.Add(list[0]);
+				Debug.Log(string.Format("[input] tap ({0}, {1}) at frame {2}", list[0].x, list[0].y, frame));
+			}
+		}
+	}
+
+	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad }
+
+	// The keyboard returns the texts the host gives it, one per Open, and is done at once; with no
+	// text left it is cancelled.
+	public class TouchScreenKeyboard
+	{
+		static readonly Queue<string> s_m_Texts = new Queue<string>();
+
+		public string text { get; set; }
+		public bool done { get; private set; }
+		public bool wasCanceled { get; private set; }
+		public bool active { get; set; }
+		public static bool visible { get; private set; }
+
+		public static void AddText(string text) { s_m_Texts.Enqueue(text); }
+
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type)
+		{
+			var keyboard = new TouchScreenKeyboard { text = text ?? "" };
+			if (s_m_Texts.Count > 0)
+			{
+				keyboard.text = s_m_Texts.Dequeue();
+				keyboard.done = true;
+			}
+			else
+			{
+				keyboard.wasCanceled = true;
+			}
+			visible = false;
+			Debug.Log("[keyboard] " + (keyboard.done ? "\"" + keyboard.text + "\"" : "cancelled"));
+			return keyboard;
+		}
+	}
+
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+	}
+
+	// Kept in a file in the data folder and read back on the next start.
+	public static class PlayerPrefs
+	{
+		static Dictionary<string, string> s_m_Values;
+
+		static string path { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
+
+		static Dictionary<string, string> values
+		{
+			get
+			{
+				if (s_m_Values == null) Reload();
+				return s_m_Values;
+			}
+		}
+
+		internal static void Reload()
+		{
+			s_m_Values = new Dictionary<string, string>();
+			if (!File.Exists(path)) return;
+			foreach (var line in File.ReadAllLines(path))
+			{
+				int i = line.IndexOf('\t');
+				if (i > 0) s_m_Values[line.Substring(0, i)] = Uri.UnescapeDataString(line.Substring(i + 1));
+			}
+		}
+
+		public static void Save()
+		{
+			var lines = new List<string>();
+			foreach (var pair in values) lines.Add(pair.Key + "\t" + Uri.EscapeDataString(pair.Value));
+			File.WriteAllLines(path, lines);
+		}
+
+		public static void SetString(string key, string value) { values[key] = value; }
+		public static void SetInt(string key, int value) { values[key] = value.ToString(); }
+		public static void SetFloat(string key, float value) { values[key] = value.ToString("R", System.Globalization.CultureInfo.InvariantCulture); }
+		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out var v) ? v : defaultValue; }
+		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out var v) && int.TryParse(v, out int i) ? i : defaultValue; }
+		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out var v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue; }
+		public static bool HasKey(string key) { return values.ContainsKey(key); }
+		public static void DeleteKey(string key) { values.Remove(key); }
+	}
+
+	public static class SystemInfo
+	{
+		public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes >> 20); } }
+	}
+
+	public static class Profiler
+	{
+		public static uint usedHeapSize { get { return (uint)GC.GetTotalMemory(false); } }
+		public static uint GetMonoHeapSize() { return (uint)GC.GetGCMemoryInfo().HeapSizeBytes; }
+		public static uint GetMonoUsedSize() { return (uint)GC.GetTotalMemory(false); }
+		public static uint GetTotalAllocatedMemory() { return (uint)GC.GetTotalAllocatedBytes(); }
+	}
+
+	// Android's Java bridge: there is no Java side here, so calls do nothing.
+	public class AndroidJavaObject : IDisposable
+	{
+		public AndroidJavaObject(string className, params object[] args) { }
+		public void Call(string methodName, params object[] args) { }
+		public T GetStatic<T>(string fieldName) { return default(T); }
+		public void Dispose() { }
+	}
+
+	public class AndroidJavaClass : AndroidJavaObject
+	{
+		public AndroidJavaClass(string className) : base(className) { }
+	}
+}

@@ -1,0 +1,42 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// The server stand-in on a free port of this machine, with the client's settings pointed at it.
+	/// </summary>
+	public sealed class TestServer : System.IDisposable
+	{
+		public readonly GameServer.Server Server;
+		public readonly int Port;
+
+		public TestServer()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			Server = new GameServer.Server(Port, Path.Combine(System.AppContext.BaseDirectory, "data"));
+			Server.Start();
+			App.Network.Define.FQDN = "127.0.0.1:" + Port + "/";
+			OBVEVIO.Define.FQDN = App.Network.Define.FQDN;
+			OBVEVIO.Define.NetworkPath = App.Network.Define.Path;
+			UnityEngine.Application.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "game-tests-" + Port));
+		}
+
+		/// <summary>Runs a request's Exec as the network manager does, until its answer is parsed.</summary>
+		public static T Send<T>(T request) where T : Network.ObjBase
+		{
+			var e = request.Exec();
+			while (e.MoveNext()) System.Threading.Thread.Sleep(1);
+			return request;
+		}
+
+		public void Dispose() { Server.Stop(); }
+	}
+}

@@ -1,8 +1,4 @@
 using UnityEngine;
-using AppUpdater;
-using MaterialData;
-using SMValueArray;
-using CharacterData;
 
 //==============================================
 //! ゲーム管理クラス

@@ -36,7 +36,7 @@ namespace App
 			private TimeSpan m_FullRecoveryAp;
 			private TimeSpan m_RecoveryBp;
 			private TimeSpan m_FullRecoveryBp;
-			private SHelperData m_HelperData = null;
+			private SHelperData m_HelperData;
 			private bool m_bGuestHelper = false;
 			// 特徴的なシステム系
 			private SSelectQuestData? m_SelectQuestData = null;

@@ -200,7 +200,9 @@ namespace App
 			//Inherit
 			INHERIT,
 			// 総数.
-			TOTAL
+			TOTAL,
+			// なし (no scene: after TOTAL, so it has no scene data).
+			NONE
 		};
 
 		/// <summary>

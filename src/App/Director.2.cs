@@ -745,17 +745,17 @@ namespace App
                 // The my page response is stored before anything reads it. The lines below and
                 // UserDataUpdateTask both read it back through the scene temporary data.
                 App.MyPage.Network.SMypageData mypageData = m_NetworkObj.GetResponseData<App.MyPage.Network.SMypageData>();
-                App.Data.GetSceneTemporaryData().SetMyPageData(mypageData);
-                App.Data.GetSceneTemporaryData().NetworkUniqueCode = mypageData.uc;
+                ((Data)App.Data.GetSceneTemporaryData()).SetMyPageData(mypageData);
+                ((Data)App.Data.GetSceneTemporaryData()).NetworkUniqueCode = mypageData.uc;
 
-                EMenu startMenu = App.Data.GetSceneTemporaryData().GetStartMenu();
-                App.MyPage.Network.SMypageData data = App.Data.GetSceneTemporaryData().GetMyPageData();
+                EMenu startMenu = ((Data)App.Data.GetSceneTemporaryData()).GetStartMenu();
+                App.MyPage.Network.SMypageData data = ((Data)App.Data.GetSceneTemporaryData()).GetMyPageData();
                 // The bonus is due once the server time has reached login_bonus_time. Equal times
                 // count as due.
                 bool bGetLoginBonus = (data.login_bonus_time > data.server_time) ? false : true;
 
                 // チュートリアル中の場合はボーナスは出さない
-                if (App.Data.GetSceneTemporaryData().IsTutorial())
+                if (((Data)App.Data.GetSceneTemporaryData()).IsTutorial())
                 {
                     bGetLoginBonus = false;
                 }
@@ -766,14 +766,14 @@ namespace App
                 {
                     if (bGetLoginBonus)
                     {
-                        App.Data.GetSceneTemporaryData().SetGetLoginBonus(true);
+                        ((Data)App.Data.GetSceneTemporaryData()).SetGetLoginBonus(true);
                     }
                 }
                 else
                 {
                     if (bGetLoginBonus)
                     {
-                        App.Data.GetSceneTemporaryData().SetGetLoginBonus(true);
+                        ((Data)App.Data.GetSceneTemporaryData()).SetGetLoginBonus(true);
                         startMenu = EMenu.LOGIN_BONUS;
                     }
                 }
@@ -822,6 +822,11 @@ namespace App
             protected override Scene.SpriteStudioMenu createRootMenu()
             {
                 return new Menu();
+            }
+
+            private new Menu getRootMenu()
+            {
+                return (Menu)base.getRootMenu();
             }
 
             protected override void preparation()
@@ -1372,7 +1377,7 @@ namespace App
 
                 protected override void initialize()
                 {
-                    Data data = App.Data.GetSceneTemporaryData();
+                    Data data = (Data)App.Data.GetSceneTemporaryData();
 
                     System.DateTime CurrentTime = Common.Utility.UnixTimeToDateTime(data.GetMyPageData().server_time);
                     // The local clock is used only to measure elapsed time. The game time itself

@@ -8,7 +8,7 @@ namespace App
 		{
 			namespace Friend
 			{
-				public struct SFriendTop
+				public class SFriendTop
 				{
 					public MyData	my_data;
 					public SListInfo friend_info;

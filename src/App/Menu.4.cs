@@ -26,18 +26,6 @@ namespace App
 					/// </summary>
 					private partial class CharaBoard : MenuObj
 					{
-						private enum EStep
-						{
-							INTRODUCTION,
-							ACTIVE,
-							HOLD,
-							MOVE,
-							ACTIVE_SKILL_HOLD,
-							ACTIVE_SKILL,
-							LOCK,
-							PAUSE
-						}
-
 						/// <summary>
 						/// ステータスを司るタスク群
 						/// </summary>

@@ -7,24 +7,6 @@ namespace App
 	{
 		public partial class Menu : MenuObj
 		{
-			private enum EInitStep
-			{
-				WAIT00,
-				WAIT01,
-				WAIT02,
-				END,
-			}
-
-			private enum EStep
-			{
-				ACTIVE,
-				WAIT,			// ゲーム終了待ち
-				CLEAR,
-				GAMEOVER,
-				COMEBACK,
-				END
-			}
-
 			private interface IClock
 			{
 				void FrameIn();

@@ -562,6 +562,11 @@ namespace MyPage
 			return "Menu";
 		}
 
+		protected new MenuBaseObj getMenu( int iIndex )
+		{
+			return (MenuBaseObj)base.getMenu( iIndex );
+		}
+
 		protected override void initialize()
 		{
 			m_ReplaceManagerTask = addTask<ReplaceManagerTask>( new ReplaceManagerTask() );
@@ -759,9 +764,9 @@ namespace MyPage
 				// While a login bonus is pending, leaving for any screen other than LOGIN_BONUS is
 				// diverted to a dialog, unless this is a comeback or the target screen opts out.
 				// Closing the dialog reroutes to LOGIN_BONUS through closeChangeDateWindow.
-				if( Data.GetSceneTemporaryData().IsGetLoginBonus() && 
+				if( ((Data)App.Data.GetSceneTemporaryData()).IsGetLoginBonus() && 
 				    currentMenu != EMenu.LOGIN_BONUS && 
-				    !Data.GetSceneTemporaryData().IsComeback() && 
+				    !((Data)App.Data.GetSceneTemporaryData()).IsComeback() && 
 				    !getMenu( (int)currentMenu).IsDisableLoginBonus() )
 				{
 					// Fades to black behind the dialog. Step goes to WINDOW_WAIT so exec does
@@ -846,7 +851,7 @@ namespace MyPage
 		/// </summary>
 		private void createTutorial()
 		{
-			if( !Data.GetSceneTemporaryData().IsTutorial() )
+			if( !((Data)App.Data.GetSceneTemporaryData()).IsTutorial() )
 			{
 				return;
 			}

@@ -222,9 +222,9 @@ namespace App
 
 
 			//!    Data取得
-			protected static SceneTemporaryData getTemporaryData()
+			protected static Data getTemporaryData()
 			{
-				return Data.GetSceneTemporaryData();
+				return (Data)App.Data.GetSceneTemporaryData();
 			}
 
 
@@ -474,7 +474,7 @@ namespace App
 
 					for( int i = 0; i < iNumContentTask; i++ )
 					{
-						ContentTask	contentTask	= getContentTask( i );
+						MenuPartTask	contentTask	= getContentTask( i );
 
 						// The result is true if any content task is still in this state, and false
 						// when there are no content tasks.
@@ -494,7 +494,7 @@ namespace App
 
 					for( int i = 0; i < iNumContentTask; i++ )
 					{
-						ContentTask	contentTask	= getContentTask( i );
+						MenuPartTask	contentTask	= getContentTask( i );
 
 						if( contentTask.IsFrameOut() )
 						{
@@ -570,7 +570,7 @@ namespace App
 						iTime2		= iMinute;
 					}
 
-					return string.Format( Control.GetMessage( iMessageId ), iTime2 );
+					return string.Format( App.Control.GetMessage( iMessageId ), iTime2 );
 				}
 
 
@@ -582,19 +582,19 @@ namespace App
 					switch( (Network.SDateEventCondition.EInfoType)data.info_type )
 					{
 					case Network.SDateEventCondition.EInfoType.QUEST:
-						str	= string.Format( Control.GetMessage( 242 ), Control.GetDBMessage( 12, data.value ) );
+						str	= string.Format( App.Control.GetMessage( 242 ), App.Control.GetDBMessage( 12, data.value ) );
 						break;
 
 					case Network.SDateEventCondition.EInfoType.TARGET_LOVE_PT:
-						str	= string.Format( Control.GetMessage( 243 ), data.value );
+						str	= string.Format( App.Control.GetMessage( 243 ), data.value );
 						break;
 
 					case Network.SDateEventCondition.EInfoType.LOVE_PT_UP:
-						str	= Control.GetMessage( 244 );
+						str	= App.Control.GetMessage( 244 );
 						break;
 
 					default:
-						str	= Control.GetMessage( 245 );
+						str	= App.Control.GetMessage( 245 );
 						break;
 					}
 
@@ -612,23 +612,23 @@ namespace App
 
 					if( iType == /*ObjectData.EType.ITEM*/1 )
 					{
-						name	= Control.GetDBMessage( 2, iId );
+						name	= App.Control.GetDBMessage( 2, iId );
 					}
 					else if( iType == /*ObjectData.EType.PIECE*/2 )
 					{
-						name	= Control.GetDBMessage( 9, iId );
+						name	= App.Control.GetDBMessage( 9, iId );
 					}
 					else if( iType == /*ObjectData.EType.COIN*/3 )
 					{
-						name	= Control.GetCommonMessage( 13 );
+						name	= App.Control.GetCommonMessage( 13 );
 					}
 					else if( iType == /*ObjectData.EType.FP*/6 )
 					{
-						name	= Control.GetDBMessage( 13, iId );
+						name	= App.Control.GetDBMessage( 13, iId );
 					}
 					else
 					{
-						name	= Control.GetCommonMessage( 14 );
+						name	= App.Control.GetCommonMessage( 14 );
 					}
 
 					return name;
@@ -668,19 +668,19 @@ namespace App
 				//!	スキルボードタスクに情報を設定する
 				protected static void setSkillBoard( SkillBoardTask boardTask, Network.SSkill data )
 				{
-					boardTask.SetData( Control.GetDBMessage( 6, data.skill_id ), data.lv, data.spd, getSkillDescription( data ) );
+					boardTask.SetData( App.Control.GetDBMessage( 6, data.skill_id ), data.lv, data.spd, getSkillDescription( data ) );
 				}
 
 				//!	スキル説明文を取得する
 				protected static string getSkillDescription( Network.SSkill data )
 				{
-					return string.Format( Control.GetDBMessage( 7, data.skill_id ), data.duration, data.percent );
+					return string.Format( App.Control.GetDBMessage( 7, data.skill_id ), data.duration, data.percent );
 				}
 
 				//! スキルデータを作成する
 				protected static SCharaSkill createSkillData( Network.SSkill data )
 				{
-					SCharaSkill		skillData	= new SCharaSkill( data.skill_id, data.lv, Control.GetDBMessage( 6, data.skill_id ), getSkillDescription( data ), data.spd );
+					SCharaSkill		skillData	= new SCharaSkill( data.skill_id, data.lv, App.Control.GetDBMessage( 6, data.skill_id ), getSkillDescription( data ), data.spd );
 
 					return skillData;
 				}
@@ -691,7 +691,7 @@ namespace App
 					// The query carries the raw user id plus a Base64 copy of its UTF-8 bytes. The
 					// '+' and '/' characters are swapped for '-' and '_' so the value survives in
 					// a URL. Padding '=' is left as is.
-					string	str	= "?u=" + Data.GetUserData().UserId + "&e=" + Convert.ToBase64String( System.Text.UTF8Encoding.UTF8.GetBytes( Data.GetUserData().UserId ) );
+					string	str	= "?u=" + App.Data.GetUserData().UserId + "&e=" + Convert.ToBase64String( System.Text.UTF8Encoding.UTF8.GetBytes( App.Data.GetUserData().UserId ) );
 					str	= str.Replace( "+", "-" );	// escape
 					str	= str.Replace( "/", "_" );	// escape
 
@@ -1611,10 +1611,10 @@ namespace App
 				{
 					// The fade is placed on the top layer, in front of the object space, so it
 					// darkens the screen behind the window.
-					Control.SetFadeData( SpriteStudio.Define.TopLayer, -2f * SpriteStudio.Define.ObjectSpace, 0.6f );
-					Control.FadeOut( Color.black, 0.2f );
+					App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2f * SpriteStudio.Define.ObjectSpace, 0.6f );
+					App.Control.FadeOut( Color.black, 0.2f );
 
-					MenuCommonControl.OpenWindow( title, body, closeFunction );
+					App.MenuCommonControl.OpenWindow( title, body, closeFunction );
 					Control.DisableButton();
 
 					m_Step	= EStep.WINDOW;
@@ -1623,7 +1623,7 @@ namespace App
 				//! window閉じる
 				protected void closeWindow()
 				{
-					Control.FadeIn( Color.black, 0.2f );
+					App.Control.FadeIn( Color.black, 0.2f );
 
 					Control.EnableButton();
 
@@ -1635,10 +1635,10 @@ namespace App
 				//!    選択window開く
 				protected void openSelectWindow( string title, string body, System.Action< bool > closeCallback )
 				{
-					Control.SetFadeData( SpriteStudio.Define.TopLayer, -2f * SpriteStudio.Define.ObjectSpace, 0.6f );
-					Control.FadeOut( Color.black, 0.2f );
+					App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2f * SpriteStudio.Define.ObjectSpace, 0.6f );
+					App.Control.FadeOut( Color.black, 0.2f );
 
-					MenuCommonControl.OpenSelectWindow( title, body, closeCallback );
+					App.MenuCommonControl.OpenSelectWindow( title, body, closeCallback );
 					Control.DisableButton();
 
 					m_Step	= EStep.WINDOW;
@@ -1782,11 +1782,11 @@ namespace App
 										// updateItem calls later use its ids after this loop has
 										// ended.
 										m_ItemData	= item.Value;
-										openSelectWindow( getMessage( 18 ), string.Format( getMessage( 31 ), Control.GetDBMessage( 9, iItemId ) ), closeItemWindow );
+										openSelectWindow( getMessage( 18 ), string.Format( getMessage( 31 ), App.Control.GetDBMessage( 9, iItemId ) ), closeItemWindow );
 									}
 									else
 									{
-										openWindow( getMessage( 18 ), string.Format( getMessage( 19 ), Control.GetDBMessage( 9, iItemId ) ) );
+										openWindow( getMessage( 18 ), string.Format( getMessage( 19 ), App.Control.GetDBMessage( 9, iItemId ) ) );
 									}
 								}
 								else
@@ -1811,7 +1811,7 @@ namespace App
 							&& ( Utility.ConvDBObjectType( m_Data.dayData.data.item.obj_id ) == /*ObjectData.EType.STONE*/4 )
 							&& ( getTemporaryData().MagicStone < m_Data.dayData.data.item.value ))
 							{
-								openSelectWindow( Control.GetCommonMessage( 8 ), Control.GetCommonMessage( 9 ), closeMagicStoneWindow );
+								openSelectWindow( App.Control.GetCommonMessage( 8 ), App.Control.GetCommonMessage( 9 ), closeMagicStoneWindow );
 							}
 							else
 							{
@@ -1863,7 +1863,7 @@ namespace App
 				{
 					// The step goes to END without calling the transition callback, so the quest
 					// does not start and the menu switches to the character menu.
-					Control.FadeIn( Color.black, 0.2f );
+					App.Control.FadeIn( Color.black, 0.2f );
 					Control.ChangeMenu( EMenu.CHARA );
 
 					m_Step	= EStep.END;
@@ -1902,7 +1902,7 @@ namespace App
 				{
 					if( bSelect )
 					{
-						m_Task	= MenuCommonControl.CreatePurchaseMagicStoneTask( getTemporaryData().MagicStone, updateMagicStone );
+						m_Task	= App.MenuCommonControl.CreatePurchaseMagicStoneTask( getTemporaryData().MagicStone, updateMagicStone );
 
 						addTask( m_Task );						// タスク
 						m_Step	= EStep.TASK_WAIT;
@@ -1956,7 +1956,7 @@ namespace App
 						// AP回復要求
 						if( getTemporaryData().MagicStone < getTemporaryData().ApPrice )
 						{
-							openSelectWindow( Control.GetCommonMessage( 8 ), Control.GetCommonMessage( 9 ), closeMagicStoneWindow );
+							openSelectWindow( App.Control.GetCommonMessage( 8 ), App.Control.GetCommonMessage( 9 ), closeMagicStoneWindow );
 						}
 						else
 						{
@@ -1975,7 +1975,7 @@ namespace App
 				//!    AP回復
 				private void successRecoveryAp( Network.User.SRecoverApResult data )
 				{
-					SceneTemporaryData	temp	= getTemporaryData();
+					Data	temp	= getTemporaryData();
 					temp.Ap					= data.ap;
 					// The timers are reset to zero because AP has just been recovered by the
 					// server.
@@ -1983,7 +1983,7 @@ namespace App
 					temp.FullRecoveryAp		= new System.TimeSpan( 0, 0, 0 );
 					temp.MagicStone			= data.stone_num;
 
-					MenuCommonControl.OpenWindow( getMessage( 24 ), getMessage( 25 ), updateAp );
+					App.MenuCommonControl.OpenWindow( getMessage( 24 ), getMessage( 25 ), updateAp );
 
 					playSE( 105, 1f );	// メニューSE
 					Control.DisableButton();

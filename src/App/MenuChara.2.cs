@@ -427,8 +427,8 @@ namespace App
                 }
                 public override EMenu GetTransitionMenu()
                 {
-                    if (m_FrameTask.IsBack()) return EMenu.BACK;
-                    return EMenu.CHARA_INFO;
+                    if (m_FrameTask.IsBack()) return EMenu.TOP;
+                    return EMenu.NONE;
                 }
 
                 public override void ForceFrameIn()

@@ -656,7 +656,7 @@ namespace App {
                 /// Back returns to the base menu; any other exit goes to the evolution tutorial.
                 /// </summary>
                 public override EMenu GetTransitionMenu(){
-                    return m_FrameTask.IsBack() ? EMenu.BASE : EMenu.EVOLUTION_TUTORIAL;
+                    return m_FrameTask.IsBack() ? EMenu.TOP : EMenu.NONE;
                 }
 
                 public override void ForceFrameIn(){

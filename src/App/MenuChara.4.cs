@@ -2,14 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using SpriteStudio;
-using SpriteStudio.TaskAssistance;
-using SpriteStudio.CombineTask;
-using SpriteStudio.AreaTouchActionTask;
-using SpriteStudio.AreaTouchKeyTask;
-using SpriteStudio.ScrollTask;
-using SpriteStudio.ScrollGroupTaskUser;
-using SpriteStudio.ScrollGroupTaskSelect;
-using SpriteStudio.ScrollGroupTaskCenterLoop;
 
 namespace App
 {

@@ -844,7 +844,7 @@ namespace App
 					switch (this.m_Step)
 					{
 					case MenuChara.CommonFrameTask.EStep.ACTIVE:
-						base.active();
+						this.active();
 						break;
 					case MenuChara.CommonFrameTask.EStep.SORT:
 						// A closed window with no change just restores the buttons; a change goes

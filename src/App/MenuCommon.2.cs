@@ -1487,8 +1487,8 @@ namespace App
                     // The fade layer sits on the top layer, at twice the object spacing toward the
                     // camera.
                     App.Control.SetFadeData(
-                        Define.TopLayer,
-                        -2.0f * Define.ObjectSpace,
+                        SpriteStudio.Define.TopLayer,
+                        -2.0f * SpriteStudio.Define.ObjectSpace,
                         0.6f,
                         false
                     );

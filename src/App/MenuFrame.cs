@@ -8,7 +8,7 @@ namespace App
 {
 	namespace MyPage
 	{
-		public class MenuFrame : MenuBaseObj
+		public partial class MenuFrame : MenuBaseObj
 		{
 			private FrameTask m_Frame;
 			public bool IsChange()
@@ -649,7 +649,7 @@ namespace App
 						// Any unknown button value falls back to the stone purchase.
 						default:
 							{
-								m_Task = MenuCommonControl.CreatePurchaseMagicStoneTask(getTemporaryData().MagicStone, updateMagicStone);
+								m_Task = App.MenuCommonControl.CreatePurchaseMagicStoneTask(getTemporaryData().MagicStone, updateMagicStone);
 							}
 							break;
 					}
@@ -1348,7 +1348,7 @@ namespace App
 							{
 								case EStep.FADE:
 									{
-										if (Control.IsFade() == true)
+										if (App.Control.IsFade() == true)
 										{
 											break;
 										}
@@ -1392,7 +1392,7 @@ namespace App
 										{
 											break;
 										}
-										Control.FadeOut(Color.black, 0.2f);
+										App.Control.FadeOut(Color.black, 0.2f);
 										string title = getMessage(MY_TEXT.FINISH_ADD_EXP);
 										string message = string.Empty;
 										// The first and last entries of the level list are
@@ -1421,7 +1421,7 @@ namespace App
 										}
 										message += getMessage(MY_TEXT.THANKS_BUY) + "\n";
 										message += getMessage(MY_TEXT.CLOSE);
-										MenuCommonControl.OpenWindow(title, message, closeWindow);
+										App.MenuCommonControl.OpenWindow(title, message, closeWindow);
 										m_Step = EStep.WINDOW_WAIT;
 									}
 									break;
@@ -1490,7 +1490,7 @@ namespace App
 						// Task から継承された関数.
 						protected override void initialize()
 						{
-							m_Task = addTask(MenuCommonControl.CreatePurchaseMagicStoneTask(getTemporaryData().MagicStone, m_UpdateCallback));
+							m_Task = addTask(App.MenuCommonControl.CreatePurchaseMagicStoneTask(getTemporaryData().MagicStone, m_UpdateCallback));
 							m_bEnd = false;
 						}
 						// Task から継承された関数.
@@ -1575,13 +1575,13 @@ namespace App
 						{
 							string title = getMessage(MY_TEXT.CONFIRM_ERROR_FULL_LV_TITLE);
 							string message = getMessage(MY_TEXT.CONFIRM_ERROR_FULL_LV_MESSAGE);
-							MenuCommonControl.OpenWindow(title, message, closeWindow);
+							App.MenuCommonControl.OpenWindow(title, message, closeWindow);
 						}
 						else
 						{
 							string title = getMessage(MY_TEXT.CONFIRM_TITLE);
 							string message = string.Format(getMessage(MY_TEXT.CONFIRM_MESSAGE), getTemporaryData().GetMyPageData().user_data.add_lv_cost, getTemporaryData().NextLvExpDifference, getTemporaryData().MagicStone);
-							MenuCommonControl.OpenSelectWindow(title, message, confirmEnd);
+							App.MenuCommonControl.OpenSelectWindow(title, message, confirmEnd);
 						}
 					}
 					// PurchaseTask から継承された関数.
@@ -1635,7 +1635,7 @@ namespace App
 							{
 								string title = App.Control.GetCommonMessage(MY_TEXT.NO_SELECT_TITLE);
 								string message = App.Control.GetCommonMessage(MY_TEXT.NO_SELECT_MESSAGE);
-								MenuCommonControl.OpenSelectWindow(title, message, closeBuyConfirmWindow);
+								App.MenuCommonControl.OpenSelectWindow(title, message, closeBuyConfirmWindow);
 							}
 							else
 							{

@@ -287,7 +287,7 @@ namespace App
 					// Each sortable tab gets its own copy of the common sort button. The copy is
 					// placed on the background's layer so it draws with the rest of the frame.
 					MenuBaseTask.CommonSortButtonTask sortButton = addButtonTask<MenuBaseTask.CommonSortButtonTask>( new MenuBaseTask.CommonSortButtonTask() );
-					MenuCommonControl.CopySortButton( sortButton, iLayer );
+					App.MenuCommonControl.CopySortButton( sortButton, iLayer );
 					addTask( sortButton );
 					sortButton.Initialize();
 					friend.SetParts(
@@ -301,7 +301,7 @@ namespace App
 					// The local is reused for a second, independent button; the friend tab keeps
 					// its own reference to the first one.
 					sortButton = addButtonTask<MenuBaseTask.CommonSortButtonTask>( new MenuBaseTask.CommonSortButtonTask() );
-					MenuCommonControl.CopySortButton( sortButton, iLayer );
+					App.MenuCommonControl.CopySortButton( sortButton, iLayer );
 					addTask( sortButton );
 					sortButton.Initialize();
 					request.SetParts(
@@ -319,7 +319,7 @@ namespace App
 
 					SearchTabTask search = (SearchTabTask)getContentTask( 4 );
 					MenuBaseTask.CommonButtonTask searchButton = addButtonTask<MenuBaseTask.CommonButtonTask>( new MenuBaseTask.CommonButtonTask() );
-					MenuCommonControl.CopyButton( searchButton, iLayer, ECommonButtonType.ORANGE );
+					App.MenuCommonControl.CopyButton( searchButton, iLayer, ECommonButtonType.ORANGE );
 					addTask( searchButton );
 					searchButton.Initialize();
 					// Search may show any relation to the found user, so it receives every action
@@ -905,7 +905,7 @@ namespace App
 
 					private static bool isContains( Vector3[] avPoint, Vector3 vPoint )
 					{
-						return( isContainsPoint( avPoint, vPoint ) );
+						return( MenuObj.isContainsPoint( avPoint, vPoint ) );
 					}
 
 					private SData m_Data;
@@ -1102,7 +1102,7 @@ namespace App
 						{ // 成功.
 							App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2.0f * SpriteStudio.Define.ObjectSpace, 0.6f, false );
 							App.Control.FadeOut( Color.black, 0.2f );
-							MenuCommonControl.OpenWindow( getMessage( 132 ), getMessage( 133 ), closeWindow );
+							App.MenuCommonControl.OpenWindow( getMessage( 132 ), getMessage( 133 ), closeWindow );
 						}
 						else
 						{
@@ -1256,7 +1256,7 @@ namespace App
 
 						private void confirm()
 						{
-							MenuCommonControl.OpenSelectWindow( getWindowTitle(), getWindowBody(), closeSelectWindow );
+							App.MenuCommonControl.OpenSelectWindow( getWindowTitle(), getWindowBody(), closeSelectWindow );
 
 							m_Step = EStep.WAIT;
 						}
@@ -1318,7 +1318,7 @@ namespace App
 								return;
 							}
 							
-							MenuCommonControl.OpenWindow( title, body, closeWindow );
+							App.MenuCommonControl.OpenWindow( title, body, closeWindow );
 							
 							m_Step = EStep.WAIT;
 						}
@@ -3023,7 +3023,7 @@ namespace App
 						Control.DisableButton();
 						App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2.0f * SpriteStudio.Define.ObjectSpace, 0.6f, false );
 						App.Control.FadeOut( Color.black, 0.2f );
-						MenuCommonControl.OpenWindow( getMessage( 147 ), getMessage( 148 ), closeWindow );
+						App.MenuCommonControl.OpenWindow( getMessage( 147 ), getMessage( 148 ), closeWindow );
 						m_Step = EStep.WAIT;
 					}
 

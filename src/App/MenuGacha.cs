@@ -866,7 +866,7 @@ namespace App
 							// Choosing to buy opens the stone purchase task. Its result overwrites
 							// the local stone count through updateMagicStone.
 							m_Task = addTask(
-								MenuCommonControl.CreatePurchaseMagicStoneTask(
+								App.MenuCommonControl.CreatePurchaseMagicStoneTask(
 								    MenuBaseObj.getTemporaryData().MagicStone,
 									updateMagicStone));
 							m_Step = EStep.TASK_WAIT;
@@ -1012,7 +1012,7 @@ namespace App
 					public void Create(
 						int iLayer)
 					{
-						MenuCommonControl.CopyButton(
+						App.MenuCommonControl.CopyButton(
 							this,
 							iLayer,
 							ECommonButtonType.MINT);
@@ -1035,7 +1035,7 @@ namespace App
 						App.Control.FadeOut(UnityEngine.Color.black, 0.2f);
 
 						m_Task = this.addTask(
-							MenuCommonControl.CreateWebViewTask(
+							App.MenuCommonControl.CreateWebViewTask(
 								m_Uri,
 								null));
 						
@@ -2177,7 +2177,7 @@ namespace App
 							int	iLayer = m_Task.GetGameObject().layer;
 							
 							m_DecisionButton = new MenuBaseTask.CommonButtonTask();
-							MenuCommonControl.CopyButton(
+							App.MenuCommonControl.CopyButton(
 								m_DecisionButton,
 								iLayer,
 								ECommonButtonType.GREEN);
@@ -2189,7 +2189,7 @@ namespace App
 							m_DecisionButton.SetText(AppSystem.Control.GetMessage(7));		// はい.
 							
 							m_CancelButton = new MenuBaseTask.CommonButtonTask();
-							MenuCommonControl.CopyButton(
+							App.MenuCommonControl.CopyButton(
 								m_CancelButton,
 								iLayer,
 								ECommonButtonType.RED);

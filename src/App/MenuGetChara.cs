@@ -694,9 +694,9 @@ namespace App
 
 					private void upeerLimit()
 					{
-						Control.SetFadeData( SpriteStudio.Define.TopLayer, -2 * SpriteStudio.Define.ObjectSpace, 0.6f, false ) ;
-						Control.FadeOut( Color.black, 0.2f ) ;
-						MenuCommonControl.OpenWindow( getMessage( eText_MyPage.eCoin_Light_Title ), string.Format( getMessage( eText_MyPage.eCoin_Light_Mssage ), m_Name, m_iCount, m_iAddCoin ), closeWindow ) ;
+						App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2 * SpriteStudio.Define.ObjectSpace, 0.6f, false ) ;
+						App.Control.FadeOut( Color.black, 0.2f ) ;
+						App.MenuCommonControl.OpenWindow( getMessage( eText_MyPage.eCoin_Light_Title ), string.Format( getMessage( eText_MyPage.eCoin_Light_Mssage ), m_Name, m_iCount, m_iAddCoin ), closeWindow ) ;
 						// UPPER_LIMIT has no case in exec, so the task idles there until
 						// closeWindow is called back from the window.
 						m_Step = EStep.UPPER_LIMIT ;
@@ -705,7 +705,7 @@ namespace App
 
 					private void closeWindow()
 					{
-						Control.FadeIn( Color.black, 0.2f ) ;
+						App.Control.FadeIn( Color.black, 0.2f ) ;
 						// The coin total is raised here, on close, and the display refreshed right
 						// after.
 						getTemporaryData().Coin = getTemporaryData().Coin + m_iAddCoin ;
@@ -840,14 +840,14 @@ namespace App
 					windowTask.SetParentGameObject( m_NullTask.GetPartGameObject( 5 ), Vector3.zero ) ;
 
 					m_ButtonTask = addButtonTask( new CommonButtonTask() ) ;
-					MenuCommonControl.CopyOkButton( m_ButtonTask, m_NullTask.GetGameObject().layer ) ;
+					App.MenuCommonControl.CopyOkButton( m_ButtonTask, m_NullTask.GetGameObject().layer ) ;
 					m_ButtonTask.SetParentGameObject( m_NullTask.GetPartGameObject( 6 ), Vector3.zero ) ;
 					addTask( m_ButtonTask ) ;
 					m_ButtonTask.Initialize();
 					m_ButtonTask.SetActiveGameObject(false);
 
 					m_DetailButtonTask = addButtonTask( new CommonButtonTask() ) ;
-					MenuCommonControl.CopyButton( m_DetailButtonTask, m_NullTask.GetGameObject().layer, ECommonButtonType.PURPLE_S ) ;
+					App.MenuCommonControl.CopyButton( m_DetailButtonTask, m_NullTask.GetGameObject().layer, ECommonButtonType.PURPLE_S ) ;
 					m_DetailButtonTask.SetParentGameObject( m_NullTask.GetPartGameObject( 7 ), Vector3.zero ) ;
 					addTask( m_DetailButtonTask ) ;
 					m_DetailButtonTask.Initialize();

@@ -611,7 +611,7 @@ namespace App
                         App.Control.FadeOut(Color.black, 0.2f);
                         string title = getMessage(256);
                         string text = getMessage(255);
-                        MenuCommonControl.OpenSystemWindow(title, text, closeTutorialWindow01);
+                        App.MenuCommonControl.OpenSystemWindow(title, text, closeTutorialWindow01);
                         Control.DisableFrameButton();
                         m_Step = EStep.TUTORIAL_WINDOW;
                         break;

@@ -1760,6 +1760,16 @@ public abstract class MenuObj : Scene.SpriteStudioMenu
 		/// </summary>
 		protected class MenuPartTask : ContentTask
 		{
+			/// <summary>
+			/// フレームのアニメーション番号.
+			/// </summary>
+			public enum EType
+			{
+				FRAME_IN = 0,
+				FRAME_OUT,
+				CONTINUE,
+			}
+
 			//============================================================
 			//	変数(private).
 			//============================================================

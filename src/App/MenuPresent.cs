@@ -6,7 +6,7 @@ namespace App
 {
     namespace MyPage
     {
-        public class MenuPresent : MenuBaseObj
+        public partial class MenuPresent : MenuBaseObj
         {
             private Network.ObjBase m_NetworkObj = null;
             private FrameTask       m_FrameTask   = null;
@@ -149,9 +149,9 @@ namespace App
                     HistoryTabTask historyTask = (HistoryTabTask)this.getContentTask(5);
                     MenuBaseTask.MenuPartTask contentTask = getContentTask(0);
                     m_ButtonTask = new MenuBaseTask.CommonButtonTask();
-                    MenuCommonControl.CopyButton(m_ButtonTask, contentTask.GetGameObject().layer, ECommonButtonType.GREEN);
+                    App.MenuCommonControl.CopyButton(m_ButtonTask, contentTask.GetGameObject().layer, ECommonButtonType.GREEN);
                     m_ButtonTask.SetParentGameObject(contentTask.GetPartGameObject(8), new Vector3(0, 0, SpriteStudio.Define.ObjectSpace * 4));
-                    m_ButtonTask.SetText(getMessage(MyPageDefine.MessageId.USER_PRESENT_BUTTON));
+                    m_ButtonTask.SetText(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_BUTTON));
 
                     // The button is added and initialized before it is hidden. show() later
                     // toggles it along with the frame.
@@ -186,7 +186,7 @@ namespace App
                 }
 
                 /** @note ゲーム固有実装関数. コンテンツタスク生成. */
-                protected override CombineTask.ContentTask createContentTask(int iAnimationIndex)
+                protected override SpriteStudio.CombineTask.ContentTask createContentTask(int iAnimationIndex)
                 {
                     switch (iAnimationIndex)
                     {
@@ -216,7 +216,7 @@ namespace App
 
                 private class PresentData : IData
                 {
-                    private Network.Present.SPresentItem m_Data = null;
+                    private Network.Present.SPresentItem m_Data;
 
                     public PresentData(Network.Present.SPresentItem data)
                     {
@@ -261,7 +261,7 @@ namespace App
                     private MenuBaseTask.MenuPartTask m_BgTask          = null;
                     private bool                     m_bFade            = false;
 
-                    private Network.Present.SGetPresentData m_Data = null;
+                    private Network.Present.SGetPresentData m_Data;
 
                     private EStep m_Step;
 
@@ -330,7 +330,7 @@ namespace App
                         m_ScrollArea.Reset();
                         // The capacity shown is the upper limit plus one. The history panel of
                         // type TOTAL does the same at line 1191.
-                        m_BgTask.SetText(6, string.Format(getMessage(MyPageDefine.MessageId.USER_PRESENT_CAPACITY), getUpperLimit() + 1));
+                        m_BgTask.SetText(6, string.Format(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_CAPACITY), getUpperLimit() + 1));
                         m_BgTask.SetText(7, getBgText());
                         m_ButtonTask.SetActiveGameObject(isActiveAcceptanceButton());
 
@@ -436,7 +436,7 @@ namespace App
                                         // COMMUNICATION_WAIT so that no further tap is read until
                                         // the response arrives.
                                         long[] aId = new long[1] {panel.GetId()};
-                                        MenuPresent.Control.RequestCommunication(new Communication(aId, string.Format(getMessage(MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM), panel.GetPresentText()), success));
+                                        MenuPresent.Control.RequestCommunication(new Communication(aId, string.Format(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM), panel.GetPresentText()), success));
                                         m_Step = EStep.COMMUNICATION_WAIT;
 
                                         return;
@@ -450,7 +450,7 @@ namespace App
 
                                     App.MyPage.Control.DisableButton();
 
-                                    MenuCommonControl.OpenSelectWindow(getMessage(MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM_TITLE), getMessage(MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM_ALL), closeSelectWindow);
+                                    App.MenuCommonControl.OpenSelectWindow(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM_TITLE), getMessage((int)MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM_ALL), closeSelectWindow);
                                     // Tells success that the screen is already faded, so it does
                                     // not fade out a second time.
                                     m_bFade = true;
@@ -536,7 +536,7 @@ namespace App
 
                     protected virtual string getBgText()
                     {
-                        return getMessage(MyPageDefine.MessageId.USER_PRESENT_EMPTY);
+                        return getMessage((int)MyPageDefine.MessageId.USER_PRESENT_EMPTY);
                     }
 
                     protected abstract int getScrollBarSpacePartId();
@@ -585,7 +585,7 @@ namespace App
                         {
                             m_fBottom = 0;
                         }
-                        m_ScrollArea.SetScrollArea(new Vector2(0, 0), new Vector2(0, m_fBottom));
+                        m_ScrollArea.SetScrollArea(new Vector2[]{ new Vector2(0, 0), new Vector2(0, m_fBottom) });
 
                         m_fBarScale = 1.0f;
                         if(m_fBottom > 0)
@@ -640,7 +640,7 @@ namespace App
                                 // 複数.
                                 if(m_Data.is_expiration == false)
                                 {
-                                    strMessage += getMessage(MyPageDefine.MessageId.USER_PRESENT_WARNING);
+                                    strMessage += getMessage((int)MyPageDefine.MessageId.USER_PRESENT_WARNING);
                                 }
                             }
                             else
@@ -649,17 +649,17 @@ namespace App
                                 if(m_Data.is_expiration == true)
                                 {
                                     eTitleMessageId = MyPageDefine.MessageId.USER_PRESENT_DEADLINE;
-                                    strMessage      = getMessage(MyPageDefine.MessageId.USER_PRESENT_EXPIRATION);
+                                    strMessage      = getMessage((int)MyPageDefine.MessageId.USER_PRESENT_EXPIRATION);
                                 }
                                 else
                                 {
                                     eTitleMessageId = MyPageDefine.MessageId.USER_PRESENT_NOT_FOUND;
-                                    strMessage      = getMessage(MyPageDefine.MessageId.USER_PRESENT_NO_PRESENT);
+                                    strMessage      = getMessage((int)MyPageDefine.MessageId.USER_PRESENT_NO_PRESENT);
                                 }
                             }
                         }
 
-                        MenuCommonControl.OpenWindow(getMessage(eTitleMessageId), strMessage, closeWindow);
+                        App.MenuCommonControl.OpenWindow(getMessage((int)eTitleMessageId), strMessage, closeWindow);
 
                         playSE(105);
 
@@ -738,7 +738,7 @@ namespace App
                             {
                                 alId[i] = m_PanelList[i].GetId();
                             }
-                            MenuPresent.Control.RequestCommunication(new Communication(alId, string.Format(getMessage(MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM_COUNT), iCount), success));
+                            MenuPresent.Control.RequestCommunication(new Communication(alId, string.Format(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_TAKE_CONFIRM_COUNT), iCount), success));
                             m_Step = EStep.COMMUNICATION_WAIT;
                         }
                         else
@@ -893,7 +893,7 @@ namespace App
                             m_bChara = false;
 
                             Color32 textColor = new Color32(144, 255, 0, 255);
-                            if(iType == (int)Network.SDBObject.EType.CHARACTER)
+                            if(iType == (int)App.Define.EObjectType.CHARA)
                             {
                                 textColor = new Color32(255, 255, 0, 255);
                                 m_bChara = true;
@@ -902,7 +902,7 @@ namespace App
                             // Point-type rewards put the amount before the name, for example "100"
                             // plus the name. Other types append "x" and the count only when it is
                             // above 1, so a count of 1 shows the name alone.
-                            if(iType != (int)Network.SDBObject.EType.POINT)
+                            if(iType != (int)App.Define.EObjectType.COIN)
                             {
                                 if(iNum > 1)
                                 {
@@ -933,7 +933,7 @@ namespace App
 
                     private class PanelTask : PanelBaseTask
                     {
-                        private Network.Present.SPresentItem m_Data = null;
+                        private Network.Present.SPresentItem m_Data;
                         private MenuBaseTask.MenuPartTask    m_OriginalButtonTask;
                         private Vector3[]                    m_avBounds;
                         private ButtonTask                   m_ButtonTask = null;
@@ -983,7 +983,7 @@ namespace App
                             // A positive reason_type selects a DB message. Otherwise the server's
                             // free text is shown.
                             if (m_Data.reason_type > 0) {
-                                reason = getDBMessage(MyPageDefine.DBMessageType.PRESENT_TYPE, m_Data.reason_type);
+                                reason = getDBMessage((int)MyPageDefine.DBMessageType.PRESENT_TYPE, m_Data.reason_type);
                             } else {
                                 reason = m_Data.reason_msg;
                             }
@@ -1245,7 +1245,7 @@ namespace App
 
                     protected override string getBgText()
                     {
-                        return getMessage(MyPageDefine.MessageId.USER_PRESENT_HISTORY_EMPTY);
+                        return getMessage((int)MyPageDefine.MessageId.USER_PRESENT_HISTORY_EMPTY);
                     }
 
                     protected override int getScrollBarSpacePartId()
@@ -1285,7 +1285,7 @@ namespace App
 
                     private class HistoryData : IData
                     {
-                        private Network.Present.SPresentHistoryItem m_Data = null;
+                        private Network.Present.SPresentHistoryItem m_Data;
 
                         public HistoryData(Network.Present.SPresentHistoryItem data)
                         {
@@ -1300,7 +1300,7 @@ namespace App
 
                     private class HistoryPanelTask : PanelBaseTask
                     {
-                        private Network.Present.SPresentHistoryItem m_Data = null;
+                        private Network.Present.SPresentHistoryItem m_Data;
 
                         public HistoryPanelTask(Network.Present.SPresentHistoryItem data)
                         {
@@ -1312,26 +1312,26 @@ namespace App
                         {
                             string reason;
                             if (m_Data.reason_type > 0) {
-                                reason = getDBMessage(MyPageDefine.DBMessageType.PRESENT_TYPE, m_Data.reason_type);
+                                reason = getDBMessage((int)MyPageDefine.DBMessageType.PRESENT_TYPE, m_Data.reason_type);
                             } else {
                                 reason = m_Data.reason_msg;
                             }
                             string strTakeTime;
-                            if(m_Data.history_type == (int)Network.SPresentHistory.EType.TOTAL)
+                            if(m_Data.history_type == (int)Network.Present.SPresentHistoryItem.EType.LIMITED)
                             {
-                                strTakeTime = string.Format(getMessage(MyPageDefine.MessageId.USER_PRESENT_FREE_CAPACITY), MenuPresent.Control.GetUpeerLimit() + 1);
+                                strTakeTime = string.Format(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_FREE_CAPACITY), MenuPresent.Control.GetUpeerLimit() + 1);
                             }
-                            else if(m_Data.history_type == (int)Network.SPresentHistory.EType.RECEIVED)
+                            else if(m_Data.history_type == (int)Network.Present.SPresentHistoryItem.EType.RECEIVED)
                             {
                                 // Cuts received_at at its last ':' and drops that colon and
                                 // everything after it. For example, "12:34:56" becomes "12:34". If
                                 // the string has no ':', LastIndexOf returns -1 and Substring
                                 // throws.
-                                strTakeTime = string.Format(getMessage(MyPageDefine.MessageId.USER_PRESENT_TAKE_TIME), m_Data.received_at.Substring(0, m_Data.received_at.LastIndexOf(":")));
+                                strTakeTime = string.Format(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_TAKE_TIME), m_Data.received_at.Substring(0, m_Data.received_at.LastIndexOf(":")));
                             }
                             else
                             {
-                                strTakeTime = string.Format(getMessage(MyPageDefine.MessageId.USER_PRESENT_DELETE_TIME), m_Data.received_at.Substring(0, m_Data.received_at.LastIndexOf(":")));
+                                strTakeTime = string.Format(getMessage((int)MyPageDefine.MessageId.USER_PRESENT_DELETE_TIME), m_Data.received_at.Substring(0, m_Data.received_at.LastIndexOf(":")));
                             }
                             // The time text is wrapped in bracket markup tags before being handed
                             // to the panel text.
@@ -1356,7 +1356,7 @@ namespace App
                     }
                 }
 
-                private class TabTask : CombineTask.Task
+                private class TabTask : Task
                 {
                     private enum EStep
                     {

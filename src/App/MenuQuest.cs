@@ -436,11 +436,11 @@ namespace App
                                     if(m_BGTask.IsVersionLock(iDay) == true){
                                         string message  = getMessage(26);
                                         string subject  = getMessage(27);
-                                        MenuCommonControl.OpenWindow(message, subject, closeWindow);
+                                        App.MenuCommonControl.OpenWindow(message, subject, closeWindow);
                                         MyPage.Control.DisableButton();
 
                                         // Places the dark fade just behind the window layer.
-                                        App.Control.SetFadeData(Define.TopLayer, -Define.ObjectSpace * 2.0f, 0.6f, false);
+                                        App.Control.SetFadeData(SpriteStudio.Define.TopLayer, -SpriteStudio.Define.ObjectSpace * 2.0f, 0.6f, false);
                                         App.Control.FadeOut(Color.black, 0.2f);
 
                                         m_Step = EStep.WINDOW;
@@ -1563,7 +1563,7 @@ namespace App
                         nullListGameObj.transform.localPosition = new Vector3(
                             Mathf.Abs(bounds[2].x - bounds[0].x) * -0.5f,
                             Mathf.Abs(bounds[2].y - bounds[0].y) * 0.5f,
-                            Define.ObjectSpace * m_OriginalDayTask.GetPriority()
+                            SpriteStudio.Define.ObjectSpace * m_OriginalDayTask.GetPriority()
                         );
                         nullListGameObj.transform.localScale    = Vector3.one;
 
@@ -2644,7 +2644,7 @@ namespace App
 
                     // 月選択ボタン
                     m_MonthButtonTask = addButtonTask(new MonthButtonTask());
-                    MenuCommonControl.CopyButton(m_MonthButtonTask, iLayer, ECommonButtonType.LIME_SS);
+                    App.MenuCommonControl.CopyButton(m_MonthButtonTask, iLayer, ECommonButtonType.LIME_SS);
                     m_MonthButtonTask.SetParentGameObject(plateTask.GetPartGameObject(5), Vector3.zero);
                     addTask(m_MonthButtonTask);
                     m_MonthButtonTask.Initialize();
@@ -2705,7 +2705,7 @@ namespace App
 
                     // 戻るボタン
                     m_BackButton = addButtonTask(new MenuObj.MenuBaseTask.CommonBackButtonTask());
-                    MenuCommonControl.CopyButton(m_BackButton, iLayer, ECommonButtonType.BLUE_S);
+                    App.MenuCommonControl.CopyButton(m_BackButton, iLayer, ECommonButtonType.BLUE_S);
                     m_BackButton.SetParentGameObject(bgTask.GetPartGameObject(8), Vector3.zero);
                     addTask(m_BackButton);
                     m_BackButton.Initialize();
@@ -2836,9 +2836,9 @@ namespace App
                             // An AP shortage opens message window 42/43 over a dark fade instead
                             // of moving on.
                             if(MenuBaseObj.getTemporaryData().Ap < tutorialData.dayData.data.use_ap){
-                                App.Control.SetFadeData(Define.TopLayer, -Define.ObjectSpace * 2.0f, 0.6f, false);
+                                App.Control.SetFadeData(SpriteStudio.Define.TopLayer, -SpriteStudio.Define.ObjectSpace * 2.0f, 0.6f, false);
                                 App.Control.FadeOut(Color.black, 0.2f);
-                                MenuCommonControl.OpenWindow(AppSystem.Control.GetMessage(42), AppSystem.Control.GetMessage(43), closeTutorialErrorWindow);
+                                App.MenuCommonControl.OpenWindow(AppSystem.Control.GetMessage(42), AppSystem.Control.GetMessage(43), closeTutorialErrorWindow);
                                 m_Step = EStep.TUTORIAL_ERROR;
                             }
                             else{
@@ -2935,7 +2935,7 @@ namespace App
 
                 private MenuObj.MenuBaseTask.CommonButtonTask createButton(GameObject parentGameObject, int iLayer, ECommonButtonType buttonType, string str){
                     MenuObj.MenuBaseTask.CommonButtonTask buttonTask = addButtonTask(new JumpButton());
-                    MenuCommonControl.CopyButton(buttonTask, iLayer, buttonType);
+                    App.MenuCommonControl.CopyButton(buttonTask, iLayer, buttonType);
                     buttonTask.SetParentGameObject(parentGameObject, Vector3.zero);
                     addTask(buttonTask);
                     buttonTask.Initialize();

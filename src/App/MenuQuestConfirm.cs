@@ -99,10 +99,10 @@ namespace App
                 {
                     m_EventTask.Preparation();
                 }
-                loadDBMessage( DataBaseResourcePath.ECategory.STATUS );
-                loadDBMessage( DataBaseResourcePath.ECategory.QUEST );
-                loadDBMessage( DataBaseResourcePath.ECategory.SKILL );
-                loadDBMessage( DataBaseResourcePath.ECategory.GACHA_ETC );
+                loadDBMessage( (int)ResourceDefine.EIndexDBMessage.CHARA_NAME );
+                loadDBMessage( (int)ResourceDefine.EIndexDBMessage.QUEST );
+                loadDBMessage( (int)ResourceDefine.EIndexDBMessage.SKILL_NAME );
+                loadDBMessage( (int)ResourceDefine.EIndexDBMessage.SKILL_DESCRIPTION );
             }
             protected override bool isPreparation()
             {
@@ -254,7 +254,7 @@ namespace App
                     // The button is registered as a button task and also added as a child task. It
                     // is stored in m_CopyTaskList so show() can toggle it with the rest.
                     T buttonTask = addButtonTask( task );
-                    MenuCommonControl.CopyButton( buttonTask, iLayer, buttonType );
+                    App.MenuCommonControl.CopyButton( buttonTask, iLayer, buttonType );
                     buttonTask.SetParentGameObject( parentGameObject, Vector3.zero );
                     addTask( buttonTask );
                     buttonTask.Initialize();
@@ -425,7 +425,7 @@ namespace App
                         }
                         else
                         {
-                            setText( 8, getDBMessage( DataBaseResourcePath.ECategory.QUEST, dayData.data.quest_id) );
+                            setText( 8, getDBMessage( (int)ResourceDefine.EIndexDBMessage.QUEST, dayData.data.quest_id) );
                         }
                         
 
@@ -490,7 +490,7 @@ namespace App
                             // character.
                             if( dayData.bLock )
                             {
-                                if( Utility.ConvDBObjectType( dayData.data.item.obj_id ) == Database.DataDefine.EObjectType.CHARA )
+                                if( Utility.ConvDBObjectType( dayData.data.item.obj_id ) == (int)Define.EObjectType.CHARA )
                                 {
                                     setText( 11, string.Format( getMessage(39), getNumObject( dayData.data.item.obj_id ) ) );
                                 }
@@ -1541,7 +1541,7 @@ namespace App
                                 addTask( m_aStatusBoardTask[i] );
                                 m_aStatusBoardTask[i].Initialize();
                                 m_aStatusBoardTask[i].SetData(
-                                    getDBMessage( DataBaseResourcePath.ECategory.STATUS, m_Data.chara_list[i].chara_id ),
+                                    getDBMessage( (int)ResourceDefine.EIndexDBMessage.CHARA_NAME, m_Data.chara_list[i].chara_id ),
                                     m_Data.chara_list[i].lv,
                                     m_Data.chara_list[i].hp,
                                     m_Data.chara_list[i].atk,
@@ -1778,7 +1778,7 @@ namespace App
                         setText( 10, status.comment );
                         setText( 11, status.chara.hp.ToString() );
                         setText( 12, status.chara.atk.ToString() );
-                        setText( 13, getDBMessage( DataBaseResourcePath.ECategory.SKILL, status.chara.skill.skill_id ) );
+                        setText( 13, getDBMessage( (int)ResourceDefine.EIndexDBMessage.SKILL_NAME, status.chara.skill.skill_id ) );
                         setText( 14, getSkillDescription( status.chara.skill ) );
                         // A skill level is shown only when the skill has a positive spd value.
                         if( status.chara.skill.spd > 0 )
@@ -2111,7 +2111,7 @@ namespace App
                             m_SelectFriendIcon.SetIcon( task );
                             m_FriendIcon.SetIcon( task.GetGameObject(), task );
                             Network.QuestConfirm.Friend friend = m_SelectFriendIcon.GetStatus();
-                            m_FriendStatus.SetData( friend, getDBMessage( DataBaseResourcePath.ECategory.STATUS, friend.chara.chara_id ) );
+                            m_FriendStatus.SetData( friend, getDBMessage( (int)ResourceDefine.EIndexDBMessage.CHARA_NAME, friend.chara.chara_id ) );
                         }
                         task.SetParentGameObject( m_ScrollArea.GetGameObject() );
                         task.Sleep();
@@ -2164,7 +2164,7 @@ namespace App
                         
                         string message1 = getMessage(256);
                         string message2 = getMessage(250);
-                        MenuCommonControl.OpenWindow(message1, message2, closeTutorialWindow00);
+                        App.MenuCommonControl.OpenWindow(message1, message2, closeTutorialWindow00);
                         Control.DisableButton();
                         m_Step = EStep.TUTORIAL_WINDOW;
                     }
@@ -2698,7 +2698,7 @@ namespace App
                     if( m_IconList[iIndex].GetFriendId() != m_GuestIconTask.GetFriendId() )
                     {
                         Network.QuestConfirm.Friend status = m_IconList[iIndex].GetStatus();
-                        m_FriendStatus.SetData( status, getDBMessage( DataBaseResourcePath.ECategory.STATUS, status.chara.chara_id ) );
+                        m_FriendStatus.SetData( status, getDBMessage( (int)ResourceDefine.EIndexDBMessage.CHARA_NAME, status.chara.chara_id ) );
                     }
                     else
                     {
@@ -2825,7 +2825,7 @@ namespace App
                 {
                     string message1 = getMessage(256);
                     string message2 = getMessage(251);
-                    MenuCommonControl.OpenWindow(message1, message2, closeTutorialWindow01);
+                    App.MenuCommonControl.OpenWindow(message1, message2, closeTutorialWindow01);
                 }
                 private void closeTutorialWindow01()
                 {

@@ -449,7 +449,7 @@ namespace App
 				private void error()
 				{
 					App.MyPage.Control.DisableButton();
-					MenuCommonControl.OpenSystemWindow(getMessage(54), getMessage(55), reStart);
+					App.MenuCommonControl.OpenSystemWindow(getMessage(54), getMessage(55), reStart);
 					m_Step = EStep.WINDOW_WAIT;
 				}
 

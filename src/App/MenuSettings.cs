@@ -223,12 +223,12 @@ namespace App
 
 					protected override float getVolume()
 					{
-						return Data.GetUserData().BGMVolume;
+						return App.Data.GetUserData().BGMVolume;
 					}
 
 					protected override void setVolume(float fVolume)
 					{
-						Data.GetUserData().BGMVolume = fVolume;
+						App.Data.GetUserData().BGMVolume = fVolume;
 						AppSystem.Control.SetBaseBGMVolume(fVolume);
 					}
 
@@ -256,12 +256,12 @@ namespace App
 
 					protected override float getVolume()
 					{
-						return Data.GetUserData().SEVolume;
+						return App.Data.GetUserData().SEVolume;
 					}
 
 					protected override void setVolume(float fVolume)
 					{
-						Data.GetUserData().SEVolume = fVolume;
+						App.Data.GetUserData().SEVolume = fVolume;
 						AppSystem.Control.SetBaseSEVolume(fVolume);
 						AppSystem.Control.SetBaseJingleVolume(fVolume);
 						// Plays a sample effect at the new level on every step so the user hears
@@ -294,12 +294,12 @@ namespace App
 
 					protected override float getVolume()
 					{
-						return Data.GetUserData().VoiceVolume;
+						return App.Data.GetUserData().VoiceVolume;
 					}
 
 					protected override void setVolume(float fVolume)
 					{
-						Data.GetUserData().VoiceVolume = fVolume;
+						App.Data.GetUserData().VoiceVolume = fVolume;
 						AppSystem.Control.SetBaseVoiceVolume(fVolume);
 
 						// The previous sample voice is stopped before a new one starts, so quick

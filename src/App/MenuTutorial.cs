@@ -273,7 +273,7 @@ namespace App
                     m_ButtonTask = new CommonButtonTask();
                     // The OK button copy takes the window's layer so it renders and receives input
                     // together with the window.
-                    MenuCommonControl.CopyOkButton(m_ButtonTask, m_WindowTask.GetGameObject().layer);
+                    App.MenuCommonControl.CopyOkButton(m_ButtonTask, m_WindowTask.GetGameObject().layer);
                     // The button is attached at window part 12 and kept disabled by openWindow
                     // until the frame-in animation has finished.
                     m_ButtonTask.SetParentGameObject(m_WindowTask.GetPartGameObject(12), Vector3.zero);
@@ -385,7 +385,7 @@ namespace App
                     Control.DisableButton();
                     // Fade settings go on the top layer before fading out, darkening the scene
                     // behind the window to the given range over 0.2 seconds.
-                    App.Control.SetFadeData(Define.TopLayer, 0.0f, 0.6f, false);
+                    App.Control.SetFadeData(SpriteStudio.Define.TopLayer, 0.0f, 0.6f, false);
                     App.Control.FadeOut(Color.black, 0.2f);
 
                     m_WindowTask.SetActiveGameObject(true);

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using AppSystem;
-using Define;
+using static App.Define;
 using Network = App.Game.Network;
 
 namespace App
@@ -181,6 +181,12 @@ public partial class Menu
 
 
 
+			// 位置設定
+			public void SetPosition( GameObject[] aPosition )
+			{
+				m_Commander.SetPosition( aPosition );
+			}
+
 			// 指揮官取得
 			protected Commander getCommander()
 			{
@@ -284,6 +290,9 @@ public partial class Menu
 					break;
 				}
 			}
+
+			// 指揮官生成
+			protected abstract Commander createCommander();
 
 			// 初期化
 			protected virtual void init()
@@ -701,6 +710,19 @@ public partial class Menu
 				iAtk = (int)((float)iAtk / (float)iNum * 4 + 0.5f);
 				yield return setCoroutine( m_Commander.ComboAttack( iAtk ) );
 			}
+
+			private EStep				m_Step;
+			private Commander			m_Commander;
+			private Chief				m_OpponentChief;
+			private List<Unit>			m_UnitList;
+			private List<float>[]		m_afResist;
+			private List<float>[]		m_afEnchant;
+			private List<float>[]		m_afLinkEnchant;
+			private List<float>[]		m_afCoinRateList;
+			private List<float>[]		m_afHasteList;
+			private List<IMoveObj>		m_MoveObjList;
+			private float				m_fStopTime;
+			private IClock				m_Clock;
 		}
 	}
 }

@@ -3,7 +3,7 @@ using System;
 using Text = System.Text;
 
 using AppSystem;
-using Define;
+using static App.Define;
 
 namespace App
 {

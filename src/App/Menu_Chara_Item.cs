@@ -84,7 +84,7 @@ namespace App
 
 						protected override void cleanUp()
 						{
-							Destroy( getGameObject() );
+							UnityEngine.Object.Destroy( getGameObject() );
 						}
 
 						protected override ResourceDefine.ECategory getLoadDataCategory()
@@ -194,7 +194,7 @@ namespace App
 						{
 							if ( 0 >= --m_iNum )
 							{
-								Destroy( getGameObject() );
+								UnityEngine.Object.Destroy( getGameObject() );
 							}
 						}
 
@@ -389,7 +389,7 @@ namespace App
 
 						private void seEnd()
 						{
-							Destroy( getGameObject() );
+							UnityEngine.Object.Destroy( getGameObject() );
 						}
 
 						private class StarTask : BaseTask, IMoveObj
@@ -554,7 +554,7 @@ namespace App
 
 						private void seEnd()
 						{
-							Destroy( getGameObject() );
+							UnityEngine.Object.Destroy( getGameObject() );
 						}
 					}
 				}

@@ -31,6 +31,12 @@ namespace App
 		/// </summary>
 		public class Data : TemporaryData
 		{
+			// 読み込むメニューデータ.
+			public enum EFileKind
+			{
+				CHAP_1 = (int)ResourceDefine.EIndexMenu.PROLOGUE,
+			}
+
 			//. メンバ変数
 			private Define.ESceneKind m_TransitionScene;
 			private bool m_bTutorial;

@@ -26,12 +26,12 @@ namespace App
 	{
 		public enum ETextMessage
 		{
-			BACK = 320,
+			BACK = 310,
 		}
 
 		public enum ECommonMessage
 		{
-			TITLE_EXPIRED = 321,
+			TITLE_EXPIRED = 311,
 			BODY_EXPIRED,
 		}
 	}

@@ -8,13 +8,13 @@ namespace App
 	{
 		public enum EMessage
 		{
-			COMMON_YES					= 7,
-			COMMON_NO					= 8,
-			COMMON_OK					= 300,
-			COMMON_AGREE,
-			COMMON_USERPOLICY,
-			COMMON_CLOSE,
-			COMMON_REISSUE,
+			COMMON_OK					= MessageDefine.ESystem.BUTTON000,
+			COMMON_YES					= MessageDefine.ESystem.BUTTON001,
+			COMMON_NO					= MessageDefine.ESystem.BUTTON002,
+			COMMON_CLOSE				= MessageDefine.ESystem.BUTTON003,
+			COMMON_AGREE				= MessageDefine.ESystem.USER_POLICY002,
+			COMMON_USERPOLICY			= MessageDefine.ESystem.USER_POLICY003,
+			COMMON_REISSUE				= 300,
 			DEALS_VAL,
 			MAGIC_STONE_NUM,
 			PURCHASE_ITEM_ID,

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: the frame loop that the host calls. It sends MonoBehaviour
-// messages in Unity's order (Awake, OnEnable, Start before the first Update, Update, coroutines,
-// LateUpdate, OnGUI, end of frame, OnDisable, OnDestroy), destroys objects at the end of the
-// frame and loads scenes through the host's scene loader.
+// messages in Unity's order (Awake, OnEnable, Start before the first Update or LateUpdate,
+// Update, coroutines, LateUpdate, OnGUI, end of frame, OnDisable, OnDestroy), destroys objects at
+// the end of the frame and loads scenes through the host's scene loader.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,22 +58,34 @@ namespace UnityEngine
 			Time.frameCount++;
 			Input.NewFrame(Time.frameCount);
 
-			foreach (var b in behaviours())
-			{
-				if (!b.m_bStarted && live(b))
-				{
-					b.m_bStarted = true;
-					send(b, "Start");
-				}
-			}
+			startPending();
 			foreach (var b in behaviours()) if (b.m_bStarted && live(b)) send(b, "Update");
 			stepCoroutines(false);
+			startPending();
 			foreach (var b in behaviours()) if (b.m_bStarted && live(b)) send(b, "LateUpdate");
 			foreach (var b in behaviours()) if (b.m_bStarted && live(b)) send(b, "OnGUI");
 			stepCoroutines(true);
 			flushDestroy();
 			loadPendingLevel();
 			waitRequests();
+		}
+
+		// Start runs before a behaviour's first Update, or before its first LateUpdate when it was
+		// made during Update; behaviours made by a Start start in the same pass.
+		static void startPending()
+		{
+			for (bool bStarted = true; bStarted;)
+			{
+				bStarted = false;
+				foreach (var b in behaviours())
+				{
+					if (!b.m_bStarted && live(b))
+					{
+						b.m_bStarted = bStarted = true;
+						send(b, "Start");
+					}
+				}
+			}
 		}
 
 		static bool live(MonoBehaviour b) { return !b.m_bDestroyed && b.enabled && b.gameObject.activeInHierarchy; }
@@ -151,8 +163,8 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
+				// As in Unity, the exception is logged and the frame goes on.
 				Debug.LogError(e.InnerException);
-				throw;
 			}
 		}
 
@@ -289,12 +301,24 @@ namespace UnityEngine
 			}
 		}
 
+		// A routine that throws is logged and stopped, as in Unity.
 		static void advance(Coroutine co)
 		{
 			while (co.m_Stack.Count > 0)
 			{
 				IEnumerator top = co.m_Stack.Peek();
-				if (!top.MoveNext())
+				bool bNext;
+				try
+				{
+					bNext = top.MoveNext();
+				}
+				catch (Exception e)
+				{
+					Debug.LogError(e);
+					StopCoroutine(co);
+					return;
+				}
+				if (!bNext)
 				{
 					co.m_Stack.Pop();
 					continue;

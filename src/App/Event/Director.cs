@@ -201,7 +201,7 @@ public class Director : SceneBase{
 			var menu =	getRootMenu() as Obj;
 			if(getRootMenu() != null && menu.IsEnd() == true){
 				FadeControl.EnableEventWipe();
-				PlaySE(209);
+				PlaySE(209, null, null, 1.0f);
 
 				AppSystem.Control.StopBGM(0.5f);
 				var applyData				= new ApplyDateEventData();

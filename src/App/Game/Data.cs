@@ -103,6 +103,14 @@ namespace App.Game
 			m_bResult = true;
 		}
 
+		/// <summary>
+		/// The scene data as this scene's Data.
+		/// </summary>
+		public static Data GetSceneTemporaryData()
+		{
+			return (Data)App.Data.GetSceneTemporaryData();
+		}
+
 		public PartyData GetParty()
 		{
 			return m_Party;

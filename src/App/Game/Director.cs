@@ -463,7 +463,7 @@ namespace App.Game
 				data.chara_id = member.GetData().iUniqueId;
 				data.love_pt = member.GetUpAffection() + member.GetSpecialAffection();
 				// Attribute 0 is skipped, and stars of 0 or less are not sent.
-				for(int i = 1; i < (int)App.Define.EAttribute.MAX; i++)
+				for(int i = 1; i < (int)App.Define.EAttribute.TOTAL; i++)
 				{
 					var eAttribute = (App.Define.EAttribute)i;
 					int iStar = member.GetStar(eAttribute);
@@ -494,7 +494,7 @@ namespace App.Game
 			park.help_chara = new App.Game.Network.CharaReqData();
 			park.help_chara.chara_id = helpData.GetData().iUniqueId;
 			park.help_chara.love_pt = helpData.GetUpAffection() + helpData.GetSpecialAffection();
-			for(int i = 1; i < (int)App.Define.EAttribute.MAX; i++)
+			for(int i = 1; i < (int)App.Define.EAttribute.TOTAL; i++)
 			{
 				var eAttribute = (App.Define.EAttribute)i;
 				int iStar = helpData.GetStar(eAttribute);

@@ -4,9 +4,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using SpriteStudio;
-using P31RestKit;
 using LitJson;
-using ResourceDefine;
+using static ResourceDefine;
 
 namespace App.Game
 {
@@ -369,7 +368,7 @@ namespace App.Game
                         }
 
                         // チュートリアルなら不死身にする
-                        if (App.Data.GetSceneTemporaryData().IsTutorial() == true) { m_bUndead = true; }
+                        if (((Data)App.Data.GetSceneTemporaryData()).IsTutorial() == true) { m_bUndead = true; }
                         else { m_bUndead = false; }
                     }
 
@@ -655,7 +654,7 @@ namespace App.Game
                     protected override SUnitParameter getParameter()
                     {
                         var data = m_Data.unitData.GetData();
-                        var batt = App.Data.GetSceneTemporaryData().GetData();
+                        var batt = ((Data)App.Data.GetSceneTemporaryData()).GetData();
 
                         SUnitParameter param = new SUnitParameter();
                         param.iHp = data.iHp;
@@ -945,7 +944,7 @@ namespace App.Game
                         /// ロードデータのインデックスを取得する.
                         /// <returns>ロードデータのインデックス</returns>
                         /// </summary>
-                        protected override int getLoadDataIndex() { return (int)SsImportKinds.GAME_PLAYER_COFFIN; }
+                        protected override int getLoadDataIndex() { return (int)ResourceDefine.EIndexMenu.GAME_COFFIN; }
                     }
 
                     /// <summary>

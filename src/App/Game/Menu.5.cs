@@ -30,7 +30,7 @@ namespace App.Game {
         // チュートリアル
         //
         //======================================================================
-        private class Tutorial : MenuObj {
+        private partial class Tutorial : MenuObj {
             private FrameTask m_FrameTask;
 
             //==================================================================

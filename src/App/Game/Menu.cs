@@ -80,7 +80,7 @@ namespace App.Game
 			m_BG = this.addMenu< BG >( new BG() );
 
 			// チュートリアル追加.
-			if( App.Data.GetSceneTemporaryData().IsTutorial() )
+			if( ((Data)App.Data.GetSceneTemporaryData()).IsTutorial() )
 			{
 				m_Tutorial = this.addMenu< Tutorial >( new Tutorial() );
 			}
@@ -95,7 +95,7 @@ namespace App.Game
 		protected override void startUp()
 		{
 			// 復帰チェック
-			if( App.Data.GetSceneTemporaryData().IsComeback() )
+			if( ((Data)App.Data.GetSceneTemporaryData()).IsComeback() )
 			{
 				// 復帰データ反映
 				reflectComebackData();
@@ -271,10 +271,10 @@ namespace App.Game
 					if( m_Chara.IsReady() ){ break; }
 
 					// 画面表示に必要な情報を記録
-					App.Game.Control.OutputData(App.Data.GetSceneTemporaryData().GetComebackData());
+					App.Game.Control.OutputData(((Data)App.Data.GetSceneTemporaryData()).GetComebackData());
 
 					// 復帰データならここで終了
-					if(App.Data.GetSceneTemporaryData().GetComebackData().Start)
+					if(((Data)App.Data.GetSceneTemporaryData()).GetComebackData().Start)
 					{
 						m_InitStep = EInitStep.END;
 					}
@@ -300,10 +300,10 @@ namespace App.Game
 					}
 
 					// 復帰時に必要なデータを記録
-					App.Data.GetSceneTemporaryData().GetComebackData().Start = true;
+					((Data)App.Data.GetSceneTemporaryData()).GetComebackData().Start = true;
 					
 					// 画面表示に必要な情報を記録
-					App.Game.Control.OutputData(App.Data.GetSceneTemporaryData().GetComebackData());
+					App.Game.Control.OutputData(((Data)App.Data.GetSceneTemporaryData()).GetComebackData());
 						
 					m_InitStep = EInitStep.END;
 
@@ -520,7 +520,7 @@ namespace App.Game
 		// 復帰データを書き込み
 		private void writeComebackData()
 		{
-			ComebackData data = App.Data.GetSceneTemporaryData().GetComebackData();
+			ComebackData data = ((Data)App.Data.GetSceneTemporaryData()).GetComebackData();
 
 			//  復帰データ作成依頼
 			m_Chara.SetComebackData( data );
@@ -532,7 +532,7 @@ namespace App.Game
 		// 復帰データを反映
 		private void reflectComebackData()
 		{
-			ComebackData data = App.Data.GetSceneTemporaryData().GetComebackData();
+			ComebackData data = ((Data)App.Data.GetSceneTemporaryData()).GetComebackData();
 
 			// キャラクターへ復帰反映依頼
 			m_Chara.ReflectComebackData( data );
@@ -678,7 +678,7 @@ namespace App.Game
 				{
 					// The background index comes from the server's bg_id, converted to the
 					// app-side id.
-					int iPlace	= Utility.NetworkIdToAppId( App.Data.GetSceneTemporaryData().GetData().bg_id );
+					int iPlace	= Utility.NetworkIdToAppId( ((Data)App.Data.GetSceneTemporaryData()).GetData().bg_id );
 
 					int iIndex = 0 + iPlace;
 
@@ -935,8 +935,8 @@ namespace App.Game
 					if( m_fIntroductionTime <= 0f )
 					{
 						// 復帰か、チュートリアルが演出をスキップ
-						if( App.Data.GetSceneTemporaryData().IsComeback() ||
-							App.Data.GetSceneTemporaryData().IsTutorial() )
+						if( ((Data)App.Data.GetSceneTemporaryData()).IsComeback() ||
+							((Data)App.Data.GetSceneTemporaryData()).IsTutorial() )
 						{
 							// 再開
 							m_PlayerChief.Start();

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using App.Land;
 
 namespace App.Game
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using Network;
-using Network.Com;
 
 namespace App.Inherit
 {

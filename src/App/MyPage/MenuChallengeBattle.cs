@@ -1,12 +1,9 @@
-using P31RestKit;
 using Network;
 using UnityEngine;
 using System;
 using SpriteStudio;
 using Common;
-using Text;
-using MyPage;
-using ResourceDefine;
+using static ResourceDefine;
 
 
 namespace App.MyPage
@@ -515,7 +512,7 @@ namespace App.MyPage
 				{
 					GameObject gameObject = getPartGameObject( iParentIndex);
 					WebViewButtonTask webviewButton = new WebViewButtonTask();
-					MenuCommonControl.CopyButton( webviewButton, gameObject.layer, ECommonButtonType.MINT);
+					App.MenuCommonControl.CopyButton( webviewButton, gameObject.layer, ECommonButtonType.MINT);
 					webviewButton.SetParentGameObject( gameObject, Vector3.zero);
 					addTask( webviewButton);
 					webviewButton.Initialize();
@@ -943,7 +940,7 @@ namespace App.MyPage
 					// The kill count comes from next_progress when present, otherwise from
 					// progress.
 					string body = String.Format( getMessage( 317), getData().next_progress == null ? getData().progress.kill_num : getData().next_progress.kill_num, reward.name, reward.num);
-					MenuCommonControl.OpenWindow( title, body, closeRewardWindow);
+					App.MenuCommonControl.OpenWindow( title, body, closeRewardWindow);
 					MyPage.Control.DisableButton();
 					m_Step = EStep.REWARD;
 				}
@@ -996,7 +993,7 @@ namespace App.MyPage
 						App.Control.FadeOut( Color.black, 0.2f);
 						MyPage.Control.DisableButton();
 					}
-					MenuCommonControl.OpenWindow( getMessage( 310), getMessage( 311), transitionHome);
+					App.MenuCommonControl.OpenWindow( getMessage( 310), getMessage( 311), transitionHome);
 					m_Step = EStep.WAIT;
 				}
 
@@ -1006,7 +1003,7 @@ namespace App.MyPage
 					App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2.0f * SpriteStudio.Define.ObjectSpace, 0.6f, false);
 					App.Control.FadeOut( Color.black, 0.2f);
 					MyPage.Control.DisableButton();
-					MenuCommonControl.OpenWindow( getMessage( 318), getMessage( 319), transitionHome);
+					App.MenuCommonControl.OpenWindow( getMessage( 318), getMessage( 319), transitionHome);
 					m_Step = EStep.WAIT;
 				}
 
@@ -1226,7 +1223,7 @@ namespace App.MyPage
 					{
 						App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2.0f * SpriteStudio.Define.ObjectSpace, 0.6f, false);
 						App.Control.FadeOut( Color.black, 0.2f);
-						MenuCommonControl.OpenWindow( title, body, closeFunction);
+						App.MenuCommonControl.OpenWindow( title, body, closeFunction);
 						MyPage.Control.DisableButton();
 						m_Step = EStep.WINDOW;
 					}
@@ -1244,7 +1241,7 @@ namespace App.MyPage
 					{
 						App.Control.SetFadeData( SpriteStudio.Define.TopLayer, -2.0f * SpriteStudio.Define.ObjectSpace, 0.6f, false);
 						App.Control.FadeOut( Color.black, 0.2f);
-						MenuCommonControl.OpenSelectWindow( title, body, closeCallback);
+						App.MenuCommonControl.OpenSelectWindow( title, body, closeCallback);
 						MyPage.Control.DisableButton();
 						m_Step = EStep.WINDOW;
 					}
@@ -1293,7 +1290,7 @@ namespace App.MyPage
 						tmpData.RecoveryBp = new TimeSpan();
 						tmpData.FullRecoveryBp = new TimeSpan();
 						tmpData.MagicStone = data.stone_num;
-						MenuCommonControl.OpenWindow( getMessage( 314), string.Format( getMessage( 315), tmpData.BpAdd), updateBp);
+						App.MenuCommonControl.OpenWindow( getMessage( 314), string.Format( getMessage( 315), tmpData.BpAdd), updateBp);
 						playSE( 105);
 						MyPage.Control.DisableButton();
 					}
@@ -1314,7 +1311,7 @@ namespace App.MyPage
 					{
 						if ( bSelect)
 						{
-							m_Task = MenuCommonControl.CreatePurchaseMagicStoneTask( getTemporaryData().MagicStone, updateMagicStone);
+							m_Task = App.MenuCommonControl.CreatePurchaseMagicStoneTask( getTemporaryData().MagicStone, updateMagicStone);
 							addTask( m_Task);
 							// After a purchase the window closes and the task ends, so the player
 							// must tap again to attack.
@@ -1356,7 +1353,7 @@ namespace App.MyPage
 						SQuestDayData dayData = new SQuestDayData();
 						dayData.data = new Network.QuestCalendar.QuestData();
 						dayData.data.quest_id = m_Data.quest_id;
-						dayData.data.genre_type = (int)QuestDefine.EGenre.CHALLENGE_BATTLE;
+						dayData.data.genre_type = (int)EQuestIconType.EVENT_BATTLE;
 						// The BP cost travels in use_ap, with bUseBp marking it as BP.
 						dayData.data.use_ap = m_iUseBp;
 						dayData.data.new_flg = false;
@@ -1410,7 +1407,7 @@ namespace App.MyPage
 					// A next_start_time of 0 or less means no upcoming event is scheduled.
 					if ( data.next_start_time > 0)
 					{
-						setText( 10, String.Format( getMessage( 323), getDateString( Utility.UnixTimeToDateTime( getData().next_start_time))));
+						setText( 10, String.Format( getMessage( 323), getDateString( Common.Utility.UnixTimeToDateTime( getData().next_start_time))));
 					}
 					else
 					{
@@ -1491,7 +1488,7 @@ namespace App.MyPage
 				m_ActiveMenuTask.SetData( m_Data);
 				// The record shows next_progress when present, so after a kill it reflects the
 				// boss that follows rather than the one just defeated.
-				m_RecordTask.SetData( ( m_Data.next_progress == null ? m_Data.progress : m_Data.next_progress), Utility.UnixTimeToDateTime( m_Data.start_time), Utility.UnixTimeToDateTime( m_Data.end_time));
+				m_RecordTask.SetData( ( m_Data.next_progress == null ? m_Data.progress : m_Data.next_progress), Common.Utility.UnixTimeToDateTime( m_Data.start_time), Common.Utility.UnixTimeToDateTime( m_Data.end_time));
 				// The record panel is re-parented under whichever layout is active, so it must run
 				// after m_ActiveMenuTask is chosen above.
 				m_RecordTask.SetParentGameObject( m_ActiveMenuTask.GetRecordParentGameObject(), Vector3.zero);
@@ -1506,7 +1503,7 @@ namespace App.MyPage
 			// データ読み込み階層の取得
 			protected override int getLoadDataIndex()
 			{
-				return ( int)FrameMenu.ECell.Max;
+				return ( int)EIndexMenu.CHALLENGE_BATTLE;
 			}
 
 			// タスクの作成
@@ -1571,11 +1568,11 @@ namespace App.MyPage
 				// The event is open only when start is at or before the current time and end is
 				// strictly after it.
 				DateTime now = getTemporaryData().CurrentTime;
-				if ( Utility.UnixTimeToDateTime( iStartTime) > now)
+				if ( Common.Utility.UnixTimeToDateTime( iStartTime) > now)
 				{
 					return false;
 				}
-				return ( Utility.UnixTimeToDateTime( iEndTime) > now);
+				return ( Common.Utility.UnixTimeToDateTime( iEndTime) > now);
 			}
 		}
 

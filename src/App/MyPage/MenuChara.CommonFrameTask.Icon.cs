@@ -1,4 +1,4 @@
-using ResourceDefine;
+using static ResourceDefine;
 using System;
 using UnityEngine;
 

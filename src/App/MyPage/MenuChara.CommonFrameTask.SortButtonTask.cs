@@ -13,6 +13,8 @@ namespace App.MyPage
             {
                 public SortButtonTask() { }
 
+                private string getMessage(EMessage eIndex) { return getMessage((int)eIndex); }
+
                 protected override void initialize()
                 {
                     base.initialize();

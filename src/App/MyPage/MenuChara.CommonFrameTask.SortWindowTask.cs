@@ -30,6 +30,8 @@ namespace App.MyPage
 
                 public SortWindowTask() { }
 
+                private string getMessage(EMessage eIndex) { return getMessage((int)eIndex); }
+
                 public void Active()
                 {
                     WakeUp();

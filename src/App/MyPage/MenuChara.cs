@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ResourceDefine;
+using static ResourceDefine;
 using UnityEngine;
 
 namespace App.MyPage

@@ -752,7 +752,7 @@ public class MenuCharaDetail : MenuReplaceBaseObj
                     string title = getMessage(118);
                     string content = getMessage(119);
 
-                    MenuCommonControl.OpenSelectWindow(title, content, closeFavoriteWindow);
+                    App.MenuCommonControl.OpenSelectWindow(title, content, closeFavoriteWindow);
 
                     App.Control.SetFadeData(SpriteStudio.Define.TopLayer, -SpriteStudio.Define.ObjectSpace * 2.0f, 0.6f, false);
                     App.Control.FadeOut(Color.black, 0.2f);
@@ -772,14 +772,14 @@ public class MenuCharaDetail : MenuReplaceBaseObj
                     string title = getMessage(112);
                     string content = getMessage(113);
 
-                    MenuCommonControl.OpenWindow(title, content, closeWindow);
+                    App.MenuCommonControl.OpenWindow(title, content, closeWindow);
                 }
                 else
                 {
                     string title = getMessage(110);
                     string content = string.Format(getMessage(111), getDBMessage(DBMessageDefine.ECategory.CHARA_NAME, m_Data.chara_id));
                     
-                    MenuCommonControl.OpenSelectWindow(title, content, closeSelectWindow);
+                    App.MenuCommonControl.OpenSelectWindow(title, content, closeSelectWindow);
 
                     // The request is deferred until the player confirms. closeSelectWindow runs it
                     // with communicationEnd as its completion.
@@ -804,14 +804,14 @@ public class MenuCharaDetail : MenuReplaceBaseObj
                     string title = getMessage(116);
                     string content = getMessage(117);
 
-                    MenuCommonControl.OpenWindow(title, content, closeWindow);
+                    App.MenuCommonControl.OpenWindow(title, content, closeWindow);
                 }
                 else
                 {
                     string title = getMessage(114);
                     string content = string.Format(getMessage(115), getDBMessage(DBMessageDefine.ECategory.CHARA_NAME, m_Data.chara_id));
                     
-                    MenuCommonControl.OpenSelectWindow(title, content, closeSelectWindow);
+                    App.MenuCommonControl.OpenSelectWindow(title, content, closeSelectWindow);
 
                     m_Callback = (action) => Control.RequestProfileChara(action);
                     m_bReserveProfileChara = true;
@@ -1268,7 +1268,7 @@ public class MenuCharaDetail : MenuReplaceBaseObj
                 string title = getMessage(256);
                 string content = getMessage(247);
 
-                MenuCommonControl.OpenWindow(title, content, closeTutorialWindow);
+                App.MenuCommonControl.OpenWindow(title, content, closeTutorialWindow);
                 Control.DisableButton();
                 m_Step = EStep.TUTORIAL;
             }
@@ -1396,7 +1396,7 @@ public class MenuCharaDetail : MenuReplaceBaseObj
 
             // Copies a shared purple button. It is hidden until the frame's show(true) reveals
             // everything in m_CopyList.
-            MenuCommonControl.CopyButton(task, -1, ECommonButtonType.PURPLE_S);
+            App.MenuCommonControl.CopyButton(task, -1, ECommonButtonType.PURPLE_S);
 
             addTask(task);
             task.Initialize();
@@ -1411,7 +1411,7 @@ public class MenuCharaDetail : MenuReplaceBaseObj
         {
             MenuBaseTask.CommonBackButtonTask task = addButtonTask(new MenuBaseTask.CommonBackButtonTask());
 
-            MenuCommonControl.CopyButton(task, -1, ECommonButtonType.RED_S);
+            App.MenuCommonControl.CopyButton(task, -1, ECommonButtonType.RED_S);
 
             addTask(task);
             task.Initialize();
@@ -1744,16 +1744,16 @@ public class MenuCharaDetail : MenuReplaceBaseObj
         switch((Define.ERarity)m_iRarity)
         {
         case Define.ERarity.N:
-            iMenuBGId = (int)ResourceDefine.EMenuBG.N;
+            iMenuBGId = (int)ResourceDefine.EIndexMenuBG.DETAIL00;
             break;
         case Define.ERarity.R:
         case Define.ERarity.RP:
         case Define.ERarity.HR:
         case Define.ERarity.HRP:
-            iMenuBGId = (int)ResourceDefine.EMenuBG.R;
+            iMenuBGId = (int)ResourceDefine.EIndexMenuBG.DETAIL01;
             break;
         default:
-            iMenuBGId = (int)ResourceDefine.EMenuBG.SR;
+            iMenuBGId = (int)ResourceDefine.EIndexMenuBG.DETAIL02;
             break;
         }
         return iMenuBGId;

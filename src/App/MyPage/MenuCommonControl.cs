@@ -1,10 +1,7 @@
 using System;
 using UnityEngine;
-using WebAPI.Response;
 using SpriteStudio;
 using UnityEngine.UI;
-using GameUtil;
-using MyPageUiParts;
 
 namespace App.MyPage
 {

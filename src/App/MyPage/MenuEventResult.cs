@@ -51,8 +51,8 @@ namespace App.MyPage
 		{
 			m_NetworkObj = requestCommunication<ReqDateEventResult>(new ReqDateEventResult()
 				);
-			loadDBMessage(DBMaster.DBMasterMessageDB.EDBMasterMessage.MASTER_CHARA);
-			loadDBMessage(DBMaster.DBMasterMessageDB.EDBMasterMessage.TUTORIAL_MESSAGE);
+			loadDBMessage((int)ResourceDefine.EIndexDBMessage.CHARA_NAME);
+			loadDBMessage((int)ResourceDefine.EIndexDBMessage.QUEST);
 		}
 		/** 準備.
 			@note	isReady が false を返してから呼ばれる処理
@@ -139,11 +139,11 @@ namespace App.MyPage
 				MenuPartTask pResultTask = getContentTask(1);
 				m_ButtonTask = addButtonTask<MenuBaseTask.CommonButtonTask>(new MenuBaseTask.CommonButtonTask());
 				
-				MenuCommonControl.CopyOkButton(m_ButtonTask, pResultTask.GetGameObject().layer);
+				App.MenuCommonControl.CopyOkButton(m_ButtonTask, pResultTask.GetGameObject().layer);
 				m_ButtonTask.SetParentGameObject(pResultTask.GetPartGameObject(4), Vector3.zero);
 				addTask(m_ButtonTask);
 				m_ButtonTask.Initialize();
-				m_ButtonTask.PlayAnimation((int)MenuBaseTask.CommonButtonTask.EAnimeNo.OK_BUTTON_OUT);
+				m_ButtonTask.PlayAnimation(/*OK_BUTTON_OUT*/2);
 				m_ButtonTask.PauseAnimation();
 
 				// キャラクター.
@@ -154,7 +154,7 @@ namespace App.MyPage
 
 				pResultTask.SetText(6, pEventData.charaData.data.name);//キャラ名.
 				getContentTask(1).SetText(7, pEventData.dateTime);//日付.
-				pResultTask.SetText(9, getMessage((int)DBMaster.DBMasterMessageDB.EMenuCommonMessage.AFFECTION));//「好感度」
+				pResultTask.SetText(9, getMessage(650));//「好感度」
 				// レアリティ.
 				m_RarityIcon = new RarityIconTask();
 				MenuCommonControl.CopyRarityIcon(m_RarityIcon, pResultTask.GetGameObject().layer);
@@ -180,14 +180,14 @@ namespace App.MyPage
 				m_RarityIcon.SetRarity((Define.ERarity)m_Data.rarity);
 				// Overwrites the name that initialize set from the stored event data with the
 				// master table name for chara_id.
-				getContentTask(1).SetText(6, getDBMessage((int)DBMaster.DBMasterMessageDB.EDBMasterMessage.MASTER_CHARA, m_Data.chara_id));	//キャラ名.
+				getContentTask(1).SetText(6, getDBMessage((int)ResourceDefine.EIndexDBMessage.CHARA_NAME, m_Data.chara_id));	//キャラ名.
 
 				m_Step = EStep.ADDAFFECTION;
 			}
 			/** メニュー開始時のイン演出 */
 			protected override void menuStart()
 			{
-				playJingle((int)Jingle.ID.GET_ITEM, endJingle);
+				playJingle((int)ResourceDefine.EIndexJingle.EVENT_RESULT, endJingle);
 			}
 			/** メインスレッドでの処理. */
 			protected override void exec()
@@ -244,7 +244,7 @@ namespace App.MyPage
 			/** ロードするタスクシーンのデータを取得 */
 			protected override int getLoadDataIndex()
 			{
-				return ((int)SceneDefine.ETaskScenePatternList.MYPAGE_SET_DATE_EVENT_RESULT_PAGE);
+				return ((int)ResourceDefine.EIndexMenu.EVENT_RESULT);
 			}
 			protected override SpriteStudio.CombineTask.ContentTask createContentTask(int iAnimationIndex)
 			{
@@ -409,7 +409,7 @@ namespace App.MyPage
 						break;
 					case EStep.WAIT:
 						//タップでカウントアップを終了させる.
-						if(isPushKey(Constant.EInputKey.TAP))
+						if(isPushKey(EInputKey.TAP))
 						{
 							endCountUp();
 							break;

@@ -115,25 +115,25 @@ namespace App.MyPage
                 m_PanelList = new List<PanelTask>();
 
                 int iLayer = listPanelTask.GetGameObject().layer;
-                if( iLayer == Define.NearLayer )
+                if( iLayer == SpriteStudio.Define.NearLayer )
                 {
-                    m_fTextPosition = Define.NearTextLayerPositionZ;
+                    m_fTextPosition = SpriteStudio.Define.NearTextLayerPositionZ;
                 }
-                else if( iLayer == Define.MidLayer )
+                else if( iLayer == SpriteStudio.Define.MidLayer )
                 {
-                    m_fTextPosition = Define.MidTextLayerPositionZ;
+                    m_fTextPosition = SpriteStudio.Define.MidTextLayerPositionZ;
                 }
-                else if( iLayer == Define.FarLayer )
+                else if( iLayer == SpriteStudio.Define.FarLayer )
                 {
-                    m_fTextPosition = Define.FarTextLayerPositionZ;
+                    m_fTextPosition = SpriteStudio.Define.FarTextLayerPositionZ;
                 }
                 else
                 {
-                    m_fTextPosition = Define.TopTextLayerPositionZ;
+                    m_fTextPosition = SpriteStudio.Define.TopTextLayerPositionZ;
                 }
                 // Panel depth is made relative to the scroll area so text lands on the layer's
                 // text plane once panels are parented under it.
-                m_fTextPosition -= m_ScrollArea.GetGameObject().transform.position.z + Define.ObjectSpace;
+                m_fTextPosition -= m_ScrollArea.GetGameObject().transform.position.z + SpriteStudio.Define.ObjectSpace;
                 // スクロールバー
                 m_ScrollBarTask = getContentTask( 4 );
                 // The scroll bar is moved under the track part so its position and scale work in

@@ -13,7 +13,7 @@ namespace App.MyPage
 	 */
 	public class MenuList : MenuBaseObj {
 		/** 通信 */
-		public T RequestNetwork<T>( T obj ) where T : Network.Obj { return( requestNetwork( obj ) ); }
+		public T RequestNetwork<T>( T obj ) where T : App.Network.Obj { return( requestNetwork( obj ) ); }
 
 		/**
 		 * メニューオブジェクトインターフェース
@@ -35,7 +35,7 @@ namespace App.MyPage
 			Control.SetInstance( null );
 		}
 		protected override void preparation( ) {
-			loadResource( null, ResourceDefine.ECategory.MENUBANNER );
+			loadResource( null, ResourceDefine.ECategory.MENUBANNER, (int)ResourceDefine.EIndexMenuBanner.BANNER000 );
 		}
 		/// <summary>
 		/// Preparation stays unfinished while the banner resource category is still loading.
@@ -335,7 +335,7 @@ namespace App.MyPage
 				//! コールバック
 				private System.Action m_Callback;
 				//! ネットワークオブジェクト
-				private Network.Obj m_NetworkObj;
+				private App.Network.Obj m_NetworkObj;
 				//! ステップ
 				private EStep m_Step;
 				
@@ -374,7 +374,7 @@ namespace App.MyPage
 				protected override int getButtonPartNo( ) { return ( c_m_iPartNo ); }
 
 				//! 登録状態の確認
-				private void confirm( User.TakeoverData data ) {
+				private void confirm( App.Network.User.TakeoverData data ) {
 					// Dims the top layer behind the code window; FadeIn in closeConfirmWindow
 					// undoes it.
 					App.Control.SetFadeData( SpriteStudio.Define.TopLayer, 0.0f, 0.6f, false );
@@ -396,7 +396,7 @@ namespace App.MyPage
 						m_Step = EStep.ACTIVE;
 					}
 					else {
-						m_NetworkObj = Control.RequestNetwork<User.ReqTakeoverRegister>( new User.ReqTakeoverRegister( true ) );
+						m_NetworkObj = Control.RequestNetwork<App.Network.User.ReqTakeoverRegister>( new App.Network.User.ReqTakeoverRegister( true ) );
 						m_Callback = reIssue;
 						m_Step = EStep.COMMUNICATE;
 					}
@@ -404,7 +404,7 @@ namespace App.MyPage
 
 				//! 再発行
 				private void reIssue( ) {
-					User.SResultTakeoverRegister result = m_NetworkObj.GetResponseData<User.SResultTakeoverRegister>( );
+					App.Network.User.SResultTakeoverRegister result = m_NetworkObj.GetResponseData<App.Network.User.SResultTakeoverRegister>( );
 					string title;
 					string summary;
 					// Status 1 and 4 get their own messages, 4 showing the date from
@@ -433,17 +433,17 @@ namespace App.MyPage
 
 				//! 通信確認
 				private void communicationCheck( ) {
-					m_NetworkObj = Control.RequestNetwork<User.ReqCheckTakeoverRegister>( new User.ReqCheckTakeoverRegister( ) );
+					m_NetworkObj = Control.RequestNetwork<App.Network.User.ReqCheckTakeoverRegister>( new App.Network.User.ReqCheckTakeoverRegister( ) );
 					m_Callback = communicationConfirm;
 					m_Step = EStep.COMMUNICATE;
 				}
 				//! 通信確認
 				private void communicationConfirm( ) {
-					User.SCheckTakeoverRegister result = m_NetworkObj.GetResponseData<User.SCheckTakeoverRegister>( );
+					App.Network.User.SCheckTakeoverRegister result = m_NetworkObj.GetResponseData<App.Network.User.SCheckTakeoverRegister>( );
 					// Any status other than 2 requests a fresh registration, then checks again
 					// through communicationCheck; status 2 shows the existing code.
 					if( result.status != 2 ) {
-						m_NetworkObj = Control.RequestNetwork<User.ReqTakeoverRegister>( new User.ReqTakeoverRegister( false ) );
+						m_NetworkObj = Control.RequestNetwork<App.Network.User.ReqTakeoverRegister>( new App.Network.User.ReqTakeoverRegister( false ) );
 						m_Callback = communicationCheck;
 						m_Step = EStep.COMMUNICATE;
 					}
@@ -487,7 +487,7 @@ namespace App.MyPage
 			static public void SetInstance( MenuList instance ) { s_m_Instance = instance; }
 
 			/** 通信 */
-			static public T RequestNetwork<T>( T obj ) where T : Network.Obj { return ( s_m_Instance.RequestNetwork( obj ) ); }
+			static public T RequestNetwork<T>( T obj ) where T : App.Network.Obj { return ( s_m_Instance.RequestNetwork( obj ) ); }
 		}
 	}
 	

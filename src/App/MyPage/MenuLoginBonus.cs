@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using App;
 using SpriteStudio;
-using SpriteStudio.CombineTask;
-using ResourceDefine;
+using static ResourceDefine;
 using App.MyPage;
 using App.MyPage.Network;
 

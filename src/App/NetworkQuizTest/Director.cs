@@ -263,7 +263,7 @@ public class Director : SceneBase {
         DebugLog.Print("PostSize = " + postByte.Length);
 
         // RC4で暗号化
-        string encData = Utility.EncryptRc4FromBytes(postByte, c_m_aRc4Key);
+        string encData = Common.Utility.EncryptRc4FromBytes(postByte, c_m_aRc4Key);
         form.AddField("data", encData);
 
         WWW www = new WWW(url, form);
@@ -280,7 +280,7 @@ public class Director : SceneBase {
             DebugLog.Print("Success ! Responce " + www.text);
 
             // デコード
-            byte[] decodeByteArray = Utility.DecryptRc4ToBytes(www.text, c_m_aRc4Key);
+            byte[] decodeByteArray = Common.Utility.DecryptRc4ToBytes(www.text, c_m_aRc4Key);
             DebugLog.Print("Data + Sig Byte Size " + decodeByteArray.Length);
 
             // シグネチャとデータの分離

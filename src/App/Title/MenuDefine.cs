@@ -57,6 +57,6 @@ namespace App.Title
 	/// </summary>
 	public enum ELoadData
 	{
-		CHARA = 2,
+		CHARA = ResourceDefine.EIndexMenu.TITLE,
 	}
 }

@@ -63,7 +63,7 @@ namespace App.Event.Network
 
 		private void openWindow()
 		{
-			string title = AppSystem.Control.GetMessage(AppSystem.Message.System.WINDOW_ERROR_TITLE);
+			string title = AppSystem.Control.GetMessage((int)MessageDefine.ESystem.COMMUNICATION_ERROR000);
 			string text = GetResponseDescription();
 			openWindow(title, text, closeWindow);
 

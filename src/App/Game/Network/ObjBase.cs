@@ -80,7 +80,7 @@ namespace App.Game.Network
 		protected override void returnTitleFunc()
 		{
 			//タイトルへ戻る
-			App.Control.TransitionTitle();
+			App.Game.Control.TransitionTitle();
 		}
 		
 		private void openWindow()
@@ -99,17 +99,17 @@ namespace App.Game.Network
 			if( m_bReturnEventQuest )
 			{
 				//イベント
-				App.Control.ReturnEventQuest();
+				App.Game.Control.ReturnEventQuest();
 			}
 			else if( m_bReturnHome )
 			{
 				//ホーム
-				App.Control.ReturnHome();
+				App.Game.Control.ReturnHome();
 			}
 			else
 			{
 				//通常クエスト
-				App.Control.ReturnQuest();
+				App.Game.Control.ReturnQuest();
 			}
 
 			// END makes the next errorProcess call stop the window and the retry.

@@ -31,9 +31,9 @@ namespace App.MyPage.Network
 
 		};
 
-		public class CharaDetails : App.MyPage.Network.Chara.BaseChara
+		public class CharaDetails : App.MyPage.Network.BaseChara
 		{
-			public App.MyPage.Network.Chara.SSkill skill;
+			public App.MyPage.Network.SSkill skill;
 			/// <summary>
 			/// exp_rate is a fraction of the current level, from 0.0 to 1.0.
 			/// </summary>
@@ -54,7 +54,7 @@ namespace App.MyPage.Network
 		public class FullCharaDetails : CharaDetails
 		{
 			public int love_pt; //<好感度
-			public App.MyPage.Network.Chara.SDateEventCondition date_condition;	//デートイベント発生条件
+			public App.MyPage.Network.SDateEventCondition date_condition;	//デートイベント発生条件
 			public bool fav_f; //<好感度試練
 			public bool home_f; //<ホーム中
 			public bool main_f; //<メインキャラフラグ

@@ -177,7 +177,7 @@ namespace App.MyPage.Network{
 		/// </summary>
 		protected sealed override void createPostDataContents () {
 			
-			addPostData("uc", App.Data.GetSceneTemporaryData ().NetworkUniqueCode);
+			addPostData("uc", ((App.MyPage.Data)App.Data.GetSceneTemporaryData ()).NetworkUniqueCode);
 			
 			createPostData();
 		}
@@ -186,7 +186,7 @@ namespace App.MyPage.Network{
 
 			// Stores the new code before success runs; a lost or replayed code makes the next
 			// request fail with 310.
-			App.Data.GetSceneTemporaryData ().NetworkUniqueCode = GetResponseData<BaseDataUC>( ).uc;
+			((App.MyPage.Data)App.Data.GetSceneTemporaryData ()).NetworkUniqueCode = GetResponseData<BaseDataUC>( ).uc;
 			
 			success();
 		}

@@ -2,7 +2,7 @@ namespace App.MyPage.Network
 {
 	namespace Chara
 	{
-		public class StockChara : App.MyPage.Network.Chara.BaseChara
+		public class StockChara : App.MyPage.Network.BaseChara
 		{
 			/// <summary>キャラクター名</summary>
 			public string name;

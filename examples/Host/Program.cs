@@ -2,12 +2,13 @@
 // GameObject holding StartUp with its director's name), loads every later scene the same way from
 // the scene name that App.Define gives, and runs the frame loop.
 //
-//   dotnet run --project examples/Host -- [Director] [frames] [--taps file] [--text value]... [--data dir]
+//   dotnet run --project examples/Host -- [Director] [frames] [--taps file] [--text value]... [--data dir] [--server host:port/]
 //
 // Director defaults to the title scene's (App.Title.Director); frames defaults to 600 (20 s at
 // 30 fps). --taps feeds taps from a file of "frame x y" lines (screen pixels, origin at the bottom
 // left, 640x1136); each --text is what the touch-screen keyboard returns, one per keyboard opened;
-// --data sets the data folder (default .data/ under the working folder).
+// --data sets the data folder (default .data/ under the working folder); --server points the
+// client at a server stand-in other than the one AppSettings names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +19,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		var positional = new List<string>();
+		string server = null;
 		for (int i = 0; i < args.Length; i++)
 		{
 			switch (args[i])
@@ -31,6 +33,7 @@ static class Program
 					break;
 				case "--text": TouchScreenKeyboard.AddText(args[++i]); break;
 				case "--data": Application.SetPersistentDataPath(args[++i]); break;
+				case "--server": server = args[++i]; break;
 				default: positional.Add(args[i]); break;
 			}
 		}
@@ -39,7 +42,14 @@ static class Program
 
 		Engine.SceneLoader = scene => StartScene("App." + scene + ".Director");
 		StartScene(director);
-		int run = Engine.Run(frames);
+		int run = 0;
+		if (server != null)
+		{
+			// The settings are read on the first frame; the server is set after them.
+			run = Engine.Run(1);
+			App.Network.Define.FQDN = OBVEVIO.Define.FQDN = App.Define.WebViewFQDN = server;
+		}
+		run += Engine.Run(frames - run);
 		Console.WriteLine("[host] ran " + run + " frames" + (Engine.IsQuit ? " (quit)" : ""));
 		return 0;
 	}

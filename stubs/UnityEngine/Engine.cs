@@ -261,6 +261,9 @@ namespace UnityEngine
 			if (co == null) return;
 			co.m_bDone = true;
 			s_m_Coroutines.Remove(co);
+			// A routine waiting on this one goes on at once, as in Unity.
+			foreach (var waiter in s_m_Coroutines.ToArray())
+				if (waiter.m_Wait == co && !waiter.m_bDone) advance(waiter);
 		}
 
 		internal static void StopCoroutines(MonoBehaviour owner)
@@ -334,6 +337,9 @@ namespace UnityEngine
 			}
 			co.m_bDone = true;
 			s_m_Coroutines.Remove(co);
+			// A routine waiting on this one goes on at once, as in Unity.
+			foreach (var waiter in s_m_Coroutines.ToArray())
+				if (waiter.m_Wait == co && !waiter.m_bDone) advance(waiter);
 		}
 
 		// Requests finish by the next frame, so runs repeat whatever the server's speed.

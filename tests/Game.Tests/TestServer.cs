@@ -21,7 +21,7 @@ namespace Game.Tests
 			probe.Start();
 			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			Server = new GameServer.Server(Port, Path.Combine(System.AppContext.BaseDirectory, "data"));
+			Server = new GameServer.Server(Port, Path.Combine(HostRun.Root, "stubs", "GameServer", "data"));
 			Server.Start();
 			App.Network.Define.FQDN = "127.0.0.1:" + Port + "/";
 			OBVEVIO.Define.FQDN = App.Network.Define.FQDN;

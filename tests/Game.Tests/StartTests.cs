@@ -1,0 +1,23 @@
+using Xunit;
+
+namespace Game.Tests
+{
+	public class StartTests : IClassFixture<TestServer>
+	{
+		readonly TestServer m_Server;
+		public StartTests(TestServer server) { m_Server = server; }
+
+		[Fact]
+		public void TitleWaitsThenPlaysThePrologueAndATapGoesToLogin()
+		{
+			string idle = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.Title.Director", 4400);
+			Assert.Contains("load success menu/title", idle);
+			Assert.Contains("[scene] Prologue", idle);
+			Assert.DoesNotContain("[scene] Login", idle);
+
+			string tapped = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.Title.Director", 200, new[] { "100 320 300" });
+			Assert.Contains("[scene] Login", tapped);
+			Assert.DoesNotContain("[scene] Prologue", tapped);
+		}
+	}
+}

@@ -5,15 +5,15 @@ namespace Meige
 	/// </summary>
 	public static class eText_Common
 	{
-		public const int eText_DrivingSkill_Lv	= 576;
+		public const int eText_DrivingSkill_Lv	= (int)MessageDefine.EMypage.GET_CHARA005;
 	}
 
 	public static class eText_MyPage
 	{
-		public const int eGet_Normal			= 577;
-		public const int eGet_Status			= 578;
-		public const int eGet_Tuto				= 579;
-		public const int eCoin_Light_Title		= 580;
-		public const int eCoin_Light_Mssage		= 581;
+		public const int eGet_Normal			= (int)MessageDefine.EMypage.GET_CHARA000;
+		public const int eGet_Status			= (int)MessageDefine.EMypage.GET_CHARA001;
+		public const int eGet_Tuto				= (int)MessageDefine.EMypage.GET_CHARA002;
+		public const int eCoin_Light_Title		= (int)MessageDefine.EMypage.GET_CHARA003;
+		public const int eCoin_Light_Mssage		= (int)MessageDefine.EMypage.GET_CHARA004;
 	}
 }

@@ -3,7 +3,9 @@
 // msgpack requests (Network/ObjMsgPack.cs) get base64(RC4(signature "\n" uint32-LE header size,
 // msgpack header {id, statusCode, description}, msgpack body)), JSON requests (Network/ObjJson.cs)
 // get base64(RC4(signature "\n" header JSON "\n" body JSON)). The body is data/<uri>.json, where
-// <uri> is the last two path segments (controller/action) of the request.
+// <uri> is the last two path segments (controller/action) of the request; "{{host}}" in a body is
+// this server's host:port. A GET /assets/<path> answers the file assets/<path> beside data/ (the
+// asset lists and bundles the client downloads, AppSystem/ResourceManager.cs).
 using System;
 using System.Buffers;
 using System.Buffers.Binary;
@@ -78,6 +80,18 @@ namespace GameServer
 
 		private void answer(HttpListenerContext context)
 		{
+			if (context.Request.HttpMethod == "GET")
+			{
+				string file = Path.Combine(m_DataDir, "..", context.Request.Url.AbsolutePath.TrimStart('/'));
+				bool bFound = context.Request.Url.AbsolutePath.StartsWith("/assets/") && File.Exists(file);
+				byte[] aFile = bFound ? File.ReadAllBytes(file) : new byte[0];
+				Log.WriteLine("GET " + context.Request.Url.AbsolutePath + " -> " + (bFound ? 200 : 404));
+				context.Response.StatusCode = bFound ? 200 : 404;
+				context.Response.ContentLength64 = aFile.Length;
+				context.Response.OutputStream.Write(aFile, 0, aFile.Length);
+				context.Response.Close();
+				return;
+			}
 			string form;
 			using (StreamReader reader = new StreamReader(context.Request.InputStream)) form = reader.ReadToEnd();
 			Dictionary<string, string> fields = new Dictionary<string, string>();
@@ -92,7 +106,7 @@ namespace GameServer
 			fields.TryGetValue("data", out string data);
 
 			int iId;
-			byte[] aText = Encoding.ASCII.GetBytes(respond(uri, signature, data, out iId));
+			byte[] aText = Encoding.ASCII.GetBytes(respond(uri, signature, data, context.Request.Url.Authority, out iId));
 			Log.WriteLine(uri + " -> id " + iId);
 			context.Response.ContentType = "text/plain";
 			context.Response.ContentLength64 = aText.Length;
@@ -100,9 +114,10 @@ namespace GameServer
 			context.Response.Close();
 		}
 
-		private string respond(string uri, string signature, string data, out int iId)
+		private string respond(string uri, string signature, string data, string host, out int iId)
 		{
 			Request request = decode(signature, data);
+			request.m_Fields.TryAdd("host", host);
 			JsonNode body = null;
 			int iCode = 200;
 			string description = "";

@@ -10,6 +10,9 @@ namespace Game.Tests
 	{
 		static readonly byte[] s_m_aRc4Key = Encoding.UTF8.GetBytes("YOUR_RC4_KEY");
 
+		readonly TestServer m_Server;
+		public NetworkTests(TestServer server) { m_Server = server; }
+
 		[Fact]
 		public void Rc4RoundTripsThroughUtility()
 		{
@@ -39,7 +42,7 @@ namespace Game.Tests
 		[Fact]
 		public void MsgPackRequestIsAnsweredByTheServerStandIn()
 		{
-			var request = TestServer.Send(new App.Network.User.ReqUserLogin());
+			var request = m_Server.Send(new App.Network.User.ReqUserLogin());
 			Assert.False(request.IsError());
 			Assert.Equal(0, request.GetResponseData<App.Network.User.SResultLogin>().user_flgs);
 		}

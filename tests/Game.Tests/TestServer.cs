@@ -15,23 +15,27 @@ namespace Game.Tests
 		public readonly GameServer.Server Server;
 		public readonly int Port;
 
-		public TestServer()
+		public TestServer() : this(null) { }
+
+		/// <param name="dataDir">Body files (default the stand-in's own data folder).</param>
+		public static TestServer With(string dataDir) { return new TestServer(dataDir); }
+
+		TestServer(string dataDir)
 		{
 			var probe = new TcpListener(IPAddress.Loopback, 0);
 			probe.Start();
 			Port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
-			Server = new GameServer.Server(Port, Path.Combine(HostRun.Root, "stubs", "GameServer", "data"));
+			Server = new GameServer.Server(Port, dataDir ?? Path.Combine(HostRun.Root, "stubs", "GameServer", "data"));
 			Server.Start();
-			App.Network.Define.FQDN = "127.0.0.1:" + Port + "/";
-			OBVEVIO.Define.FQDN = App.Network.Define.FQDN;
-			OBVEVIO.Define.NetworkPath = App.Network.Define.Path;
 			UnityEngine.Application.SetPersistentDataPath(Path.Combine(Path.GetTempPath(), "game-tests-" + Port));
 		}
 
 		/// <summary>Runs a request's Exec as the network manager does, until its answer is parsed.</summary>
-		public static T Send<T>(T request) where T : Network.ObjBase
+		public T Send<T>(T request) where T : Network.ObjBase
 		{
+			App.Network.Define.FQDN = OBVEVIO.Define.FQDN = "127.0.0.1:" + Port + "/";
+			OBVEVIO.Define.NetworkPath = App.Network.Define.Path;
 			var e = request.Exec();
 			while (e.MoveNext()) System.Threading.Thread.Sleep(1);
 			return request;

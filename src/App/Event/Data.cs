@@ -53,6 +53,13 @@ namespace App.Event
 		private bool m_bReturnQuest;
 		private bool m_bReturnEventQuest;
 
+		// 受渡しデータ無しで開始(シーン名から直接)しても保存できるように.
+		public Data()
+		{
+			m_ComebackData = new ComebackData();
+			m_ComebackData.SetPlayData(this);
+		}
+
         public long GetQuestId()
         {
             return m_lQuestId;

@@ -5,7 +5,7 @@ namespace App.Event
 {
 	/// <summary>
 	/// イベント再生メニュー.
-	/// EventDataのタイムラインを1フレームずつ進め、台詞・タップ待ち・選択肢・BGM・SEを処理する.
+	/// EventDataのタイムラインを1フレームずつ進め、台詞・タップ待ち・選択肢・背景・BGM・SEを処理する.
 	/// Groupが0でない要素は、選択肢でそのグループが選ばれたときだけ再生する.
 	/// </summary>
 	public class Obj : MenuObj
@@ -18,21 +18,12 @@ namespace App.Event
 			END,
 		}
 
-		// 音量変化(ループSEのキー,BGMは-1).
-		private class VolumeFade
-		{
-			public EventData.Element.BGMVolumeKey.SValue value;
-			public int iKey;
-			public float fTime;
-		}
-
 		private EventData m_EventData;
 		private WindowTask m_WindowTask;
 		private SelectTask m_SelectTask;
 		private List<int> m_GroupList = new List<int>();
 		private List<EventData.Element.SelectWordKey.SAnswer> m_AnswerList;
-		private Dictionary<EventData.Element, int> m_LoopSEKeyDic = new Dictionary<EventData.Element, int>();
-		private List<VolumeFade> m_FadeList = new List<VolumeFade>();
+		private Dictionary<EventData.Element, BGTask> m_BGTaskDic = new Dictionary<EventData.Element, BGTask>();
 		private List<int> m_ResourceKeyList = new List<int>();
 		private int m_iVoiceKey = -1;
 		private int m_iStartFrame;
@@ -69,9 +60,9 @@ namespace App.Event
 				{
 					loadResource(null, ResourceDefine.ECategory.SE, ((EventData.SE)element).ID);
 				}
-				else if(element is EventData.LoopSE)
+				else if(element is EventData.BG)
 				{
-					loadResource(null, ResourceDefine.ECategory.SE, ((EventData.LoopSE)element).ID);
+					m_BGTaskDic[element] = addSpriteStudioTask(new BGTask(((EventData.BG)element).ID));
 				}
 			}
 
@@ -86,8 +77,6 @@ namespace App.Event
 
 		protected override void exec()
 		{
-			updateFade();
-
 			switch(m_Step)
 			{
 			case EStep.PLAY:
@@ -115,11 +104,6 @@ namespace App.Event
 
 		protected override void cleanUp()
 		{
-			foreach(int iKey in m_LoopSEKeyDic.Values)
-			{
-				AppSystem.Control.DeleteLoopSE(iKey);
-			}
-			m_LoopSEKeyDic.Clear();
 			if(m_iVoiceKey >= 0)
 			{
 				App.Control.DeleteVoice(m_iVoiceKey);
@@ -181,29 +165,16 @@ namespace App.Event
 					{
 						AppSystem.Control.StopBGM();
 					}
-					startFade(element, -1, iFrame);
+					break;
+
+				case EventData.EElementType.BG:
+					m_BGTaskDic[element].Show(element.StartFrame <= iFrame && iFrame <= element.EndFrame);
 					break;
 
 				case EventData.EElementType.SE:
 					if(iFrame == element.StartFrame)
 					{
 						playSE(((EventData.SE)element).ID, null, ((EventData.SE)element).Volume);
-					}
-					break;
-
-				case EventData.EElementType.LOOP_SE:
-					if(isStartFrame(element, iFrame))
-					{
-						m_LoopSEKeyDic[element] = AppSystem.Control.PlayLoopSE(((EventData.LoopSE)element).ID, null, 1.0f);
-					}
-					else if(iFrame == element.EndFrame && m_LoopSEKeyDic.ContainsKey(element))
-					{
-						AppSystem.Control.DeleteLoopSE(m_LoopSEKeyDic[element]);
-						m_LoopSEKeyDic.Remove(element);
-					}
-					if(m_LoopSEKeyDic.ContainsKey(element))
-					{
-						startFade(element, m_LoopSEKeyDic[element], iFrame);
 					}
 					break;
 				}
@@ -226,7 +197,7 @@ namespace App.Event
 			}
 		}
 
-		// 再開時は、開始済みで終わっていないBGM・ループSEも鳴らす.
+		// 再開時は、開始済みで終わっていないBGMも鳴らす.
 		private bool isStartFrame(EventData.Element element, int iFrame)
 		{
 			if(iFrame == element.StartFrame)
@@ -285,37 +256,6 @@ namespace App.Event
 			nextFrame();
 		}
 
-		private void startFade(EventData.Element element, int iKey, int iFrame)
-		{
-			object value = getKeyFrame(element, EventData.EKeyFrameType.BGM_VOLUME).GetValue(iFrame);
-			if(value is EventData.Element.BGMVolumeKey.SValue && ((EventData.Element.BGMVolumeKey.SValue)value).fTime > 0f)
-			{
-				m_FadeList.Add(new VolumeFade{ value = (EventData.Element.BGMVolumeKey.SValue)value, iKey = iKey });
-			}
-		}
-
-		private void updateFade()
-		{
-			for(int i = m_FadeList.Count - 1; i >= 0; i--)
-			{
-				var fade = m_FadeList[i];
-				fade.fTime += Time.deltaTime;
-				float fVolume = fade.value.fStart + (fade.value.fEnd - fade.value.fStart) * Mathf.Clamp01(fade.fTime / fade.value.fTime);
-				if(fade.iKey < 0)
-				{
-					AppSystem.Control.SetBGMVolume(fVolume);
-				}
-				else
-				{
-					AppSystem.Control.SetLoopSEVolume(fVolume, fade.iKey);
-				}
-				if(fade.fTime >= fade.value.fTime)
-				{
-					m_FadeList.RemoveAt(i);
-				}
-			}
-		}
-
 		private static EventData.Element.KeyFrame getKeyFrame(EventData.Element element, EventData.EKeyFrameType type)
 		{
 			return element.GetKeyFrameList().Find(keyFrame => keyFrame.GetKeyFrameType() == type);
@@ -331,6 +271,44 @@ namespace App.Event
 		private static Data getData()
 		{
 			return (Data)App.Data.GetSceneTemporaryData();
+		}
+
+		/// <summary>
+		/// 背景(EVENTBG). 要素のフレーム範囲で表示する.
+		/// </summary>
+		private class BGTask : SsSpriteBaseTask
+		{
+			private int m_iId;
+			private bool m_bShow;
+
+			public BGTask(int iId)
+			{
+				m_iId = iId;
+			}
+
+			public void Show(bool bShow)
+			{
+				m_bShow = bShow;
+				if(getGameObject() != null)
+				{
+					show(bShow);
+				}
+			}
+
+			protected override void initialize()
+			{
+				show(m_bShow);
+			}
+
+			protected override ResourceDefine.ECategory getLoadDataCategory()
+			{
+				return ResourceDefine.ECategory.EVENTBG;
+			}
+
+			protected override int getLoadDataIndex()
+			{
+				return m_iId;
+			}
 		}
 
 		/// <summary>

@@ -5,11 +5,11 @@ namespace App.MyPage
 		// Scene (MyPage) message numbers shared by the character sub-menus.
 		private enum EAppendixMessage
 		{
-			MYPAGE_BACK							= 80,
-			COMMON_INFO							= 256,
-			MYPAGE_DECISION						= 550,
-			MYPAGE_CHARA_COMMAND_TUTORIAL01,
-			MYPAGE_CHARA_COMMAND_TUTORIAL02,
+			MYPAGE_BACK							= (int)MessageDefine.EMypage.CHARA019,
+			COMMON_INFO							= (int)MessageDefine.EMypage.TUTORIAL010,
+			MYPAGE_DECISION						= (int)MessageDefine.EMypage.PARTY000,
+			MYPAGE_CHARA_COMMAND_TUTORIAL01		= (int)MessageDefine.EMypage.TUTORIAL002,
+			MYPAGE_CHARA_COMMAND_TUTORIAL02		= (int)MessageDefine.EMypage.TUTORIAL003,
 		}
 
 		private enum EAppendixAnimationPartContentCharaCommon
@@ -28,10 +28,10 @@ namespace App.MyPage
 			// follow the app rarity from LABEL_RARITY_U.
 			private enum EMessage
 			{
-				LABEL_FAVORITE		= 78,
-				FILTER_GET			= 553,
-				FILTER_ARRANGEMENT	= FILTER_GET + (int)ESortType.TOTAL,
-				LABEL_RARITY_U,
+				LABEL_FAVORITE		= (int)MessageDefine.EMypage.CHARA017,
+				FILTER_GET			= (int)MessageDefine.EMypage.CHARA000,
+				FILTER_ARRANGEMENT	= (int)MessageDefine.EMypage.CHARA010,
+				LABEL_RARITY_U		= (int)MessageDefine.EMypage.RARITY_N,
 			}
 
 			private enum EScreen
@@ -141,10 +141,10 @@ namespace App.MyPage
 				// Scene (MyPage) message numbers of the evolution screen.
 				private enum EMessageIndex
 				{
-					HOW_TO_TITLE							= 256,
-					COMMON_GLOW								= 582,
-					EVOLUTION_TUTORIAL,
-					EVOLUTION_TUTORIAL2,
+					HOW_TO_TITLE							= (int)MessageDefine.EMypage.TUTORIAL010,
+					EVOLUTION_TUTORIAL						= (int)MessageDefine.EMypage.TUTORIAL007,
+					EVOLUTION_TUTORIAL2						= (int)MessageDefine.EMypage.TUTORIAL008,
+					COMMON_GLOW								= (int)MessageDefine.EMypage.CHARA_EVOLUTION000,
 					EVOLUTION_CANNOT_MATERIAL_OVER_TITLE,
 					EVOLUTION_CANNOT_MATERIAL_OVER,
 					EVOLUTION_CANNOT_TITLE,

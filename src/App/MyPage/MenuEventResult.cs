@@ -154,7 +154,7 @@ namespace App.MyPage
 
 				pResultTask.SetText(6, pEventData.charaData.data.name);//キャラ名.
 				getContentTask(1).SetText(7, pEventData.dateTime);//日付.
-				pResultTask.SetText(9, getMessage(650));//「好感度」
+				pResultTask.SetText(9, getMessage((int)MessageDefine.EMypage.AFFECTION000));//「好感度」
 				// レアリティ.
 				m_RarityIcon = new RarityIconTask();
 				MenuCommonControl.CopyRarityIcon(m_RarityIcon, pResultTask.GetGameObject().layer);

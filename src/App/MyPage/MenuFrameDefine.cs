@@ -149,28 +149,28 @@ namespace App.MyPage
 		/// <summary>Message ids: my page scene file, but NO_SELECT_* index the common file.</summary>
 		private static class MY_TEXT
 		{
-			public const int BP = 467;
-			public const int BP_UP = 468;
-			public const int OVER_BP = 469;
-			public const int LV = 470;
-			public const int EXP = 471;
-			public const int RECOVERY_TIME_AP = 472;
-			public const int RECOVERY_TIME_BP = 473;
-			public const int SECOND = 474;
-			public const int BUY_EXP = 475;
-			public const int ONE_LV_UP_COST = 476;
-			public const int NEXT_LV_UP_EXP = 477;
-			public const int FINISH_ADD_EXP = 478;
-			public const int AP_INCREASED = 479;
-			public const int SURVIVE_ARMY_COUNT = 480;
-			public const int FRIEND_RECRUIT = 481;
-			public const int WITH_CHANGE = 482;
-			public const int THANKS_BUY = 483;
-			public const int CLOSE = 484;
-			public const int CONFIRM_TITLE = 485;
-			public const int CONFIRM_MESSAGE = 486;
-			public const int CONFIRM_ERROR_FULL_LV_TITLE = 487;
-			public const int CONFIRM_ERROR_FULL_LV_MESSAGE = 488;
+			public const int BP = (int)MessageDefine.EMypage.USER_BOARD006;
+			public const int BP_UP = (int)MessageDefine.EMypage.USER_BOARD007;
+			public const int OVER_BP = (int)MessageDefine.EMypage.USER_BOARD008;
+			public const int LV = (int)MessageDefine.EMypage.USER_BOARD000;
+			public const int EXP = (int)MessageDefine.EMypage.USER_BOARD001;
+			public const int RECOVERY_TIME_AP = (int)MessageDefine.EMypage.USER_BOARD002;
+			public const int RECOVERY_TIME_BP = (int)MessageDefine.EMypage.USER_BOARD005;
+			public const int SECOND = (int)MessageDefine.EMypage.USER_BOARD003;
+			public const int BUY_EXP = (int)MessageDefine.EMypage.PURCHASE_EXP000;
+			public const int ONE_LV_UP_COST = (int)MessageDefine.EMypage.PURCHASE_EXP001;
+			public const int NEXT_LV_UP_EXP = (int)MessageDefine.EMypage.PURCHASE_EXP002;
+			public const int FINISH_ADD_EXP = (int)MessageDefine.EMypage.PURCHASE_EXP003;
+			public const int AP_INCREASED = (int)MessageDefine.EMypage.PURCHASE_EXP004;
+			public const int SURVIVE_ARMY_COUNT = (int)MessageDefine.EMypage.PURCHASE_EXP005;
+			public const int FRIEND_RECRUIT = (int)MessageDefine.EMypage.PURCHASE_EXP006;
+			public const int WITH_CHANGE = (int)MessageDefine.EMypage.PURCHASE_EXP007;
+			public const int THANKS_BUY = (int)MessageDefine.EMypage.PURCHASE_EXP008;
+			public const int CLOSE = (int)MessageDefine.EMypage.PURCHASE_EXP009;
+			public const int CONFIRM_TITLE = (int)MessageDefine.EMypage.PURCHASE_EXP010;
+			public const int CONFIRM_MESSAGE = (int)MessageDefine.EMypage.PURCHASE_EXP011;
+			public const int CONFIRM_ERROR_FULL_LV_TITLE = (int)MessageDefine.EMypage.PURCHASE_EXP012;
+			public const int CONFIRM_ERROR_FULL_LV_MESSAGE = (int)MessageDefine.EMypage.PURCHASE_EXP013;
 			public const int NO_SELECT_TITLE = 8;
 			public const int NO_SELECT_MESSAGE = 9;
 		}

@@ -2,34 +2,34 @@ namespace App.MyPage
 {
 	/// <summary>
 	/// マイページの定義: MessageId indexes the my page scene message file, DBMessageType the DB
-	/// message kinds (11 holds the present reasons, loaded by MenuPresent.getReady).
+	/// message kinds (PRESENT holds the present reasons, loaded by MenuPresent.getReady).
 	/// </summary>
 	public static class MyPageDefine
 	{
 		public enum MessageId
 		{
-			USER_PRESENT_BUTTON = 450,
-			USER_PRESENT_CAPACITY,
-			USER_PRESENT_TAKE_CONFIRM,
-			USER_PRESENT_TAKE_CONFIRM_TITLE,
-			USER_PRESENT_TAKE_CONFIRM_ALL,
-			USER_PRESENT_TAKE_CONFIRM_COUNT,
-			USER_PRESENT_EMPTY,
-			USER_PRESENT_HISTORY_EMPTY,
-			USER_PRESENT_RESULT_TITLE,
-			USER_PRESENT_WARNING,
-			USER_PRESENT_DEADLINE,
-			USER_PRESENT_EXPIRATION,
-			USER_PRESENT_NOT_FOUND,
-			USER_PRESENT_NO_PRESENT,
-			USER_PRESENT_FREE_CAPACITY,
-			USER_PRESENT_TAKE_TIME,
-			USER_PRESENT_DELETE_TIME,
+			USER_PRESENT_BUTTON = (int)MessageDefine.EMypage.PRESENT000,
+			USER_PRESENT_CAPACITY = (int)MessageDefine.EMypage.PRESENT001,
+			USER_PRESENT_TAKE_CONFIRM = (int)MessageDefine.EMypage.PRESENT002,
+			USER_PRESENT_TAKE_CONFIRM_TITLE = (int)MessageDefine.EMypage.PRESENT003,
+			USER_PRESENT_TAKE_CONFIRM_ALL = (int)MessageDefine.EMypage.PRESENT004,
+			USER_PRESENT_TAKE_CONFIRM_COUNT = (int)MessageDefine.EMypage.PRESENT005,
+			USER_PRESENT_EMPTY = (int)MessageDefine.EMypage.PRESENT006,
+			USER_PRESENT_HISTORY_EMPTY = (int)MessageDefine.EMypage.PRESENT007,
+			USER_PRESENT_RESULT_TITLE = (int)MessageDefine.EMypage.PRESENT008,
+			USER_PRESENT_WARNING = (int)MessageDefine.EMypage.PRESENT009,
+			USER_PRESENT_DEADLINE = (int)MessageDefine.EMypage.PRESENT010,
+			USER_PRESENT_EXPIRATION = (int)MessageDefine.EMypage.PRESENT011,
+			USER_PRESENT_NOT_FOUND = (int)MessageDefine.EMypage.PRESENT012,
+			USER_PRESENT_NO_PRESENT = (int)MessageDefine.EMypage.PRESENT013,
+			USER_PRESENT_FREE_CAPACITY = (int)MessageDefine.EMypage.PRESENT014,
+			USER_PRESENT_TAKE_TIME = (int)MessageDefine.EMypage.PRESENT015,
+			USER_PRESENT_DELETE_TIME = (int)MessageDefine.EMypage.PRESENT016,
 		}
 
 		public enum DBMessageType
 		{
-			PRESENT_TYPE = 11,
+			PRESENT_TYPE = (int)ResourceDefine.EIndexDBMessage.PRESENT,
 		}
 	}
 

@@ -14,6 +14,7 @@ public class BehaviourObj : MonoBehaviour {
 		ON_DISABLE,
 		ON_DESTROY,
 		INVOKE,
+		ON_GUI,
 
 		/// <summary>
 		/// TOTAL sizes the callback array, so new callback types must be added above it.
@@ -63,6 +64,12 @@ public class BehaviourObj : MonoBehaviour {
 	public void OnDestroy() {
 		if(m_aCallback[(int)ECallbackType.ON_DESTROY] != null)
 			m_aCallback[(int)ECallbackType.ON_DESTROY]();
+	}
+
+	// GUI描画
+	public void OnGUI() {
+		if(m_aCallback[(int)ECallbackType.ON_GUI] != null)
+			m_aCallback[(int)ECallbackType.ON_GUI]();
 	}
 
 	// 指定した秒後に起動関数の呼び出し

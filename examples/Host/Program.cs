@@ -6,7 +6,7 @@
 //
 // Director defaults to the title scene's (App.Title.Director); frames defaults to 600 (20 s at
 // 30 fps). --taps feeds taps from a file of "frame x y" lines (screen pixels, origin at the bottom
-// left, 640x1136); each --text is what the touch-screen keyboard returns, one per keyboard opened;
+// left, 640x1136) and drags from "frame x y x2 y2 n" lines (moving over n frames); each --text is what the touch-screen keyboard returns, one per keyboard opened;
 // --data sets the data folder (default .data/ under the working folder); --server points the
 // client at a server stand-in other than the one AppSettings names.
 using System;
@@ -28,7 +28,9 @@ static class Program
 					foreach (var line in File.ReadAllLines(args[++i]))
 					{
 						var f = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-						if (f.Length == 3 && !line.TrimStart().StartsWith("#")) Input.AddTap(int.Parse(f[0]), float.Parse(f[1]), float.Parse(f[2]));
+						if (line.TrimStart().StartsWith("#")) continue;
+						if (f.Length == 3) Input.AddTap(int.Parse(f[0]), float.Parse(f[1]), float.Parse(f[2]));
+						if (f.Length == 6) Input.AddDrag(int.Parse(f[0]), float.Parse(f[1]), float.Parse(f[2]), float.Parse(f[3]), float.Parse(f[4]), int.Parse(f[5]));
 					}
 					break;
 				case "--text": TouchScreenKeyboard.AddText(args[++i]); break;
@@ -40,8 +42,9 @@ static class Program
 		string director = positional.Count > 0 ? positional[0] : "App.Title.Director";
 		int frames = positional.Count > 1 ? int.Parse(positional[1]) : 600;
 
-		Engine.SceneLoader = scene => StartScene("App." + scene + ".Director");
-		StartScene(director);
+		// The first scene loads as every later one does: App.<Scene>.Director is scene <Scene>.
+		Engine.SceneLoader = scene => StartScene(scene == director.Split('.')[1] ? director : "App." + scene + ".Director");
+		Engine.LoadFirstLevel(director.Split('.')[1]);
 		int run = 0;
 		if (server != null)
 		{

@@ -1377,7 +1377,7 @@ namespace App
 											// m_iExp before the timer runs out.
 											if (m_fAddTotalExp >= m_iExp)
 											{
-												fAdd = m_iExp - m_fAddTotalExp;
+												fAdd -= m_fAddTotalExp - m_iExp;
 												m_fAddTotalExp = m_iExp;
 											}
 										}

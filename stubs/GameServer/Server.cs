@@ -5,7 +5,8 @@
 // get base64(RC4(signature "\n" header JSON "\n" body JSON)). The body is data/<uri>.json, where
 // <uri> is the last two path segments (controller/action) of the request; "{{host}}" in a body is
 // this server's host:port. A GET /assets/<path> answers the file assets/<path> beside data/ (the
-// asset lists and bundles the client downloads, AppSystem/ResourceManager.cs).
+// asset lists and bundles the client downloads, AppSystem/ResourceManager.cs). A post with no
+// signature field (App/NetworkQuizTest) gets signature "\n" msgpack header "\n" msgpack body.
 using System;
 using System.Buffers;
 using System.Buffers.Binary;
@@ -82,6 +83,15 @@ namespace GameServer
 		{
 			if (context.Request.HttpMethod == "GET")
 			{
+				// A page that sends the web view to another address (data/<path>.redirect).
+				string redirect = Path.Combine(m_DataDir, string.Join("/", context.Request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).TakeLast(2)) + ".redirect");
+				if (File.Exists(redirect))
+				{
+					Log.WriteLine("GET " + context.Request.Url.AbsolutePath + " -> 302");
+					context.Response.Redirect(File.ReadAllText(redirect).Trim());
+					context.Response.Close();
+					return;
+				}
 				string file = Path.Combine(m_DataDir, "..", context.Request.Url.AbsolutePath.TrimStart('/'));
 				bool bFound = context.Request.Url.AbsolutePath.StartsWith("/assets/") && File.Exists(file);
 				byte[] aFile = bFound ? File.ReadAllBytes(file) : new byte[0];
@@ -122,7 +132,8 @@ namespace GameServer
 			int iCode = 200;
 			string description = "";
 			string path = Path.Combine(m_DataDir, uri + (Paid && c_m_aBillingUri.Contains(uri) ? ".paid" : "") + ".json");
-			if (!request.m_bSigned)
+			bool bQuiz = signature == null && !request.m_bJson;
+			if (!request.m_bSigned && !bQuiz)
 			{
 				iId = c_m_iErrorSignature;
 				iCode = 403;
@@ -152,7 +163,7 @@ namespace GameServer
 			}
 			return request.m_bJson
 				? encodeJson(request.m_Key, iId, iCode, description, body)
-				: encodeMsgPack(request.m_Key, iId, iCode, description, body);
+				: encodeMsgPack(request.m_Key, iId, iCode, description, body, bQuiz);
 		}
 
 		// Finds the key pair whose RC4 key opens data and whose HMAC matches the signature; for a
@@ -250,7 +261,7 @@ namespace GameServer
 			return Regex.Replace(s, @"\{\{(\w+)\}\}", m => fields.TryGetValue(m.Groups[1].Value, out string value) ? value : m.Value);
 		}
 
-		private static string encodeMsgPack(KeyPair key, int iId, int iCode, string description, JsonNode body)
+		private static string encodeMsgPack(KeyPair key, int iId, int iCode, string description, JsonNode body, bool bQuiz)
 		{
 			ArrayBufferWriter<byte> header = new ArrayBufferWriter<byte>();
 			MessagePackWriter writer = new MessagePackWriter(header) { OldSpec = true };
@@ -271,6 +282,7 @@ namespace GameServer
 				writer.Flush();
 			}
 
+			if (bQuiz) return seal(key, header.WrittenSpan.ToArray().Append((byte)'\n').Concat(content.WrittenSpan.ToArray()).ToArray());
 			byte[] aFramed = new byte[4 + header.WrittenCount + content.WrittenCount];
 			BinaryPrimitives.WriteUInt32LittleEndian(aFramed, (uint)header.WrittenCount);
 			header.WrittenSpan.CopyTo(aFramed.AsSpan(4));

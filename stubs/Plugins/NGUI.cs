@@ -62,11 +62,22 @@ public class UILabel : UIWidget
 {
 	public enum Effect { None, Shadow, Outline }
 
-	public string text = "";
+	string m_Text = "";
 	public UIFont font;
 	public Effect effectStyle = Effect.None;
 	public Color effectColor = Color.black;
 	public Vector2 effectDistance = Vector2.one;
+
+	/// <summary>The shown text; a new non-empty text is logged, as nothing is drawn.</summary>
+	public string text
+	{
+		get { return m_Text; }
+		set
+		{
+			if (value != m_Text && !string.IsNullOrEmpty(value)) Debug.Log("[text] " + value);
+			m_Text = value;
+		}
+	}
 
 	/// <summary>The text's width and line count in line heights.</summary>
 	public Vector2 relativeSize

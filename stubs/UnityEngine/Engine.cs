@@ -244,6 +244,14 @@ namespace UnityEngine
 			op.isDone = true;
 		}
 
+		/// <summary>Loads the player's first scene, before any frame.</summary>
+		public static void LoadFirstLevel(string name)
+		{
+			Application.loadedLevelName = name;
+			Debug.Log("[scene] " + name);
+			SceneLoader(name);
+		}
+
 		internal static void Quit() { s_m_bQuit = true; }
 
 		// Coroutines: a stack of enumerators each; what a routine yields decides when it resumes.

@@ -99,12 +99,13 @@ namespace UnityEngine
 	}
 
 	// No touch unless the host feeds one: a tap is a touch that begins on one frame and ends on
-	// the next at the same place (screen pixels, origin at the bottom left as in Unity).
+	// the next at the same place (screen pixels, origin at the bottom left as in Unity); a drag
+	// begins at one place, moves in a line to another over some frames, and ends there.
 	public static class Input
 	{
 		static readonly List<Touch> s_m_Touches = new List<Touch>();
-		static readonly Dictionary<int, List<Vector2>> s_m_Taps = new Dictionary<int, List<Vector2>>();
-		static readonly List<Vector2> s_m_Ending = new List<Vector2>();
+		static readonly Dictionary<int, Touch> s_m_Feed = new Dictionary<int, Touch>();
+		static readonly Dictionary<int, string> s_m_Kind = new Dictionary<int, string>();
 
 		public static bool multiTouchEnabled { get; set; }
 		public static Gyroscope gyro { get; } = new Gyroscope();
@@ -113,24 +114,24 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return s_m_Touches[index]; }
 		public static bool GetKey(KeyCode key) { return false; }
 
-		public static void AddTap(int frame, float x, float y)
+		public static void AddTap(int frame, float x, float y) { AddDrag(frame, x, y, x, y, 0); }
+
+		public static void AddDrag(int frame, float x, float y, float x2, float y2, int frames)
 		{
-			if (!s_m_Taps.TryGetValue(frame, out var list)) s_m_Taps[frame] = list = new List<Vector2>();
-			list.Add(new Vector2(x, y));
+			s_m_Feed[frame] = new Touch { position = new Vector2(x, y), phase = TouchPhase.Began };
+			s_m_Kind[frame] = frames == 0 ? "tap" : "drag";
+			for (int i = 1; i <= frames; i++)
+				s_m_Feed[frame + i] = new Touch { position = new Vector2(x + (x2 - x) * i / frames, y + (y2 - y) * i / frames), phase = TouchPhase.Moved };
+			s_m_Feed[frame + frames + 1] = new Touch { position = new Vector2(x2, y2), phase = TouchPhase.Ended };
 		}
 
 		internal static void NewFrame(int frame)
 		{
 			s_m_Touches.Clear();
-			foreach (var p in s_m_Ending) s_m_Touches.Add(new Touch { position = p, phase = TouchPhase.Ended });
-			s_m_Ending.Clear();
-			if (s_m_Touches.Count == 0 && s_m_Taps.TryGetValue(frame, out var list))
-			{
-				s_m_Taps.Remove(frame);
-				s_m_Touches.Add(new Touch { position = list[0], phase = TouchPhase.Began });
-				s_m_Ending.Add(list[0]);
-				Debug.Log(string.Format("[input] tap ({0}, {1}) at frame {2}", list[0].x, list[0].y, frame));
-			}
+			if (!s_m_Feed.TryGetValue(frame, out Touch touch)) return;
+			s_m_Feed.Remove(frame);
+			s_m_Touches.Add(touch);
+			if (touch.phase == TouchPhase.Began) Debug.Log(string.Format("[input] {0} ({1}, {2}) at frame {3}", s_m_Kind[frame], touch.position.x, touch.position.y, frame));
 		}
 	}
 
@@ -149,6 +150,8 @@ namespace UnityEngine
 		public static bool visible { get; private set; }
 
 		public static void AddText(string text) { s_m_Texts.Enqueue(text); }
+
+		internal static string TakeText() { return s_m_Texts.Count > 0 ? s_m_Texts.Dequeue() : null; }
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type)
 		{

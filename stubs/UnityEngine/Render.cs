@@ -194,7 +194,8 @@ namespace UnityEngine
 		public static void Box(Rect position, string text) { }
 		public static bool Button(Rect position, string text) { return tapped(position); }
 		public static bool Toggle(Rect position, bool value, string text) { return tapped(position) ? !value : value; }
-		public static string TextField(Rect position, string text) { return text; }
+		// A tap on the field types the host's next keyboard text into it.
+		public static string TextField(Rect position, string text) { return tapped(position) ? TouchScreenKeyboard.TakeText() ?? text : text; }
 	}
 }
 

@@ -67,7 +67,18 @@ namespace UnityEngine
 			}
 		}
 
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
+		// The inverse of each level's translation, rotation and scale; a zero scale axis maps to 0.
+		public Matrix4x4 worldToLocalMatrix
+		{
+			get
+			{
+				Vector3 s = localScale;
+				var inverseScale = new Vector3(div(1f, s.x), div(1f, s.y), div(1f, s.z));
+				Quaternion r = Quaternion.Inverse(localRotation);
+				Matrix4x4 inverseLocal = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, inverseScale) * Matrix4x4.TRS(r * -localPosition, r, Vector3.one);
+				return m_Parent == null ? inverseLocal : inverseLocal * m_Parent.worldToLocalMatrix;
+			}
+		}
 
 		public Vector3 position
 		{

@@ -53,6 +53,19 @@ namespace Game.Tests
 			Assert.DoesNotContain("[scene] DownLoad", log);
 		}
 
+		[Theory]
+		[InlineData(typeof(OBVEVIO.LoginFacebookTask))]
+		[InlineData(typeof(OBVEVIO.LoginGoogleTask))]
+		public void GoogleAndFacebookSignInEndAsCancelled(System.Type type)
+		{
+			m_Server.Use();
+			var task = (OBVEVIO.LoginTask)System.Activator.CreateInstance(type);
+			task.Init();
+			for (int i = 0; i < 10 && !task.IsEnd(); i++) task.Update();
+			Assert.True(task.IsEnd());
+			Assert.False(task.IsLogin());
+		}
+
 		static void copy(string from, string to)
 		{
 			foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))

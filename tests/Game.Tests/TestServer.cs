@@ -34,11 +34,17 @@ namespace Game.Tests
 		/// <summary>Runs a request's Exec as the network manager does, until its answer is parsed.</summary>
 		public T Send<T>(T request) where T : Network.ObjBase
 		{
-			App.Network.Define.FQDN = OBVEVIO.Define.FQDN = "127.0.0.1:" + Port + "/";
-			OBVEVIO.Define.NetworkPath = App.Network.Define.Path;
+			Use();
 			var e = request.Exec();
 			while (e.MoveNext()) System.Threading.Thread.Sleep(1);
 			return request;
+		}
+
+		/// <summary>Points the client's settings at this server.</summary>
+		public void Use()
+		{
+			App.Network.Define.FQDN = OBVEVIO.Define.FQDN = "127.0.0.1:" + Port + "/";
+			OBVEVIO.Define.NetworkPath = App.Network.Define.Path;
 		}
 
 		public void Dispose() { Server.Stop(); }

@@ -224,6 +224,12 @@ namespace App.Game
 		protected override void preparation()
 		{
 			var data = Data.GetSceneTemporaryData();
+			// Started by name nothing is handed on: the battle left in the middle (OutputData) is read back.
+			if(data.GetComebackData() == null)
+			{
+				inputData(inputComeback, TransitionTitle);
+				return;
+			}
 			var party = data.GetParty();
 			var memberList = party.GetMemberList();
 
@@ -351,6 +357,22 @@ namespace App.Game
 			}
 		}
 		
+		// The saved battle is handed on as Login hands it on when it resumes one.
+		private void inputComeback(OutputBase outputData)
+		{
+			if(outputData.GetCode() != Define.EStateCode.GAME)
+			{
+				TransitionTitle();
+				return;
+			}
+			var sender = new App.Login.Data();
+			sender.ComebackData = outputData;
+			var data = Data.GetSceneTemporaryData();
+			data.SetSceneKind(Define.ESceneKind.GAME);
+			data.SetAcceptData(sender);
+			preparation();
+		}
+
 		private void	loadBgmSuccess(Object obj)
 		{
 			switch(m_Step)

@@ -127,6 +127,11 @@ namespace App.Game
 						{
 							return base.getSpeed() * m_fSpeedRate;
 						}
+
+						// 隊の敵数に入っていないので数えない
+						protected override void outProcedure()
+						{
+						}
 					}
 
 					/// <summary>

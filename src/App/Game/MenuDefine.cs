@@ -147,9 +147,9 @@ namespace App.Game
 			/// </summary>
 			private enum MessageNumber
 			{
-				TITLE	= 4,
-				RESIGN	= 5,
-				EXP		= 6,
+				TITLE	= (int)MessageDefine.EGame.WINDOW004,
+				RESIGN	= (int)MessageDefine.EGame.WINDOW005,
+				EXP		= (int)MessageDefine.EGame.WINDOW006,
 			}
 
 			/// <summary>

@@ -171,8 +171,8 @@ namespace App.MyPage
 			public const int CONFIRM_MESSAGE = (int)MessageDefine.EMypage.PURCHASE_EXP011;
 			public const int CONFIRM_ERROR_FULL_LV_TITLE = (int)MessageDefine.EMypage.PURCHASE_EXP012;
 			public const int CONFIRM_ERROR_FULL_LV_MESSAGE = (int)MessageDefine.EMypage.PURCHASE_EXP013;
-			public const int NO_SELECT_TITLE = 8;
-			public const int NO_SELECT_MESSAGE = 9;
+			public const int NO_SELECT_TITLE = (int)MessageDefine.ECommon.COMMON_PURCHASE009;
+			public const int NO_SELECT_MESSAGE = (int)MessageDefine.ECommon.COMMON_PURCHASE010;
 		}
 	}
 }

@@ -70,6 +70,7 @@ public class Director : SceneBase {
     }
 
     protected override void initialize() {
+        setCallback(BehaviourObj.ECallbackType.ON_GUI, myOnDrawGUI);
         m_netState = ENet.Wait;
         m_reqType = ERequestType.None;
 

@@ -19,6 +19,7 @@ namespace App.PushNoticeTest
         /// </summary>
         protected override void initialize()
         {
+            setCallback(BehaviourObj.ECallbackType.ON_GUI, myOnDrawGUI);
             m_netState = ENet.Wait;
             m_netReq = null;
         }

@@ -14,6 +14,7 @@ namespace App.TestOBVEVIOStore
 
         protected override void initialize()
         {
+            setCallback(BehaviourObj.ECallbackType.ON_GUI, myOnDrawGUI);
             // OBVEVIO StoreSystemを初期化 登録しているアイテム以外を注文した時に
             //PurchaseSuceessに来ない時は登録しているアイテムかチェックするといいよ
             OBVEVIO.StoreSystem.instance.RequestInit(m_ProductIds);

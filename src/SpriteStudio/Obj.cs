@@ -1432,8 +1432,10 @@ namespace SpriteStudio
 
             public void CleanUp()
             {
-                // Destroying the behaviour stops the update and enable callbacks. The shared-mesh
-                // callbacks in this part are not cleared here.
+                // The behaviour is destroyed at the end of the frame and gets OnDisable then, so its
+                // disable callback is cleared with m_Callback. The shared-mesh callbacks in this
+                // part are not cleared here.
+                m_Behaviour.SetCallback(BehaviourObj.ECallbackType.ON_DISABLE, null);
                 UnityEngine.Object.Destroy(m_Behaviour);
                 m_Callback = null;
             }

@@ -166,6 +166,11 @@ public class SsSprite : MonoBehaviour
 		int iDir = isForward() ? 1 : -1;
 		float fLength = m_fEndFrame - m_fStartFrame + 1.0f;
 		float fFrame = m_fFrame + fStep * iDir;
+		// A frame short of a new range (set while the old frame stays) starts the range.
+		if (iDir > 0 ? fFrame < m_fStartFrame : fFrame >= m_fEndFrame + 1.0f)
+		{
+			fFrame = iDir > 0 ? m_fStartFrame : m_fEndFrame;
+		}
 		while (fFrame >= m_fEndFrame + 1.0f || fFrame < m_fStartFrame)
 		{
 			++m_iLoop;

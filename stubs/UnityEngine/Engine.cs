@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: the frame loop that the host calls. It sends MonoBehaviour
 // messages in Unity's order (Awake, OnEnable, Start before the first Update or LateUpdate,
-// Update, coroutines, LateUpdate, OnGUI, end of frame, OnDisable, OnDestroy), destroys objects at
-// the end of the frame and loads scenes through the host's scene loader.
+// Update, coroutines, LateUpdate, OnGUI, OnDisable, OnDestroy), destroys objects at the end of
+// the frame and loads scenes through the host's scene loader.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -35,19 +35,6 @@ namespace UnityEngine
 			return i;
 		}
 
-		/// <summary>Forgets every object and pending call, as a fresh start of the player.</summary>
-		public static void Reset()
-		{
-			s_m_Objects.Clear();
-			s_m_Coroutines.Clear();
-			s_m_DestroyQueue.Clear();
-			s_m_Requests.Clear();
-			s_m_PendingLevel = null;
-			s_m_bQuit = false;
-			Time.time = Time.realtimeSinceStartup = 0f;
-			Time.frameCount = 0;
-		}
-
 		public static void Frame()
 		{
 			float step = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
@@ -60,11 +47,10 @@ namespace UnityEngine
 
 			startPending();
 			foreach (var b in behaviours()) if (b.m_bStarted && live(b)) send(b, "Update");
-			stepCoroutines(false);
+			stepCoroutines();
 			startPending();
 			foreach (var b in behaviours()) if (b.m_bStarted && live(b)) send(b, "LateUpdate");
 			foreach (var b in behaviours()) if (b.m_bStarted && live(b)) send(b, "OnGUI");
-			stepCoroutines(true);
 			flushDestroy();
 			loadPendingLevel();
 			waitRequests();
@@ -264,7 +250,7 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutine(Coroutine co)
+		static void StopCoroutine(Coroutine co)
 		{
 			if (co == null) return;
 			co.m_bDone = true;
@@ -274,24 +260,20 @@ namespace UnityEngine
 				if (waiter.m_Wait == co && !waiter.m_bDone) advance(waiter);
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			foreach (var co in s_m_Coroutines.ToArray()) if (co.m_Owner == owner) StopCoroutine(co);
-		}
 
 		static void stopCoroutines(GameObject go)
 		{
 			foreach (var co in s_m_Coroutines.ToArray()) if (co.m_Owner.gameObject == go) StopCoroutine(co);
 		}
 
-		static void stopCoroutines(MonoBehaviour b) { StopCoroutines(b); }
-
-		static bool ready(Coroutine co, bool bEndOfFrame)
+		static void stopCoroutines(MonoBehaviour b)
 		{
-			object wait = co.m_Wait;
-			if (wait is WaitForEndOfFrame) return bEndOfFrame;
-			if (bEndOfFrame) return false;
-			switch (wait)
+			foreach (var co in s_m_Coroutines.ToArray()) if (co.m_Owner == b) StopCoroutine(co);
+		}
+
+		static bool ready(Coroutine co)
+		{
+			switch (co.m_Wait)
 			{
 				case null: return true;
 				case float until: return Time.time >= until;
@@ -302,13 +284,13 @@ namespace UnityEngine
 			}
 		}
 
-		static void stepCoroutines(bool bEndOfFrame)
+		static void stepCoroutines()
 		{
 			foreach (var co in s_m_Coroutines.ToArray())
 			{
 				if (co.m_bDone || !s_m_Coroutines.Contains(co)) continue;
 				if (co.m_Owner.m_bDestroyed || !co.m_Owner.gameObject.activeInHierarchy) { StopCoroutine(co); continue; }
-				if (ready(co, bEndOfFrame)) advance(co);
+				if (ready(co)) advance(co);
 			}
 		}
 

@@ -58,7 +58,6 @@ namespace UnityEngine
 		internal readonly List<Component> m_Components = new List<Component>();
 
 		public int layer { get; set; }
-		public string tag { get; set; } = "Untagged";
 		public Transform transform { get; private set; }
 
 		public GameObject() : this("New Game Object") { }
@@ -194,8 +193,6 @@ namespace UnityEngine
 		public bool useGUILayout { get; set; } = true;
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		// Calls the named method after the given seconds, as Unity's Invoke does.
 		public void Invoke(string methodName, float time)
@@ -210,10 +207,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-	}
+	public class ScriptableObject : Object { }
 
 	public class YieldInstruction { }
 
@@ -230,8 +224,6 @@ namespace UnityEngine
 		internal float m_fSeconds;
 		public WaitForSeconds(float seconds) { m_fSeconds = seconds; }
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -271,7 +263,6 @@ namespace UnityEngine
 		{
 			var go = new GameObject(src.name, true);
 			go.layer = src.layer;
-			go.tag = src.tag;
 			go.m_bKeep = false;
 			map[src] = go;
 			var t = new Transform();

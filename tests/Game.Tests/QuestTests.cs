@@ -105,6 +105,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void BattleWonShowsTheQuestResultThenHome()
+		{
+			var taps = new System.Collections.Generic.List<string> { c_m_Quest, "350 " + s_m_aPanel[0], "470 " + c_m_Ok, "510 " + c_m_Ok, "600 180 371" };
+			for (int f = 2500; f <= 4300; f += 100) taps.Add(f + " 320 568");	// the battle's "tap to go on" after the win
+			taps.Add("4500 180 401");
+			taps.Add("4600 180 401");
+			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.MyPage.Director", 4700, taps.ToArray());
+			inOrder(log, "[scene] Game", "jingle000", "battle/applyResult", "[scene] MyPage", "mypageQuest/questBattleResult",
+				"load success menu/quest_result", "[text] Level 5 -> 6!", "at frame 4500", "[text] You got Goldx100!", "at frame 4600", "mypageHome/getHome");
+		}
+
+		[Fact]
 		public void DateEventConfirmGoesToTheEventAndItsResultBackToHome()
 		{
 			string log = run(1300, c_m_Quest, "350 " + s_m_aPanel[1], "560 180 341", "770 320 300", "810 320 300", "850 20 161", "890 320 300",

@@ -44,7 +44,7 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>Gacha draws from the my page's frame icon: the stone check, the end-of-period answer, the retry loop and where the best draw is shown.</summary>
+	/// <summary>Gacha draws from the my page's frame icon: the stone check, the end-of-period answer, the retry loop and where the best draw is shown; the rescue gacha after a battle.</summary>
 	public class GachaTests
 	{
 		const string c_m_Open = "300 140 1001|";
@@ -99,6 +99,25 @@ namespace Game.Tests
 			Assert.True(log.IndexOf("execGacha ResId:2102") > iShort);
 			Assert.Contains("[text] This gacha has ended. The list will be updated.", log);
 			Assert.Equal(2, sent(log, "mypageGacha/getGachaTop"));
+		}
+
+		[Fact]
+		public void RescueInTheBattleOpensTheRescueGachaAfterTheQuestResultThenTheFriendRequest()
+		{
+			var battle = JsonNode.Parse(File.ReadAllText(Path.Combine(HostRun.Root, "stubs", "GameServer", "data", "battle", "startBattle.json")));
+			battle["em_grp_list"][0]["line_list"][0]["em_list"][1]["grade"] = 2;	// the first wave's middle walker holds a cage
+			using var data = new OwnData("battle/startBattle", battle.ToJsonString());
+			// quest, its panel, two first-visit windows, guest helper, start; the battle's "go on"; quest result
+			string taps = "200 60 1001|350 620 431|470 380 1061|510 380 1061|570 300 371|650 240 230|700 340 371|800 180 371|";
+			for (int f = 2600; f <= 4200; f += 100) taps += f + " 320 568|";
+			// how-to OK, draw, Yes, effect, got-chara OK, friend request, its OK
+			string log = data.Run(5550, taps + "4400 180 401|4500 180 401|4600 380 1061|4700 220 551|4770 220 1061|5100 320 300|5200 300 701|5350 140 491|5450 380 1061");
+			int i = 0;
+			foreach (string item in new[] { "mypageQuest/questBattleResult", "load success menu/result_gacha", "[text] Use 10 magic stones to try the rescue?",
+				"mypageGacha/execRescueGacha", "load success menu/gacha_effect", "load success menu/get_chara", "[text] Cecil", "load success menu/friend_request",
+				"mypageFriend/friendRequest", "[text] A friend request was sent to Guest.", "mypageHome/getHome" })
+			{ i = log.IndexOf(item, i, StringComparison.Ordinal); Assert.True(i >= 0, item); }
+			Assert.Equal(1, sent(log, "mypageGacha/execRescueGacha"));
 		}
 
 		[Fact]

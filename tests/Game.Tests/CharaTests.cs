@@ -28,11 +28,6 @@ namespace Game.Tests
 
 		static string after(string log, string mark) { return log.Substring(log.IndexOf(mark, StringComparison.Ordinal)); }
 
-		static void inOrder(string log, params string[] items)
-		{
-			int i = 0;
-			foreach (string item in items) { i = log.IndexOf(item, i, StringComparison.Ordinal); Assert.True(i >= 0, item); }
-		}
 
 		[Fact]
 		public void ListSortsByRarityWithThePartyFirst()
@@ -40,7 +35,7 @@ namespace Game.Tests
 			// sort button, "Rarity (high)", next page
 			string log = run(1000, "750 180 791", "810 140 761", "900 260 791");
 			Assert.Contains("mypageChara/getCharaTop", log);
-			inOrder(after(log, "tap (260, 791)"), "se103", "icon010", "icon009", "icon012", "icon006");
+			HostRun.InOrder(after(log, "tap (260, 791)"), "se103", "icon010", "icon009", "icon012", "icon006");
 		}
 
 		[Fact]
@@ -49,7 +44,7 @@ namespace Game.Tests
 			// party button, two how-to windows, member slot 2, the list's 5th character (she replaces the
 			// selected member), Decide
 			string log = run(1250, "750 460 761", "900 380 1061", "960 380 1061", "1020 210 600", "1060 460 791", "1120 60 731");
-			inOrder(log, "mypageChara/GetCharaParty", "tap (460, 791)", "tap (60, 731)", "mypageChara/changeParty");
+			HostRun.InOrder(log, "mypageChara/GetCharaParty", "tap (460, 791)", "tap (60, 731)", "mypageChara/changeParty");
 		}
 
 		[Fact]
@@ -58,7 +53,7 @@ namespace Game.Tests
 			// sell button, the first two characters of the sell list, Decide, Yes: the sell list starts at
 			// character 6 (1-4 are party, main or home, 5 a favourite), so its page reaches character 14
 			string log = run(1150, "750 540 761", "850 300 791", "880 340 791", "940 540 731", "1000 220 1061");
-			inOrder(after(log, "tap (540, 761)"), "icon011", "icon014", "tap (300, 791)", "mypageChara/sellChara");
+			HostRun.InOrder(after(log, "tap (540, 761)"), "icon011", "icon014", "tap (300, 791)", "mypageChara/sellChara");
 		}
 
 		[Fact]
@@ -69,7 +64,7 @@ namespace Game.Tests
 			string log = run(2500, "750 500 761", "850 340 791", "1000 380 1061", "1040 380 1061", "1100 460 731", "1160 340 731",
 				"1220 380 1061", "1280 420 731", "1340 340 731", "1400 220 1061",
 				"1800 340 701", "1950 380 1061", "2000 460 701", "2060 220 1061", "2150 500 701", "2210 220 1061", "2300 540 701", "2360 220 1061");
-			inOrder(log, "mypageChara/getEvolutionInfo", "tap (220, 1061) at frame 1400", "mypageChara/execEvolution", "load success menu/chara_evolution_effect", "se110",
+			HostRun.InOrder(log, "mypageChara/getEvolutionInfo", "tap (220, 1061) at frame 1400", "mypageChara/execEvolution", "load success menu/chara_evolution_effect", "se110",
 				"load success menu/get_chara", "mypageChara/getCharaDetails", "mypageChara/setFavoriteChara", "mypageChara/changeHomeChara", "mypageChara/changeMainChara");
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "mypageChara/execEvolution "));
 		}
@@ -78,7 +73,7 @@ namespace Game.Tests
 		public void StockLimitIsRaisedForStones()
 		{
 			string log = run(1250, "1050 580 761", "1110 220 1061", "1200 380 1061");
-			inOrder(log, "shops/charaStockMaxUp", "se105");
+			HostRun.InOrder(log, "shops/charaStockMaxUp", "se105");
 		}
 
 		[Fact]

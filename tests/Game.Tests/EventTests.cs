@@ -31,18 +31,6 @@ namespace Game.Tests
 		}
 
 		// The stand-in's body files with one of them replaced.
-		static string body(string uri, string json)
-		{
-			string dir = HostRun.NewDataDir(), from = Path.Combine(HostRun.Root, "stubs", "GameServer", "data");
-			foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-			{
-				string target = Path.Combine(dir, Path.GetRelativePath(from, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(target));
-				File.Copy(f, target);
-			}
-			File.WriteAllText(Path.Combine(dir, uri + ".json"), json);
-			return dir;
-		}
 
 		[Fact]
 		public void EventFromTheServerPlaysPagesAndChoiceThenSendsTheAnswersAndReturnsToMyPage()
@@ -81,7 +69,7 @@ namespace Game.Tests
 			HostRun.Run(m_Server, data, "App.Event.Director", 300, taps(c_m_ChoiceB));
 
 			// The next start of a user past the tutorial: the login offers the resume ("Yes").
-			using var server = TestServer.With(body("gameUserSystem/loginUser", "{\"user_flgs\":1}"));
+			using var server = TestServer.With("gameUserSystem/loginUser", "{\"user_flgs\":1}");
 			string log = HostRun.Run(server, data, "App.Title.Director", 900, new[] { "100 320 300", "400 220 1061", "650 320 300", "700 320 300" });
 			Assert.Contains("[scene] Event", log);
 			Assert.DoesNotContain("dateEvent/startDateEvent", log);
@@ -96,7 +84,7 @@ namespace Game.Tests
 		[Fact]
 		public void DateThatIsOverShowsTheServerMessageAndReturnsToTheQuests()
 		{
-			using var server = TestServer.With(body("dateEvent/startDateEvent", "{\"$error\":2502,\"$description\":\"This date is over.\"}"));
+			using var server = TestServer.With("dateEvent/startDateEvent", "{\"$error\":2502,\"$description\":\"This date is over.\"}");
 			string log = HostRun.Run(server, HostRun.NewDataDir(), "App.Event.Director", 400, new[] { "200 380 1061" });
 			Assert.Contains("ResId:2502", log);
 			Assert.DoesNotContain("event/event101", log);

@@ -13,35 +13,16 @@ namespace Game.Tests
 	/// </summary>
 	sealed class OwnData : IDisposable
 	{
-		readonly TestServer m_Test = new TestServer();
-		readonly GameServer.Server m_Server;
-		readonly string m_Dir = HostRun.NewDataDir();
+		readonly TestServer m_Test;
 
-		public OwnData(params string[] uriBody)
-		{
-			m_Test.Server.Stop();
-			string data = Path.Combine(HostRun.Root, "stubs", "GameServer", "data");
-			foreach (string f in Directory.GetFiles(data, "*.json", SearchOption.AllDirectories))
-			{
-				string to = Path.Combine(m_Dir, Path.GetRelativePath(data, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(to));
-				File.Copy(f, to);
-			}
-			for (int i = 0; i < uriBody.Length; i += 2) File.WriteAllText(Path.Combine(m_Dir, uriBody[i] + ".json"), uriBody[i + 1]);
-			m_Server = new GameServer.Server(m_Test.Port, m_Dir);
-			m_Server.Start();
-		}
+		public OwnData(params string[] uriBody) { m_Test = TestServer.With(uriBody); }
 
 		public string Run(int frames, string taps, params string[] texts)
 		{
 			return HostRun.Run(m_Test, HostRun.NewDataDir(), "App.MyPage.Director", frames, taps.Split('|'), texts);
 		}
 
-		public void Dispose()
-		{
-			m_Server.Stop();
-			Directory.Delete(m_Dir, true);
-		}
+		public void Dispose() { m_Test.Dispose(); }
 	}
 
 	/// <summary>Gacha draws from the my page's frame icon: the stone check, the end-of-period answer, the retry loop and where the best draw is shown; the rescue gacha after a battle.</summary>

@@ -27,11 +27,6 @@ namespace Game.Tests
 			return HostRun.Run(server, data, "App.MyPage.Director", frames, s_m_aToBattle.Concat(taps).ToArray());
 		}
 
-		static void inOrder(string log, params string[] items)
-		{
-			int i = 0;
-			foreach (string item in items) { i = log.IndexOf(item, i, StringComparison.Ordinal); Assert.True(i >= 0, item); }
-		}
 
 		// Numbers the battle showed (damage popups, counters) from the first mark on.
 		static int[] numbers(string log, string from)
@@ -50,18 +45,10 @@ namespace Game.Tests
 		// The stand-in's bodies with this battle: its waves; every member shoots water at 1500, the centre one has this skill.
 		static TestServer battle(float fSpeed, string centreSkill, params string[] waves)
 		{
-			string dir = HostRun.NewDataDir(), from = Path.Combine(HostRun.Root, "stubs", "GameServer", "data");
-			foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-			{
-				string target = Path.Combine(dir, Path.GetRelativePath(from, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(target));
-				File.Copy(f, target);
-			}
 			Func<int, string, string> member = (id, s) => "{\"chara_id\":" + id + ",\"skill\":" + s + ",\"atk_prm\":{\"type\":1,\"rng\":1,\"atk_id\":0,\"pic_id\":1,\"pow\":1500,\"attr\":2,\"itvl\":1.0,\"spd_rate\":1.0},\"is_birthday\":false,\"extra_data\":{\"type\":0,\"tgt_chara_id\":0,\"val\":0},\"is_ex_effect\":false}";
 			string none = "{\"type\":0,\"skill_id\":0,\"tgt_attr\":0,\"charge\":0,\"duration\":0,\"value\":0}";
-			File.WriteAllText(Path.Combine(dir, "battle", "startBattle.json"), "{\"continue_stone\":1,\"combo_rate\":0.1,\"rec_time\":5,\"rec_val\":20,\"love_max\":3,\"love_time\":5,\"friend_bonus\":0,\"bgm_id\":2,\"boss_bgm_id\":2,\"bg_id\":1,\"em_spd_rate\":"
+			return TestServer.With("battle/startBattle", "{\"continue_stone\":1,\"combo_rate\":0.1,\"rec_time\":5,\"rec_val\":20,\"love_max\":3,\"love_time\":5,\"friend_bonus\":0,\"bgm_id\":2,\"boss_bgm_id\":2,\"bg_id\":1,\"em_spd_rate\":"
 				+ fSpeed.ToString(System.Globalization.CultureInfo.InvariantCulture) + ",\"em_grp_list\":[" + string.Join(",", waves) + "],\"membar_list\":[" + member(1, none) + "," + member(2, centreSkill) + "," + member(3, none) + "," + member(4, none) + "],\"help_chara\":" + member(9, none) + "}");
-			return TestServer.With(dir);
 		}
 
 		[Fact]
@@ -71,7 +58,7 @@ namespace Game.Tests
 			// skill; beaten: tap, Yes (again if the defeat came late); won: tap
 			string log = run(server, HostRun.NewDataDir(), 2000, c_m_Skill, "1450 320 568", "1500 220 1061", "1550 320 568", "1600 220 1061",
 				"1700 320 568", "1750 320 568", "1800 320 568", "1850 320 568");
-			inOrder(log, "mypageQuest/getBattleConfirmData", "[scene] Game", "battle/startBattle", "battle/useAPAndItem", "se208",
+			HostRun.InOrder(log, "mypageQuest/getBattleConfirmData", "[scene] Game", "battle/startBattle", "battle/useAPAndItem", "se208",
 				"drag (320, 110)", "se207", "se219", "load success menu/active_skill",			// skill readied, fired, cut-in
 				"jingle001", "Use 1 magic stones to continue? (You have 30)", "battle/battleContinue", "se403",	// beaten, continue, all back
 				"jingle000", "battle/applyResult", "[scene] MyPage", "mypageQuest/questBattleResult");
@@ -81,9 +68,9 @@ namespace Game.Tests
 		public void TheStandInBattleIsWonThroughItsWavesAndBoss()
 		{
 			string log = run(m_Server, HostRun.NewDataDir(), 3600, Enumerable.Range(0, 16).Select(i => (2700 + i * 50) + " 320 568").ToArray());
-			inOrder(log, "battle/startBattle", "load success battle/enemy001", "load success battle/enemy002", "load success battle/enemy003",
+			HostRun.InOrder(log, "battle/startBattle", "load success battle/enemy001", "load success battle/enemy002", "load success battle/enemy003",
 				"load success menu/boss_hp", "bgm008", "jingle000", "battle/applyResult", "mypageQuest/questBattleResult");
-			inOrder(log, "load success menu/boss_hp", "se410", "jingle000");						// the boss changed at half its HP
+			HostRun.InOrder(log, "load success menu/boss_hp", "se410", "jingle000");						// the boss changed at half its HP
 		}
 
 		[Fact]
@@ -91,7 +78,7 @@ namespace Game.Tests
 		{
 			using var server = battle(1f, c_m_AllAttack, wave("null", "null", c_m_Beater), wave(em(1, 40, 1), em(1, 40, 1), em(1, 40, 1)));
 			string log = run(server, HostRun.NewDataDir(), 1800, "1450 320 568", "1500 300 1061", "1550 220 1061");
-			inOrder(log, "jingle001", "at frame 1500", "Give up this quest?", "[scene] MyPage", "mypageHome/getHome");
+			HostRun.InOrder(log, "jingle001", "at frame 1500", "Give up this quest?", "[scene] MyPage", "mypageHome/getHome");
 			Assert.DoesNotContain("battle/battleContinue", log);
 			Assert.DoesNotContain("battle/applyResult", log);
 		}
@@ -110,7 +97,7 @@ namespace Game.Tests
 			Assert.Equal(5, saved.GetPlayerData().GetParameterArray().Length);
 
 			string log = HostRun.Run(m_Server, data, "App.Game.Director", 600);
-			inOrder(log, "pvuqvuEbub", "Game Start", "load success battle/enemy002");
+			HostRun.InOrder(log, "pvuqvuEbub", "Game Start", "load success battle/enemy002");
 			Assert.DoesNotContain("battle/startBattle", log);
 			Assert.DoesNotContain("battle/useAPAndItem", log);
 			Assert.DoesNotContain("battle/enemy001", log);					// the first wave is not fought again
@@ -160,7 +147,7 @@ namespace Game.Tests
 			using var server = battle(1f, "{\"type\":0,\"skill_id\":0,\"tgt_attr\":0,\"charge\":0,\"duration\":0,\"value\":0}",
 				wave(em(1, 1, 1), em(1, 1, 1), em(1, 1, 1)), wave(em(1, 1, 3), em(1, 1, 3), em(1, 1, 3)));
 			string log = run(server, HostRun.NewDataDir(), 1300);
-			inOrder(log, "[scene] Game", "[text] 6", "load success battle/enemy001", "se203", "[text] 3", "load success battle/enemy003", "jingle000");
+			HostRun.InOrder(log, "[scene] Game", "[text] 6", "load success battle/enemy001", "se203", "[text] 3", "load success battle/enemy003", "jingle000");
 			Assert.True(log.IndexOf("jingle000", StringComparison.Ordinal) > log.LastIndexOf("load success battle/enemy003", StringComparison.Ordinal));
 		}
 	}

@@ -43,6 +43,18 @@ namespace Game.Tests
 			return output + error.Result;
 		}
 
+		/// <summary>Each item stands in the log after the one before it.</summary>
+		public static void InOrder(string log, params string[] items)
+		{
+			int i = 0;
+			foreach (string item in items)
+			{
+				int at = log.IndexOf(item, i, System.StringComparison.Ordinal);
+				Xunit.Assert.True(at >= 0, "missing after " + i + ": " + item);
+				i = at + item.Length;
+			}
+		}
+
 		public static string NewDataDir()
 		{
 			string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));

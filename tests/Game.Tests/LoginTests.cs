@@ -43,10 +43,7 @@ namespace Game.Tests
 		[Fact]
 		public void MaintenanceAnswerShowsTheWindowAndQuits()
 		{
-			string dir = HostRun.NewDataDir();
-			copy(Path.Combine(HostRun.Root, "stubs", "GameServer", "data"), dir);
-			File.WriteAllText(Path.Combine(dir, "gameUserSystem", "loginUser.json"), "{\"$error\":1000,\"$description\":\"Under maintenance\"}");
-			using var server = TestServer.With(dir);
+			using var server = TestServer.With("gameUserSystem/loginUser", "{\"$error\":1000,\"$description\":\"Under maintenance\"}");
 			string log = HostRun.Run(server, HostRun.NewDataDir(), "App.Title.Director", 900, new[] { "100 320 300", "800 380 1061" });
 			Assert.Contains("ResId:1000", log);
 			Assert.Contains("(quit)", log);
@@ -64,16 +61,6 @@ namespace Game.Tests
 			for (int i = 0; i < 10 && !task.IsEnd(); i++) task.Update();
 			Assert.True(task.IsEnd());
 			Assert.False(task.IsLogin());
-		}
-
-		static void copy(string from, string to)
-		{
-			foreach (var f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-			{
-				string target = Path.Combine(to, Path.GetRelativePath(from, f));
-				Directory.CreateDirectory(Path.GetDirectoryName(target));
-				File.Copy(f, target);
-			}
 		}
 
 		class WrongKey : App.Network.User.ReqUserLogin

@@ -18,7 +18,7 @@ namespace Game.Tests
 		/// <summary>The server for a returning user (login answers user_flgs bit 0: tutorial done).</summary>
 		public sealed class Returning : IDisposable
 		{
-			public readonly TestServer Server = server(null);
+			public readonly TestServer Server = server();
 			public void Dispose() { Server.Dispose(); }
 		}
 
@@ -38,36 +38,22 @@ namespace Game.Tests
 			return HostRun.Run(server, data, "App.Title.Director", frames, all, texts);
 		}
 
-		// A returning user's server (data and assets copied) whose getMypage body is changed by edit.
-		static TestServer server(Action<string> edit)
+		// A returning user's server, where the getMypage body has from replaced by to.
+		static TestServer server(string from = null, string to = null)
 		{
-			string from = Path.Combine(HostRun.Root, "stubs", "GameServer"), dir = HostRun.NewDataDir();
-			foreach (string sub in new[] { "data", "assets" })
-				foreach (string f in Directory.GetFiles(Path.Combine(from, sub), "*", SearchOption.AllDirectories))
-				{
-					string to = Path.Combine(dir, Path.GetRelativePath(from, f));
-					Directory.CreateDirectory(Path.GetDirectoryName(to));
-					File.Copy(f, to);
-				}
-			File.WriteAllText(Path.Combine(dir, "data", "gameUserSystem", "loginUser.json"), "{\"user_flgs\":1}");
-			edit?.Invoke(Path.Combine(dir, "data", "mypage", "getMypage.json"));
-			return TestServer.With(Path.Combine(dir, "data"));
+			string mypage = TestServer.Body("mypage/getMypage");
+			return TestServer.With("gameUserSystem/loginUser", "{\"user_flgs\":1}", "mypage/getMypage", from == null ? mypage : mypage.Replace(from, to));
 		}
 
-		static void inOrder(string log, params string[] items)
-		{
-			int i = 0;
-			foreach (string item in items) { i = log.IndexOf(item, i, StringComparison.Ordinal); Assert.True(i >= 0, item); }
-		}
 
 		// The frame shows level 5, AP 8/20, 5000 Garo, 30 stones, BP 1/3; one AP comes back a second later.
 		[Fact]
 		public void MyPageShowsTheFrameAndApRecovers()
 		{
 			string log = run(900, c_m_MenuList);
-			inOrder(log, "gameUserSystem/loginUser", "[scene] MyPage", "mypage/getMypage", "mypageHome/getHome",
+			HostRun.InOrder(log, "gameUserSystem/loginUser", "[scene] MyPage", "mypage/getMypage", "mypageHome/getHome",
 				"[text] 8 / 20", "[text] 5000", "[text] 5\n", "[text] 30\n", "[text] 1/3\n", "[text] 9 / 20");
-			inOrder(log, "tap (180, 1001)", "se101", "load success menu/menu_list");
+			HostRun.InOrder(log, "tap (180, 1001)", "se101", "load success menu/menu_list");
 			Assert.DoesNotContain("Exception", log);
 		}
 
@@ -75,7 +61,7 @@ namespace Game.Tests
 		public void PresentsAreReceivedOneByOneAndAllAndTheHistoryShown()
 		{
 			string log = run(1700, "450 180 911", "650 320 768", "850 " + c_m_Ok, "1050 320 218", "1150 " + c_m_Yes, "1300 " + c_m_Ok, "1450 440 880");
-			inOrder(log, "mypagePresent/getPresentList", "mypagePresent/getPresent", "[text] You received Magic Stonex2.", "se105",
+			HostRun.InOrder(log, "mypagePresent/getPresentList", "mypagePresent/getPresent", "[text] You received Magic Stonex2.", "se105",
 				"mypagePresent/getPresentList", "tap (320, 218)", "mypagePresent/getPresent", "[text] You received 2 presents.",
 				"mypagePresent/getPresentHistory", "[text] Event reward");
 		}
@@ -83,9 +69,9 @@ namespace Game.Tests
 		[Fact]
 		public void DueLoginBonusIsClaimedAndTheSheetCanBeViewed()
 		{
-			using TestServer due = server(p => File.WriteAllText(p, File.ReadAllText(p).Replace("\"login_bonus_time\":1700003600", "\"login_bonus_time\":1700000000")));
+			using TestServer due = server("\"login_bonus_time\":1700003600", "\"login_bonus_time\":1700000000");
 			string log = run(due, HostRun.NewDataDir(), 1200, new[] { "400 320 300", "650 620 1121", "800 180 1001", "1000 580 941" });
-			inOrder(log, "mypageLoginBonus/updateLoginBonus", "[text] You got Magic Stonex5!", "se105", "tap (320, 300)", "mypageHome/getHome",
+			HostRun.InOrder(log, "mypageLoginBonus/updateLoginBonus", "[text] You got Magic Stonex5!", "se105", "tap (320, 300)", "mypageHome/getHome",
 				"tap (580, 941)", "mypageLoginBonus/getLoginBonusSheet");
 		}
 
@@ -105,25 +91,25 @@ namespace Game.Tests
 		[Fact]
 		public void ItemGaroAndExpAreBought()
 		{
-			inOrder(run(1500, c_m_MenuList, "650 540 941", "850 320 768", "1050 320 760", "1200 " + c_m_Yes, "1400 " + c_m_Ok),
+			HostRun.InOrder(run(1500, c_m_MenuList, "650 540 941", "850 320 768", "1050 320 760", "1200 " + c_m_Yes, "1400 " + c_m_Ok),
 				"mypageItem/getPurchaseList", "[text] Buy Magic Stone for 5 magic stones?", "mypageItem/purchaseItem", "[text] You bought Magic Stone x1.", "se105", "[text] 25\n");
-			inOrder(run(1100, "450 300 1031", "650 320 760", "800 " + c_m_Yes, "1000 " + c_m_Ok),
+			HostRun.InOrder(run(1100, "450 300 1031", "650 320 760", "800 " + c_m_Yes, "1000 " + c_m_Ok),
 				"gameUsers/getGaroPurchaseList", "gameUsers/purchaseGaro", "[text] You got 1000 Garo.", "se105", "[text] 6000\n", "[text] 29\n");
-			inOrder(run(1000, "450 340 1031", "650 320 760", "800 " + c_m_Yes),
+			HostRun.InOrder(run(1000, "450 340 1031", "650 320 760", "800 " + c_m_Yes),
 				"[text] Use 10 magic stones for 180 EXP?", "gameUsers/purchaseExp", "[text] 6\n", "jingle002", "[text] Level up");
 		}
 
 		[Fact]
 		public void TooFewStonesOfferTheStoneShopInsteadOfBuying()
 		{
-			using TestServer poor = server(p => File.WriteAllText(p, File.ReadAllText(p).Replace("\"magic_stone\":30", "\"magic_stone\":5")));
+			using TestServer poor = server("\"magic_stone\":30", "\"magic_stone\":5");
 			string exp = run(poor, HostRun.NewDataDir(), 1100, new[] { "450 340 1031", "650 320 760", "800 " + c_m_Yes, "950 " + c_m_Yes });
 			Assert.DoesNotContain("gameUsers/purchaseExp", exp);
-			inOrder(exp, "[text] You do not have enough magic stones. Buy magic stones?", "shops/getBuyStoneList");
+			HostRun.InOrder(exp, "[text] You do not have enough magic stones. Buy magic stones?", "shops/getBuyStoneList");
 			// the second item costs 12 stones
 			string item = run(poor, HostRun.NewDataDir(), 1400, new[] { c_m_MenuList, "650 540 941", "850 320 768", "1050 320 680", "1200 " + c_m_Yes, "1300 " + c_m_Yes });
 			Assert.DoesNotContain("mypageItem/purchaseItem", item);
-			inOrder(item, "[text] Buy Magic Stonex3 for 12 magic stones?", "[text] You do not have enough magic stones.", "shops/getBuyStoneList");
+			HostRun.InOrder(item, "[text] Buy Magic Stonex3 for 12 magic stones?", "[text] You do not have enough magic stones.", "shops/getBuyStoneList");
 		}
 
 		[Fact]
@@ -133,7 +119,7 @@ namespace Game.Tests
 			try
 			{
 				string log = run(1100, "450 380 1031", "650 320 568", "850 " + c_m_Ok);
-				inOrder(log, "shops/getBuyStoneList", "[text] Buy this item?", "shops/checkBuyStone", "purchase stone_005: unpaid");
+				HostRun.InOrder(log, "shops/getBuyStoneList", "[text] Buy this item?", "shops/checkBuyStone", "purchase stone_005: unpaid");
 				Assert.DoesNotContain("gameUsers/syncStone", log);
 			}
 			finally { m_Server.Server.Paid = false; }
@@ -142,7 +128,7 @@ namespace Game.Tests
 		[Fact]
 		public void TakeoverCodeIsShownAndRenewed()
 		{
-			inOrder(run(1200, c_m_MenuList, "650 620 941", "850 300 1061", "1050 " + c_m_Ok),
+			HostRun.InOrder(run(1200, c_m_MenuList, "650 620 941", "850 300 1061", "1050 " + c_m_Ok),
 				"gameUsers/checkRegisterTakeover", "[text] Code: ABCDEFGH12345678", "gameUsers/registerTakeover",
 				"[text] Your takeover code was renewed.", "gameUsers/checkRegisterTakeover");
 		}
@@ -151,14 +137,14 @@ namespace Game.Tests
 		[Fact]
 		public void TooLittleApForAQuestIsRecoveredWithStones()
 		{
-			inOrder(run(1300, "450 60 1001", "650 248 245", "850 60 401", "1000 " + c_m_Yes),
+			HostRun.InOrder(run(1300, "450 60 1001", "650 248 245", "850 60 401", "1000 " + c_m_Yes),
 				"[text] Recover your AP for 5 stones?", "gameUsers/recoverAp", "[text] Your AP is full.", "[text] 20 / 20");
 		}
 
 		[Fact]
 		public void TheCommentIsEditedOnTheFriendPage()
 		{
-			inOrder(run(m_Server, HostRun.NewDataDir(), 900, new[] { "450 100 911", "650 60 521" }, "Hello there"),
+			HostRun.InOrder(run(m_Server, HostRun.NewDataDir(), 900, new[] { "450 100 911", "650 60 521" }, "Hello there"),
 				"mypageFriend/friendTop", "[text] Nice to meet you", "[keyboard] \"Hello there\"", "gameUsers/setComment", "[text] Hello there");
 		}
 
@@ -168,7 +154,7 @@ namespace Game.Tests
 		{
 			string log = HostRun.Run(m_New, HostRun.NewDataDir(), "App.Title.Director", 2950, new[] { "100 320 300", "400 " + c_m_Yes,
 				"1600 320 300", "1750 60 1001", "2000 320 300", "2150 248 245", "2350 620 431", "2600 320 300", "2750 180 371" });
-			inOrder(log, "[scene] Prologue", "[scene] MyPage", "[text] This is your home. Tap Quest below to start your first quest.",
+			HostRun.InOrder(log, "[scene] Prologue", "[scene] MyPage", "[text] This is your home. Tap Quest below to start your first quest.",
 				"tap (60, 1001)", "mypageQuest/getQuestLastPlayMonthData", "[text] Pick a day that has a quest.", "tap (248, 245)",
 				"mypageQuest/getBattleConfirmData", "[text] Check your party and tap Start.", "tap (180, 371)", "[scene] Game");
 		}

@@ -23,26 +23,9 @@ namespace Game.Tests
 
 		string run(int frames, params string[] taps) { return HostRun.Run(m_Server, HostRun.NewDataDir(), "App.MyPage.Director", frames, taps); }
 
-		// The stand-in's bodies and assets, with a user past the tutorial (the run from the title goes to the home).
-		static TestServer pastTutorial()
-		{
-			string dir = HostRun.NewDataDir(), from = Path.Combine(HostRun.Root, "stubs", "GameServer");
-			foreach (string f in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-			{
-				string rel = Path.GetRelativePath(from, f);
-				if (!rel.StartsWith("data") && !rel.StartsWith("assets")) continue;
-				Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, rel)));
-				File.Copy(f, Path.Combine(dir, rel));
-			}
-			File.WriteAllText(Path.Combine(dir, "data", "gameUserSystem", "loginUser.json"), "{\"user_flgs\":1}");
-			return TestServer.With(Path.Combine(dir, "data"));
-		}
+		// A user past the tutorial (the run from the title goes to the home).
+		static TestServer pastTutorial() { return TestServer.With("gameUserSystem/loginUser", "{\"user_flgs\":1}"); }
 
-		static void inOrder(string log, params string[] items)
-		{
-			int i = 0;
-			foreach (string item in items) { i = log.IndexOf(item, i, StringComparison.Ordinal); Assert.True(i >= 0, item); }
-		}
 
 		// What the run printed from the tap at this frame to the next tap.
 		static string after(string log, int frame)
@@ -62,7 +45,7 @@ namespace Game.Tests
 		public void CalendarOpensOnTheLastPlayedMonthAndLoadsOtherMonthsAndToday()
 		{
 			string log = run(700, c_m_Quest, "350 380 401", "450 500 401", "550 460 401", "620 300 600");
-			inOrder(log, "load success menu/quest_menu", "mypageQuest/getQuestLastPlayMonthData", "at frame 350", "mypageQuest/getQuestMonthData",
+			HostRun.InOrder(log, "load success menu/quest_menu", "mypageQuest/getQuestLastPlayMonthData", "at frame 350", "mypageQuest/getQuestMonthData",
 				"at frame 450", "mypageQuest/getQuestRecentMonthData", "at frame 620", "mypageQuest/getQuestMonthData");
 		}
 
@@ -89,7 +72,7 @@ namespace Game.Tests
 			Assert.Contains("[text] Not enough AP", after(log, 500));		// AP 20 > 8: recovery for stones offered
 			Assert.Contains("Recover your AP for 5 stones?", after(log, 500));
 			Assert.DoesNotContain("gameUsers/recoverAp", after(log, 600));
-			inOrder(after(log, 750), "gameUsers/recoverAp", "[text] AP recovered", "se105");
+			HostRun.InOrder(after(log, 750), "gameUsers/recoverAp", "[text] AP recovered", "se105");
 			Assert.Contains("mypageQuest/getBattleConfirmData", after(log, 870));
 			Assert.Equal(1, requests(log, "ConfirmData"));
 		}
@@ -100,7 +83,7 @@ namespace Game.Tests
 			string data = HostRun.NewDataDir();
 			string log = HostRun.Run(m_Server, data, "App.MyPage.Director", 1000, new[] { c_m_Quest, "350 " + s_m_aPanel[0], "470 " + c_m_Ok,
 				"510 " + c_m_Ok, "570 300 371", "650 240 230", "700 340 371", "800 180 371" });
-			inOrder(log, "mypageQuest/getBattleConfirmData", "at frame 800", "jingle004", "se209", "[scene] Game", "battle/startBattle");
+			HostRun.InOrder(log, "mypageQuest/getBattleConfirmData", "at frame 800", "jingle004", "se209", "[scene] Game", "battle/startBattle");
 			Assert.Contains("SelectGuest\t1", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
 		}
 
@@ -112,7 +95,7 @@ namespace Game.Tests
 			taps.Add("4500 180 401");
 			taps.Add("4600 180 401");
 			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.MyPage.Director", 4700, taps.ToArray());
-			inOrder(log, "[scene] Game", "jingle000", "battle/applyResult", "[scene] MyPage", "mypageQuest/questBattleResult",
+			HostRun.InOrder(log, "[scene] Game", "jingle000", "battle/applyResult", "[scene] MyPage", "mypageQuest/questBattleResult",
 				"load success menu/quest_result", "[text] Level 5 -> 6!", "at frame 4500", "[text] You got Goldx100!", "at frame 4600", "mypageHome/getHome");
 		}
 
@@ -121,7 +104,7 @@ namespace Game.Tests
 		{
 			string log = run(1300, c_m_Quest, "350 " + s_m_aPanel[1], "560 180 341", "770 320 300", "810 320 300", "850 20 161", "890 320 300",
 				"930 320 300", "1150 20 401");
-			inOrder(log, "mypageQuest/getDateEventConfirmData", "at frame 560", "se209", "[scene] Event", "dateEvent/applyResult", "[scene] MyPage",
+			HostRun.InOrder(log, "mypageQuest/getDateEventConfirmData", "at frame 560", "se209", "[scene] Event", "dateEvent/applyResult", "[scene] MyPage",
 				"mypageQuest/questDateEventResult", "load success menu/event_result", "[text] Affection", "jingle007", "[text] You got Goldx50!",
 				"at frame 1150", "mypageHome/getHome");
 		}
@@ -143,7 +126,7 @@ namespace Game.Tests
 
 			using TestServer server = pastTutorial();
 			string log = HostRun.Run(server, data, "App.Title.Director", 1400, new[] { "100 320 300", "400 " + c_m_Yes, "1000 180 401", "1100 180 401" });
-			inOrder(log, "[scene] MyPage", "mypageQuest/questBattleResult", "load success menu/quest_result", "[text] Quest clear",
+			HostRun.InOrder(log, "[scene] MyPage", "mypageQuest/questBattleResult", "load success menu/quest_result", "[text] Quest clear",
 				"[text] Level 5 -> 6!", "at frame 1000", "[text] You got Goldx100!", "at frame 1100", "[scene] DownLoad", "mypageHome/getHome");
 		}
 
@@ -151,7 +134,7 @@ namespace Game.Tests
 		public void EventQuestsListTheEventsAndOpenTheConfirmOfAQuest()
 		{
 			string log = run(600, "200 300 911", "350 320 220", "450 220 401");
-			inOrder(log, "mypageQuest/eventQuestTop", "load success eventquestbanner/banner001", "at frame 450", "mypageQuest/getBattleConfirmData");
+			HostRun.InOrder(log, "mypageQuest/eventQuestTop", "load success eventquestbanner/banner001", "at frame 450", "mypageQuest/getBattleConfirmData");
 		}
 
 		[Fact]
@@ -159,7 +142,7 @@ namespace Game.Tests
 		{
 			using TestServer server = pastTutorial();
 			string log = HostRun.Run(server, HostRun.NewDataDir(), "App.Title.Director", 1300, new[] { "100 320 300", "1000 620 1121", "1100 220 1001" });
-			inOrder(log, "at frame 1100", "mypageChallengeBattle/top", "load success menu/challenge_battle", "load success boss/boss001");
+			HostRun.InOrder(log, "at frame 1100", "mypageChallengeBattle/top", "load success menu/challenge_battle", "load success boss/boss001");
 			Assert.DoesNotContain("Exception", log);
 		}
 	}

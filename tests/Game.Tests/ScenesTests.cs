@@ -15,16 +15,6 @@ namespace Game.Tests
 		readonly TestServer m_Server;
 		public ScenesTests(TestServer server) { m_Server = server; }
 
-		static void inOrder(string log, params string[] aText)
-		{
-			int i = 0;
-			foreach (string text in aText)
-			{
-				int at = log.IndexOf(text, i);
-				Assert.True(at >= 0, "missing after " + i + ": " + text);
-				i = at + text.Length;
-			}
-		}
 
 		// ResourceManager's list comparison: a file counts as changed unless the list on disk has
 		// the same category and path with an equal or newer timestamp.
@@ -33,20 +23,20 @@ namespace Game.Tests
 		{
 			string data = HostRun.NewDataDir();
 			string first = HostRun.Run(m_Server, data, "App.DownLoad.Director", 300);
-			inOrder(first, "gameSystem/getAssetInfo", "/assets/AssetList.txt", "/assets/MenuList.txt",
+			HostRun.InOrder(first, "gameSystem/getAssetInfo", "/assets/AssetList.txt", "/assets/MenuList.txt",
 				"/assets/Android/menu/create_user", "/assets/Android/menu/create_user_window", "[scene] Title");
 			Assert.DoesNotContain("TutorialList", first);
 			Assert.True(File.Exists(Path.Combine(data, "menu", "create_user")));
 
 			string second = HostRun.Run(m_Server, data, "App.DownLoad.Director", 300);
-			inOrder(second, "/assets/AssetList.txt", "[scene] Title");
+			HostRun.InOrder(second, "/assets/AssetList.txt", "[scene] Title");
 			Assert.DoesNotContain("/assets/MenuList.txt", second);
 			Assert.DoesNotContain("/assets/Android/", second);
 
 			File.WriteAllText(Path.Combine(data, "AssetList.txt"), "MenuList.txt,1,0,99\n");
 			File.WriteAllText(Path.Combine(data, "MenuList.txt"), "menu/create_user,2,47,99\nmenu/create_user_window,2,48,100\n");
 			string third = HostRun.Run(m_Server, data, "App.DownLoad.Director", 300);
-			inOrder(third, "/assets/MenuList.txt", "/assets/Android/menu/create_user", "[scene] Title");
+			HostRun.InOrder(third, "/assets/MenuList.txt", "/assets/Android/menu/create_user", "[scene] Title");
 			Assert.DoesNotContain("/assets/Android/menu/create_user_window", third);
 		}
 
@@ -56,7 +46,7 @@ namespace Game.Tests
 		public void LoginDownLoadsThenThePrologueLeadsToMyPage()
 		{
 			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.Title.Director", 1500, new[] { "100 320 300", "400" + c_m_Yes });
-			inOrder(log, "[scene] DownLoad", "/assets/TutorialList.txt", "/assets/Android/menu/prologue",
+			HostRun.InOrder(log, "[scene] DownLoad", "/assets/TutorialList.txt", "/assets/Android/menu/prologue",
 				"gameUserSystem/updateABVersion", "[scene] Prologue", "menu/prologue",
 				"voice009", "voice010", "voice011", "voice012", "voice013", "[scene] MyPage");
 		}
@@ -74,7 +64,7 @@ namespace Game.Tests
 		{
 			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.CreateUser.Director", 600,
 				new[] { "100" + c_m_TutorialOk, "150" + c_m_Decide, "220" + c_m_Ok, "280" + c_m_Name, "310" + c_m_Decide, "380" + c_m_Yes }, "Alice");
-			inOrder(log, "[text] Please enter a name.", "[keyboard] \"Alice\"", "[text] Name: Alice", "gameUsers/setGameStartData",
+			HostRun.InOrder(log, "[text] Please enter a name.", "[keyboard] \"Alice\"", "[text] Name: Alice", "gameUsers/setGameStartData",
 				"gameUsers/updateFlgs", "[scene] DownLoad", "[text] Downloading... 100%", "gameUserSystem/updateABVersion");
 			Assert.True(log.IndexOf("setGameStartData") > log.IndexOf("[keyboard]"));
 		}
@@ -84,7 +74,7 @@ namespace Game.Tests
 		{
 			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.Title.Director", 650,
 				new[] { "100" + c_m_Takeover, "250" + c_m_Code, "280" + c_m_Submit, "350" + c_m_Yes, "450" + c_m_Ok }, "ABCDEFGH12345678");
-			inOrder(log, "[scene] Inherit", "gameSystem/checkTakeoverCode", "gameSystem/applyTakeover", "[scene] Title");
+			HostRun.InOrder(log, "[scene] Inherit", "gameSystem/checkTakeoverCode", "gameSystem/applyTakeover", "[scene] Title");
 		}
 
 		// A code of the wrong length is refused without a request; the third failure quits.
@@ -94,7 +84,7 @@ namespace Game.Tests
 			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.Inherit.Director", 800,
 				new[] { "100" + c_m_Code, "130" + c_m_Submit, "200" + c_m_Ok, "260" + c_m_Submit, "330" + c_m_Ok, "390" + c_m_Submit, "460" + c_m_Ok, "530" + c_m_Ok }, "ABC");
 			Assert.DoesNotContain("checkTakeoverCode", log);
-			inOrder(log, "[text] The takeover code is wrong.", "[text] The takeover code is wrong.", "[text] The takeover code is wrong.",
+			HostRun.InOrder(log, "[text] The takeover code is wrong.", "[text] The takeover code is wrong.", "[text] The takeover code is wrong.",
 				"[text] The app will close.", "(quit)");
 		}
 	}

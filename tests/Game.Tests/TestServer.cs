@@ -17,8 +17,29 @@ namespace Game.Tests
 
 		public TestServer() : this(null) { }
 
-		/// <param name="dataDir">Body files (default the stand-in's own data folder).</param>
-		public static TestServer With(string dataDir) { return new TestServer(dataDir); }
+		/// <summary>
+		/// The stand-in on a copy of its body files and assets where each "controller/action" of
+		/// uriBody is answered with the JSON body that follows it.
+		/// </summary>
+		public static TestServer With(params string[] uriBody)
+		{
+			string from = Path.Combine(HostRun.Root, "stubs", "GameServer"), dir = HostRun.NewDataDir();
+			foreach (string sub in new[] { "data", "assets" })
+				foreach (string f in Directory.GetFiles(Path.Combine(from, sub), "*", SearchOption.AllDirectories))
+				{
+					string to = Path.Combine(dir, Path.GetRelativePath(from, f));
+					Directory.CreateDirectory(Path.GetDirectoryName(to));
+					File.Copy(f, to);
+				}
+			for (int i = 0; i < uriBody.Length; i += 2) File.WriteAllText(Path.Combine(dir, "data", uriBody[i] + ".json"), uriBody[i + 1]);
+			return new TestServer(Path.Combine(dir, "data"));
+		}
+
+		/// <summary>The body the stand-in answers for "controller/action".</summary>
+		public static string Body(string uri)
+		{
+			return File.ReadAllText(Path.Combine(HostRun.Root, "stubs", "GameServer", "data", uri + ".json"));
+		}
 
 		TestServer(string dataDir)
 		{

@@ -83,17 +83,15 @@ namespace Game.Tests
 			Assert.Contains("mypageChara/getCharaDetails", log);
 		}
 
-		// Another user's and a drawn character's details are opened by the friend, quest and gacha screens;
-		// here the requests MenuCharaDetail sends for them go to the server stand-in.
+		// Long presses: a friend's character on the friend top, and the first star of a retry draw on the gacha top.
 		[Fact]
-		public void OtherUserAndGachaCharacterDetailsAreRead()
+		public void LongPressOnAFriendsOrADrawnCharacterOpensTheirDetails()
 		{
-			CharaDetails other = m_Server.Send(new ReqGetOtherUserCharaDetails("2", 7)).GetResponseData<CharaDetails>();
-			Assert.Equal(7, other.chara_id);
-			Assert.Equal(35, other.lv);
-			FullCharaDetails drawn = m_Server.Send(new ReqGetGachaGetCharaDetails(0)).GetResponseData<FullCharaDetails>();
-			Assert.Equal(17, drawn.profile.age);
-			Assert.Equal(new[] { 5, 3, 1, 0, 0 }, drawn.star_list);
+			string friend = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.MyPage.Director", 800, new[] { "300 100 911", "600 20 521 20 521 40" });
+			HostRun.InOrder(friend, "mypageFriend/friendTop", "drag (20, 521)", "mypageChara/getOtherUserCharaDetails", "load success bg/detail02", "[text] Bell");
+			string gacha = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.MyPage.Director", 1250,
+				new[] { "300 140 1001", "650 580 641", "700 460 611", "770 220 1061", "1100 320 568 320 568 40" });
+			HostRun.InOrder(gacha, "mypageGacha/execRetryGacha", "drag (320, 568)", "mypageChara/getGachaGetCharaDetails", "[text] Gina", "[text] Age: 17");
 		}
 
 		const BindingFlags c_m_All = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;

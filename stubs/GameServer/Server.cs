@@ -33,7 +33,7 @@ namespace GameServer
 			new KeyPair("YOUR_SIGNATURE_KEY", "YOUR_RC4_KEY"),
 			new KeyPair("SIGNATURE_KEY_PLACEHOLDER", "RC4_KEY_PLACEHOLDER"),
 		};
-		private static readonly string[] c_m_aBillingUri = { "UserAccountItems/accountAddItemApp", "shops/checkBuyStone" };
+		private static readonly string[] c_m_aBillingUri = { "UserAccountItems/accountAddItemApp" };
 
 		// Response ids of Network/ObjBase.cs EResId.
 		private const int c_m_iResponseOk = 0;

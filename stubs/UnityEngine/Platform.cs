@@ -137,17 +137,20 @@ namespace UnityEngine
 
 	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad }
 
-	// The keyboard returns the texts the host gives it, one per Open, and is done at once; with no
-	// text left it is cancelled.
+	// The keyboard returns the texts the host gives it, one per Open: the text stands typed while
+	// the keyboard is open for a frame, and it is done on the frame after; with no text left it is
+	// cancelled.
 	public class TouchScreenKeyboard
 	{
 		static readonly Queue<string> s_m_Texts = new Queue<string>();
+		static TouchScreenKeyboard s_m_Open;
+		int m_iDoneFrame = int.MaxValue;
 
 		public string text { get; set; }
-		public bool done { get; private set; }
+		public bool done { get { return Time.frameCount >= m_iDoneFrame; } }
 		public bool wasCanceled { get; private set; }
 		public bool active { get; set; }
-		public static bool visible { get; private set; }
+		public static bool visible { get { return s_m_Open != null && !s_m_Open.done && !s_m_Open.wasCanceled; } }
 
 		public static void AddText(string text) { s_m_Texts.Enqueue(text); }
 
@@ -159,14 +162,14 @@ namespace UnityEngine
 			if (s_m_Texts.Count > 0)
 			{
 				keyboard.text = s_m_Texts.Dequeue();
-				keyboard.done = true;
+				keyboard.m_iDoneFrame = Time.frameCount + 2;
 			}
 			else
 			{
 				keyboard.wasCanceled = true;
 			}
-			visible = false;
-			Debug.Log("[keyboard] " + (keyboard.done ? "\"" + keyboard.text + "\"" : "cancelled"));
+			s_m_Open = keyboard;
+			Debug.Log("[keyboard] " + (keyboard.wasCanceled ? "cancelled" : "\"" + keyboard.text + "\""));
 			return keyboard;
 		}
 	}

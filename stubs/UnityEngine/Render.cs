@@ -1,21 +1,29 @@
 // Stand-in for the Unity engine: audio, camera, mesh, material, shader, texture, renderer,
 // collider, animation and immediate-mode GUI classes. They hold their fields and draw or play
-// nothing; the camera converts screen points, the renderer gives its mesh's bounds, and
-// GUI.Button answers a tap that the host feeds.
+// nothing; a sound plays for its clip's length, the camera converts screen points, the renderer
+// gives its mesh's bounds, and GUI.Button answers a tap that the host feeds.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AudioClip : Object { }
+	// Its length in seconds comes from its file (a blank placeholder has none).
+	public class AudioClip : Object
+	{
+		internal float m_fLength;
+	}
 
+	// A clip that does not loop plays until its length has passed in engine time.
 	public class AudioSource : Behaviour
 	{
+		bool m_bPlaying;
+		float m_fStartTime;
+
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
+		public bool isPlaying { get { return m_bPlaying && (loop || Time.time - m_fStartTime <= clip.m_fLength); } }
+		public void Play() { m_bPlaying = clip != null; m_fStartTime = Time.time; }
+		public void Stop() { m_bPlaying = false; }
 	}
 
 	public class AudioListener : Behaviour { }

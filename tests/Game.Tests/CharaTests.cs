@@ -69,11 +69,15 @@ namespace Game.Tests
 			Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "mypageChara/execEvolution "));
 		}
 
+		// Raised twice: the second raise is by the next_up_num of the first answer (getCharaTop's up_num is 5).
 		[Fact]
 		public void StockLimitIsRaisedForStones()
 		{
-			string log = run(1250, "1050 580 761", "1110 220 1061", "1200 380 1061");
-			HostRun.InOrder(log, "shops/charaStockMaxUp", "se105");
+			using TestServer next4 = TestServer.With("shops/charaStockMaxUp", "{\"uc\":\"uc0002\",\"new_magic_stone\":25,\"next_up_num\":4}");
+			string log = HostRun.Run(next4, HostRun.NewDataDir(), "App.MyPage.Director", 1550,
+				s_m_aOpen.Concat(new[] { "1050 580 761", "1110 220 1061", "1200 380 1061", "1300 580 761", "1360 220 1061", "1450 380 1061" }).ToArray());
+			HostRun.InOrder(log, "[text] Characters 14/50", "shops/charaStockMaxUp", "se105", "[text] Characters 14/55",
+				"raise the character limit by 4?", "shops/charaStockMaxUp", "[text] The character limit went up by 4.", "[text] Characters 14/59");
 		}
 
 		[Fact]

@@ -12,7 +12,7 @@ namespace Game.Tests
 	/// </summary>
 	public class EventTests : IClassFixture<TestServer>
 	{
-		const string c_m_ChoiceA = "620 191", c_m_ChoiceB = "20 161";	// /tmp/tools/maps/EventSelectWindow.txt
+		const string c_m_ChoiceA = "620 191", c_m_ChoiceB = "20 161";
 		static readonly string[] s_m_aEnd = { "320 320 300", "360 320 300" };
 
 		readonly TestServer m_Server;

@@ -10,8 +10,8 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// MyPage: director, frame, home and the common menus, reached as the game does (title -> login -> download -> my page;
-	/// taps in /tmp/log/mypage.md), and the rules they rest on (AP recovery, present filter, stone checks).
+	/// MyPage: director, frame, home and the common menus, reached as the game does (title -> login -> download -> my page),
+	/// and the rules they rest on (AP recovery, present filter, stone checks).
 	/// </summary>
 	public class MyPageTests : IClassFixture<TestServer>, IClassFixture<MyPageTests.Returning>
 	{
@@ -112,17 +112,13 @@ namespace Game.Tests
 			HostRun.InOrder(item, "[text] Buy Magic Stonex3 for 12 magic stones?", "[text] You do not have enough magic stones.", "shops/getBuyStoneList");
 		}
 
+		// The second product of the list is tapped.
 		[Fact]
 		public void StonePurchaseThroughTheStoreIsUnpaid()
 		{
-			m_Server.Server.Paid = true;
-			try
-			{
-				string log = run(1100, "450 380 1031", "650 320 568", "850 " + c_m_Ok);
-				HostRun.InOrder(log, "shops/getBuyStoneList", "[text] Buy this item?", "shops/checkBuyStone", "purchase stone_005: unpaid");
-				Assert.DoesNotContain("gameUsers/syncStone", log);
-			}
-			finally { m_Server.Server.Paid = false; }
+			string log = run(1100, "450 380 1031", "650 320 680", "850 " + c_m_Ok);
+			HostRun.InOrder(log, "shops/getBuyStoneList", "[text] Buy this item?", "shops/checkBuyStone", "purchase stone_060: unpaid");
+			Assert.DoesNotContain("gameUsers/syncStone", log);
 		}
 
 		[Fact]
@@ -141,11 +137,14 @@ namespace Game.Tests
 				"[text] Recover your AP for 5 stones?", "gameUsers/recoverAp", "[text] Your AP is full.", "[text] 20 / 20");
 		}
 
+		// A comment is cut to 20 characters while the keyboard is open.
 		[Fact]
 		public void TheCommentIsEditedOnTheFriendPage()
 		{
-			HostRun.InOrder(run(m_Server, HostRun.NewDataDir(), 900, new[] { "450 100 911", "650 60 521" }, "Hello there"),
-				"mypageFriend/friendTop", "[text] Nice to meet you", "[keyboard] \"Hello there\"", "gameUsers/setComment", "[text] Hello there");
+			string log = run(m_Server, HostRun.NewDataDir(), 900, new[] { "450 100 911", "650 60 521" }, "ABCDEFGHIJKLMNOPQRSTUVWXY");
+			HostRun.InOrder(log, "mypageFriend/friendTop", "[text] Nice to meet you", "[keyboard] \"ABCDEFGHIJKLMNOPQRSTUVWXY\"", "gameUsers/setComment",
+				"[text] Your comment was updated.", "[text] ABCDEFGHIJKLMNOPQRST\n");
+			Assert.DoesNotContain("ABCDEFGHIJKLMNOPQRSTU", log.Substring(log.IndexOf("gameUsers/setComment")));
 		}
 
 		// A new user agrees to the policy, watches the prologue and is led home -> quest -> day 1 -> quest -> start.

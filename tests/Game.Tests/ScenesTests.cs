@@ -58,15 +58,17 @@ namespace Game.Tests
 			Assert.Contains("[scene] Title", log);
 		}
 
-		// Deciding with no name opens the error window and sends nothing; a typed name is sent.
+		// Deciding with no name opens the error window and sends nothing; a typed name is cut to its
+		// first 8 characters while the keyboard is open, and sent.
 		[Fact]
 		public void CreateUserRefusesAnEmptyNameThenSendsTheTypedOne()
 		{
 			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.CreateUser.Director", 600,
-				new[] { "100" + c_m_TutorialOk, "150" + c_m_Decide, "220" + c_m_Ok, "280" + c_m_Name, "310" + c_m_Decide, "380" + c_m_Yes }, "Alice");
-			HostRun.InOrder(log, "[text] Please enter a name.", "[keyboard] \"Alice\"", "[text] Name: Alice", "gameUsers/setGameStartData",
+				new[] { "100" + c_m_TutorialOk, "150" + c_m_Decide, "220" + c_m_Ok, "280" + c_m_Name, "310" + c_m_Decide, "380" + c_m_Yes }, "Bartholomew");
+			HostRun.InOrder(log, "[text] Please enter a name.", "[keyboard] \"Bartholomew\"", "[text] Name: Bartholo\\n", "gameUsers/setGameStartData",
 				"gameUsers/updateFlgs", "[scene] DownLoad", "[text] Downloading... 100%", "gameUserSystem/updateABVersion");
-			Assert.True(log.IndexOf("setGameStartData") > log.IndexOf("[keyboard]"));
+			// the stand-in's answer echoes the nickname sent
+			Assert.DoesNotContain("Bartholom", log.Substring(log.IndexOf("[text] Name: ")));
 		}
 
 		[Fact]

@@ -258,7 +258,7 @@ namespace App.MyPage
                 }
                 public void UpperLimitUp()
                 {
-                    MenuBaseObj.getTemporaryData().CapacityPossesionChara += m_Data.up_num;
+                    MenuBaseObj.getTemporaryData().CapacityPossesionChara += Control.GetAddUpperLimit();
                 }
 
                 public bool IsContainsChara(int iUniqueId)

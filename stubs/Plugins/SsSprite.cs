@@ -180,7 +180,7 @@ public class SsSprite : MonoBehaviour
 				m_bPlaying = false;
 				break;
 			}
-			fFrame -= fLength * iDir;
+			fFrame += fFrame < m_fStartFrame ? fLength : -fLength;
 		}
 		m_fFrame = fFrame;
 		_prevStepSign = -iDir;

@@ -147,15 +147,27 @@ namespace Game.Tests
 			Assert.DoesNotContain("ABCDEFGHIJKLMNOPQRSTU", log.Substring(log.IndexOf("gameUsers/setComment")));
 		}
 
-		// A new user agrees to the policy, watches the prologue and is led home -> quest -> day 1 -> quest -> start.
+		// A new user agrees to the policy, watches the prologue and is led home -> quest -> day 1 -> quest -> start; wins the
+		// shipped battle (its help windows closed, its boss wave), sees the result, is led to day 2's date event, plays it and
+		// from its result names the user (cut to 8 characters), which the server echoes back.
 		[Fact]
-		public void TheTutorialLeadsFromHomeToTheFirstBattle()
+		public void TheTutorialLeadsFromTheTitleThroughTheBattleAndTheDateToCreateUser()
 		{
-			string log = HostRun.Run(m_New, HostRun.NewDataDir(), "App.Title.Director", 2950, new[] { "100 320 300", "400 " + c_m_Yes,
-				"1600 320 300", "1750 60 1001", "2000 320 300", "2150 248 245", "2350 620 431", "2600 320 300", "2750 180 371" });
+			var taps = new System.Collections.Generic.List<string> { "100 320 300", "400 " + c_m_Yes,
+				"1600 320 300", "1750 60 1001", "2000 320 300", "2150 248 245", "2350 620 431", "2600 320 300", "2750 180 371" };
+			for (int f = 3000; f <= 5400; f += 100) taps.Add(f + " 320 300");	// the battle's help windows and "tap to go on"
+			taps.AddRange(new[] { "5600 180 401", "5700 180 401", "5800 180 401", "6000 60 1001", "6300 320 300", "6400 20 401", "6610 180 341",
+				"6820 320 300", "6860 320 300", "6900 20 161", "6940 320 300", "6980 320 300", "7200 20 401",
+				"7300 320 300", "7380 340 731", "7410 220 731", "7480 " + c_m_Yes });
+			string log = HostRun.Run(m_New, HostRun.NewDataDir(), "App.Title.Director", 7600, taps.ToArray(), "Bartholomew");
 			HostRun.InOrder(log, "[scene] Prologue", "[scene] MyPage", "[text] This is your home. Tap Quest below to start your first quest.",
 				"tap (60, 1001)", "mypageQuest/getQuestLastPlayMonthData", "[text] Pick a day that has a quest.", "tap (248, 245)",
-				"mypageQuest/getBattleConfirmData", "[text] Check your party and tap Start.", "tap (180, 371)", "[scene] Game");
+				"mypageQuest/getBattleConfirmData", "[text] Check your party and tap Start.", "tap (180, 371)", "[scene] Game",
+				"battle/startBattle", "load success menu/boss_hp", "jingle000", "battle/applyResult", "mypageQuest/questBattleResult",
+				"[text] You got Goldx100!", "[text] Events", "tap (20, 401)", "mypageQuest/getDateEventConfirmData", "[scene] Event",
+				"dateEvent/startDateEvent", "dateEvent/applyResult", "mypageQuest/questDateEventResult", "[text] You got Goldx50!",
+				"[scene] CreateUser", "[keyboard] \"Bartholomew\"", "[text] Name: Bartholo\\n", "new_nickname", "Bartholo", "gameUsers/setGameStartData");
+			Assert.DoesNotContain("Bartholom", log.Substring(log.IndexOf("[text] Name: ")));
 		}
 
 		// Director.UserDataUpdateTask.UpdateApTask: one AP per (full_rec - one_rec) / (max_ap - ap - 1) seconds, full at full_rec.

@@ -59,13 +59,16 @@ namespace Game.Tests
 		}
 
 		// Deciding with no name opens the error window and sends nothing; a typed name is cut to its
-		// first 8 characters while the keyboard is open, and sent.
+		// first 8 characters while the keyboard is open, and sent. The month wheel dragged up one row
+		// gives February, and the day wheel, now 28 long, dragged down one from 1 gives the 28th.
 		[Fact]
 		public void CreateUserRefusesAnEmptyNameThenSendsTheTypedOne()
 		{
-			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.CreateUser.Director", 600,
-				new[] { "100" + c_m_TutorialOk, "150" + c_m_Decide, "220" + c_m_Ok, "280" + c_m_Name, "310" + c_m_Decide, "380" + c_m_Yes }, "Bartholomew");
-			HostRun.InOrder(log, "[text] Please enter a name.", "[keyboard] \"Bartholomew\"", "[text] Name: Bartholo\\n", "gameUsers/setGameStartData",
+			string log = HostRun.Run(m_Server, HostRun.NewDataDir(), "App.CreateUser.Director", 950,
+				new[] { "100" + c_m_TutorialOk, "150" + c_m_Decide, "220" + c_m_Ok, "280" + c_m_Name,
+					"340 580 761", "400 500 761 500 800 10", "440 500 638", "500 620 761", "560 540 761 540 722 10", "600 540 638",
+					"660" + c_m_Decide, "730" + c_m_Yes }, "Bartholomew");
+			HostRun.InOrder(log, "[text] Please enter a name.", "[keyboard] \"Bartholomew\"", "[text] Name: Bartholo\\nBirthday: 2/28\\n", "gameUsers/setGameStartData",
 				"gameUsers/updateFlgs", "[scene] DownLoad", "[text] Downloading... 100%", "gameUserSystem/updateABVersion");
 			// the stand-in's answer echoes the nickname sent
 			Assert.DoesNotContain("Bartholom", log.Substring(log.IndexOf("[text] Name: ")));

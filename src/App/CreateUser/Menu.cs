@@ -770,6 +770,10 @@ namespace App.CreateUser {
                             m_Keyboard = TouchScreenKeyboard.Open( m_UserName, TouchScreenKeyboardType.ASCIICapable );
                             m_ButtonTask.Disable();
                             m_Step = EStep.USER_NAME;
+                        } else if( m_NullTask.IsTapPart( 6 ) ) {
+                            openNumberWindow( m_NullTask.GetPartGameObject( 4 ), m_MonthData );
+                        } else if( m_NullTask.IsTapPart( 7 ) ) {
+                            openNumberWindow( m_NullTask.GetPartGameObject( 5 ), m_DayData );
                         } else if( m_ButtonTask.IsTap() ) {
                             // An empty name shows an error instead of the confirmation dialog.
                             if( m_UserName == string.Empty ) {
@@ -796,6 +800,14 @@ namespace App.CreateUser {
                             m_Keyboard.text = m_Keyboard.text.Substring( 0, c_m_iMaxNametLength );
                         }
                     break;
+                    case EStep.SELECT_NUMBER:
+                        if( m_WindowTask.IsIdle() ) {
+                            // The day wheel follows the chosen month (zero-based).
+                            m_DayData.ChangeMonth( m_MonthData.GetCurrentNo() - 1 );
+                            m_ButtonTask.Enable();
+                            m_Step = EStep.ACTIVE;
+                        }
+                    break;
                 }
             }
 
@@ -814,8 +826,7 @@ namespace App.CreateUser {
             }
 
             /// <summary>
-            /// No caller is shown here; SELECT_NUMBER is not handled in exec, so leaving that state
-            /// depends on other code.
+            /// Opens the wheel under the tapped month or day field; SELECT_NUMBER waits for it to close.
             /// </summary>
             private void openNumberWindow( GameObject parentGameObject, NumberData data ) {
                 playSE( 101, null, 1.0f, null );

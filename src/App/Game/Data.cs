@@ -321,7 +321,7 @@ namespace App.Game
             Data olddata = data.GetPlayData();
             m_bResult = olddata.m_bResult;
             m_iGetCoin = olddata.m_iGetCoin;
-            m_iDrawCoin = olddata.m_iGetCoin;
+            m_iDrawCoin = olddata.m_iDrawCoin;
             m_iGetExp = olddata.m_iGetExp;
             m_iMagicStone = olddata.m_iMagicStone;
             m_iNumEnemy = olddata.m_iNumEnemy;

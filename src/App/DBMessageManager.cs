@@ -19,7 +19,7 @@ namespace App
 			{
 				m_MsgDic = new Dictionary<long, string>();
 
-				string[] aTextList = ((TextAsset)obj).text.Split('\n');
+				string[] aTextList = ((TextAsset)obj).text.Replace("\r", "").Split('\n');
 
 				for (int i = 0; i < aTextList.Length; i++)
 				{

@@ -1162,7 +1162,7 @@ namespace App
 				TextAsset textAsset								= (TextAsset)obj;
 				// Each line is "charaId,message"; empty lines are skipped. Text after a second
 				// comma is dropped, and a missing comma or non-numeric id throws.
-				string[] lineArray								= textAsset.text.Split( '\n' );
+				string[] lineArray								= textAsset.text.Replace( "\r", "" ).Split( '\n' );
 
 				foreach( string line in lineArray )
 				{

@@ -18,7 +18,7 @@ public class Manager : AppSystem.Base
 	/// </summary>
 	public void SetMessageData( UnityEngine.Object obj )
 	{
-		m_aMsg = ( (UnityEngine.TextAsset)obj ).text.Split( '\n' );
+		m_aMsg = ( (UnityEngine.TextAsset)obj ).text.Replace( "\r", "" ).Split( '\n' );
 	}
 
 	/// <summary>

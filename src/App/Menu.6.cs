@@ -681,7 +681,7 @@ namespace MyPage
 				// m_bEnableWipe is reset to true after each transition, so DisableWipe affects
 				// only the next change of screen.
 				disableWipe();
-				if( !m_bEnableWipe )
+				if( !m_bEnableWipe && m_OldMenu != m_CurrentMenu )
 				{
 					// m_OldMenu was captured in FrameIn before the frame's current menu was
 					// overwritten, so it still names the outgoing screen here.

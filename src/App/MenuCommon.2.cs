@@ -1630,8 +1630,12 @@ namespace App
                             }
                         }
 
-                        // This relies on the path having a second '/': with none, i stays 0 and
-                        // the length passed here is -1.
+                        // A path with no second '/' leaves i at 0 and is treated as an unknown
+                        // key.
+                        if (i == 0)
+                        {
+                            return false;
+                        }
                         string key = message.path.Substring(1, i - 1);
                         switch (key)
                         {

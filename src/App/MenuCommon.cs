@@ -1269,10 +1269,9 @@ namespace App
 						}
 
 						// The path is expected to look like "/key/rest": the key runs from index 1
-						// up to the second slash. With no second slash, next stays 0 and
-						// Substring(1, -1) throws, so a callback that accepts other path shapes
-						// must report them as handled.
-						string key = message.path.Substring( 1, (next - 1) );
+						// up to the second slash. With no second slash, next stays 0 and the key
+						// is empty, so no key matches.
+						string key = ( next > 0 )? message.path.Substring( 1, (next - 1) ): string.Empty;
 						switch( key ){
 							case "external":
 								// Everything after the second slash becomes the new target. For

@@ -1295,7 +1295,7 @@ namespace App
 
 				private static System.Collections.Generic.Dictionary<UnityEngine.KeyCode, int> androidKeyCodeList = new System.Collections.Generic.Dictionary<UnityEngine.KeyCode, int>()
 				{
-					{ UnityEngine.KeyCode.KeypadEnter, 66 },
+					{ UnityEngine.KeyCode.Return, 66 },
 					{ UnityEngine.KeyCode.Backspace, 67 },
 				};
 

@@ -1302,12 +1302,13 @@ namespace App
                             return;
                         }
 
+                        BannerTask nextBanner = banner.GetNextBanner();
                         banner.AddPosition(new Vector3(fMove, 0f, 0f));
                         loopLeft(banner);
                         // The move walks the chain from the left end through the next links.
-                        // loopLeft may relink the banner it was given, but the next banner has
-                        // already been reassigned by then, so the walk stops at the new right end.
-                        moveLeft(banner.GetNextBanner(), fMove);
+                        // loopLeft may relink the banner it was given, so its next banner is
+                        // read before that happens.
+                        moveLeft(nextBanner, fMove);
                     }
 
                     //============================================================
@@ -1325,11 +1326,12 @@ namespace App
                             return;
                         }
 
+                        BannerTask prevBanner = banner.GetPrevBanner();
                         banner.AddPosition(new Vector3(fMove, 0f, 0f));
                         loopRight(banner);
                         // This walks from the right end through the previous links, the mirror of
                         // moveLeft.
-                        moveRight(banner.GetPrevBanner(), fMove);
+                        moveRight(prevBanner, fMove);
                     }
 
                     //============================================================

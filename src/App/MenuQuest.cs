@@ -289,7 +289,7 @@ namespace App
                         // the cursor.
                         selectDay(iSelectDay - 1);
                     
-                        if(iSelectDay <= -1){
+                        if(iSelectDay <= 0){
                             m_QuestPanelTask.Hide();
                         }
                         else{

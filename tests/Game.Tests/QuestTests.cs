@@ -49,6 +49,17 @@ namespace Game.Tests
 				"at frame 450", "mypageQuest/getQuestRecentMonthData", "at frame 620", "mypageQuest/getQuestMonthData");
 		}
 
+		// The server may name no day (sel_day 0): the calendar opens with none chosen and a tap picks one.
+		[Fact]
+		public void CalendarWithNoDayChosenOpensAndADayTapShowsItsQuests()
+		{
+			using TestServer server = TestServer.With("mypageQuest/getQuestLastPlayMonthData",
+				TestServer.Body("mypageQuest/getQuestLastPlayMonthData").Replace("\"sel_day\":1,", "\"sel_day\":0,"));
+			string log = HostRun.Run(server, HostRun.NewDataDir(), "App.MyPage.Director", 500, new[] { c_m_Quest, "400 " + c_m_Day1 });
+			Assert.DoesNotContain("Exception", log);
+			HostRun.InOrder(log, "mypageQuest/getQuestLastPlayMonthData", "at frame 400", "[text] 4/1 Tue", "[text] Forest Battle");
+		}
+
 		[Fact]
 		public void DaysPastTheOpenDayOrTheUnlockDayStartNoQuest()
 		{

@@ -221,6 +221,7 @@ namespace App
 							if( m_Data.charaData.lv_list[step].lv > m_Data.charaData.lv_list[m_iLvStep].lv )
 							{
 								lvUp( m_Data.charaData.lv_list[step], m_Data.charaData.lv_list[m_iLvStep] );
+								m_iLvStep = step;
 							}
 						}
 

@@ -98,9 +98,9 @@ namespace App
 						m_Chara = addTask<CharaTask>( new CharaTask( m_iCharaId ) );
 						if ( null != data.help_chara.extra_data && 1 == data.help_chara.extra_data.type )
 						{
-							// iCount now holds the size of the list the pick came from, not the
-							// member count, so this loop scans only that many slots.
-							for ( int i = 0; i < iCount; ++i )
+							// iCount now holds the size of the list the pick came from, so this
+							// loop scans the full member list instead.
+							for ( int i = 0; i < data.membar_list.Length; ++i )
 							{
 								if ( data.membar_list[i].chara_id == data.help_chara.extra_data.tgt_chara_id )
 								{

@@ -31,6 +31,7 @@ namespace App
 		private EStep m_Step;
 		private GameObject m_ParentGameObject;
 		private Action m_PlayEndCallback;
+		private Action m_JinglePlayEndCallback;
 		private int m_iJingleKey;
 		private float m_fSeVolume;
 		private Common.Fade m_Fade;
@@ -98,7 +99,7 @@ namespace App
 		{
 			if (getResource(ResourceDefine.ECategory.JINGLE, iIndex) == null)
 			{
-				m_PlayEndCallback = playEndCallback;
+				m_JinglePlayEndCallback = playEndCallback;
 				m_iJingleKey = reserveJingleKey();
 				loadJingle(new ResourceLoadSuccessCallback(jingleLoadSuccess), iIndex);
 				return m_iJingleKey;
@@ -527,7 +528,7 @@ namespace App
 		}
 		private void jingleLoadSuccess(UnityEngine.Object obj)
 		{
-			playJingle(obj as AudioClip, null, m_PlayEndCallback, m_iJingleKey);
+			playJingle(obj as AudioClip, null, m_JinglePlayEndCallback, m_iJingleKey);
 		}
 		// closeOpenUrlWindow
 		private void closeOpenUrlWindow(bool bSelect)

@@ -379,7 +379,9 @@ public class ResourceManager : Base
         // successLoadResourcesList runs.
         Control.EnQueueLoadResourceObj(Define.ResourcesAssetList, successLoadResourcesList, null);
         
-        m_Step = EStep.INIT;
+        if ( m_Step != EStep.DOWNLOAD_START ) {
+            m_Step = EStep.INIT;
+        }
     }
     
     private void update()
@@ -757,6 +759,7 @@ public class ResourceManager : Base
         {
             // An empty old list means no local copy was read, so the list must be fetched.
             if ( m_InfoList.Count == 0 ) {
+                m_bUpdate = true;
                 return true;
             }
             return m_bUpdate;
@@ -1082,6 +1085,10 @@ public class ResourceManager : Base
         protected override void addResourceInfo(ref ResourceInfo[] aResourceInfo)
         {
             foreach ( Info info in m_InfoList ) {
+                // Categories outside the table range are skipped rather than indexed.
+                if ( info.GetCategory() >= aResourceInfo.Length ) {
+                    continue;
+                }
                 aResourceInfo[info.GetCategory()].Set(info.GetPath(), (ResourceDefine.EType)m_iType, info.GetKey());
             }
         }

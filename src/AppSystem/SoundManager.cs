@@ -725,8 +725,13 @@ namespace AppSystem
 				private void onDestroy()
 				{
 					//登録削除送信
+					if(m_RemoveCallback == null)
+					{
+						return;
+					}
 					m_RemoveCallback(this);
 					m_ResourceRemoveCallback(this);
+					m_RemoveCallback = null;
 				}
 
 				private float getVolume()

@@ -218,7 +218,7 @@ namespace Network
             else if( bOpenSelectWindow )
             {
                 m_bClose = false;
-                openWindow(AppSystem.Control.GetMessage( c_m_iMsgErrTitle ), string.Format(AppSystem.Control.GetMessage( c_m_iMsgErrBody ), iResponseId), closeWindow);
+                openSelectWindow(AppSystem.Control.GetMessage( c_m_iMsgErrTitle ), string.Format(AppSystem.Control.GetMessage( c_m_iMsgErrBody ), iResponseId), (bool bSelect) => { m_bRetry = bSelect; m_bClose = true; });
                 while( !m_bClose ){
                     yield return null;
                 }

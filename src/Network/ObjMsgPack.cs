@@ -260,7 +260,7 @@ namespace Network
 				
 				splitByte(out aTop, out sourceHeader, decryptBytes);
 				
-				string recvSignature = Encoding.UTF8.GetString(aTop);
+				string recvSignature = (aTop != null) ? Encoding.UTF8.GetString(aTop) : string.Empty;
 				
 				if( sourceHeader == null ) {
 					oResponse.SetId(2);

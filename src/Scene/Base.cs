@@ -204,7 +204,7 @@ namespace Scene
 		/// <summary>
 		/// Subclass cleanup runs first, while tasks and resources still exist, then tasks and
 		/// category resources are freed and the scene object is destroyed. Flexible resources are
-		/// not released here.
+		/// released here as well.
 		/// </summary>
 		public void CleanUp()
 		{
@@ -219,6 +219,11 @@ namespace Scene
 				resource.CleanUp();
 			}
 			m_ResourceList.Clear();
+			foreach(var resource in m_FlexibleResourceList)
+			{
+				resource.CleanUp();
+			}
+			m_FlexibleResourceList.Clear();
 			
 			// シーンの破棄.
 			UnityEngine.Object.Destroy(this.getGameObject());

@@ -93,6 +93,18 @@ namespace SpriteStudio
 		// Animationの入れ替え.
 		protected void replaceAnimation(SsAnimation animation)
 		{
+			for(int i=0, max=m_aTextList.Length; i<max; i++)
+			{
+				if(m_aTextList[i] == null)
+				{
+					continue;
+				}
+				for(int j=0, jmax=m_aTextList[i].Count; j<jmax; j++)
+				{
+					m_aTextList[i][j].Revocation();
+				}
+			}
+
 			m_Obj.ReplaceAnimation(animation);
 
 			createTextInterface();
@@ -567,7 +579,14 @@ namespace SpriteStudio
 		{
 			for(int i=0, max=m_aTextList.Length; i<max; i++)
 			{
-				showText(i, bFlag);
+				if(m_aTextList[i] == null)
+				{
+					continue;
+				}
+				for(int j=0, jmax=m_aTextList[i].Count; j<jmax; j++)
+				{
+					showText(i, bFlag, j);
+				}
 			}
 		}
 		
@@ -809,6 +828,10 @@ namespace SpriteStudio
 					m_Obj.SetParentGameObject(m_ParentGameObj, (Vector3)m_vPosition);
 				}
 			}
+			else if(m_vPosition != null)
+			{
+				m_Obj.SetPosition((Vector3)m_vPosition);
+			}
 
 			createTextInterface();
 			
@@ -963,6 +986,9 @@ namespace SpriteStudio
 			public void Revocation()
 			{
 				m_InterfaceObj.Revocation();
+
+				m_Behaviour.enabled = false;
+				UnityEngine.Object.Destroy(m_Behaviour);
 			}
 			
 			// テキスト表示の表示非表示設定.

@@ -657,6 +657,8 @@ namespace SpriteStudio
 
             private List<Text> m_TextList;
 
+            private bool m_bCancel;
+
             public FontObj(int iRenderQueue)
             {
                 m_DataList = new List<InterfaceObj>();
@@ -699,7 +701,10 @@ namespace SpriteStudio
             {
                 // Removes only the Data; its Text GameObject stays until it sees the revocation
                 // flag or is destroyed in another way.
-                m_DataList.Remove(interfaceObj);
+                if (m_DataList.Remove(interfaceObj))
+                {
+                    m_bCancel = true;
+                }
             }
 
             public void ResetText()
@@ -782,8 +787,13 @@ namespace SpriteStudio
 
                 if (m_DataList.Count == 0)
                 {
-                    // With no entries the mesh is left as it is, so text removed by CancelText can
-                    // stay on screen until ResetText or a later rebuild.
+                    // With no entries the mesh is cleared once after a CancelText, and otherwise
+                    // left as it is.
+                    if (m_bCancel)
+                    {
+                        m_Mesh.SetTriangles(null, 0);
+                        m_bCancel = false;
+                    }
                     return;
                 }
 
@@ -801,7 +811,7 @@ namespace SpriteStudio
                 List<Color32> colorList = new List<Color32>();
 
                 // Revocation チェック
-                bool isUpdate = false; // Updateがあるかどうか
+                bool isUpdate = m_bCancel; // Updateがあるかどうか
                 int count = m_DataList.Count;
                 // Walks backwards because CancelText removes entries from the list during the
                 // loop.
@@ -831,6 +841,7 @@ namespace SpriteStudio
                 {
                     return;
                 }
+                m_bCancel = false;
 
 
 

@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// The battle scene (issue 12), started from my page's quest confirm screen (quest 1001 of day 1; party of
+	/// The battle scene, started from my page's quest confirm screen (quest 1001 of day 1; party of
 	/// mypageQuest/getBattleConfirmData) on the stand-in's battle (battle/startBattle.json:
 	/// three waves and a boss) or on a battle of the test. Centre board slid down = the centre member's skill; the common
 	/// window's Yes/No at (220,1061)/(300,1061).

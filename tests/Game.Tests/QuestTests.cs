@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// MyPage quests (issue 10): the calendar by month, the confirm screens with a helper, the results, event quests and the
+	/// MyPage quests: the calendar by month, the confirm screens with a helper, the results, event quests and the
 	/// challenge battle; and the calendar and AP rules. The sample month (stubs/GameServer/data/
 	/// mypageQuest) opens up to day 10 and unlocks up to day 20; day 1 holds 1001 battle AP 5, 2001 date AP 3, 1002 reward
 	/// battle AP 20, 1003 battle AP 30; the user has 8 of 20 AP (mypage/getMypage).

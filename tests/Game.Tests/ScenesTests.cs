@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The DownLoad, Prologue, CreateUser and Inherit scenes (issue 6), run as a user does.</summary>
+	/// <summary>The DownLoad, Prologue, CreateUser and Inherit scenes, run as a user does.</summary>
 	public class ScenesTests : IClassFixture<TestServer>
 	{
 		// Screen points: the common window's YES / OK buttons, the title's takeover button,

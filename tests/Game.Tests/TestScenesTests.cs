@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>The test scenes (issue 14): immediate-GUI buttons tapped at their rectangles' centres.</summary>
+	/// <summary>The test scenes: immediate-GUI buttons tapped at their rectangles' centres.</summary>
 	public class TestScenesTests : IClassFixture<TestServer>
 	{
 		readonly TestServer m_Server;

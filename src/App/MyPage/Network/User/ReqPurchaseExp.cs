@@ -1,59 +1,37 @@
-using UnityEngine;
 using Network;
 
-namespace App.MyPage.Network.User {
+namespace App.MyPage.Network.User
+{
 	/// <summary>
-	/// Lists the garo purchase options.
+	/// 経験値をSKで購入
 	/// </summary>
-	public class ReqGetGaroPurchaseList : ObjBase {
+	public class ReqPurchaseExp : UCObjBase
+	{
+		#region PostData
+		private int m_lv;
+		private int m_cost;
+		#endregion
 
-		public ReqGetGaroPurchaseList (){
+		public ReqPurchaseExp(int lv, int cost)
+		{
+			m_lv			= lv;
+			m_cost			= cost;
 		}
 
-		protected override ObjBase.IDeserializer createDeserializer() {
-			return new Deserializer<SGaroPurchaseList>();
+		protected override void createPostData()
+		{
+			this.addPostData("lv", m_lv);
+			this.addPostData("cost", m_cost);
 		}
 
-		protected override string getURI() {
-			return getBaseAddress() + "gameUsers/getGaroPurchaseList";
-		}
-	}
-
-	public class SGaroPurchase : BaseDataUC{
-		public int garo;
-		public int stone_num;
-	}
-
-	/// <summary>
-	/// Buys garo with the option id from ReqGetGaroPurchaseList.
-	/// </summary>
-	public class ReqPurchaseGaro : UCObjBase {
-
-		private int m_id;
-
-		public ReqPurchaseGaro (int id){
-			m_id = id;
+		protected override global::Network.ObjBase.IDeserializer createDeserializer()
+		{
+			return new global::Network.ObjBase.Deserializer<SExpPurchase>();
 		}
 
-		protected override void createPostData () {
-			
-			this.addPostData ("id", m_id);
+		protected override string getURI()
+		{ 
+			return getBaseAddress() + "gameUsers/purchaseExp"; 
 		}
-
-		protected override ObjBase.IDeserializer createDeserializer() {
-			return new Deserializer<SGaroPurchase>();
-		}
-
-		protected override string getURI() {
-			return getBaseAddress() + "gameUsers/purchaseGaro";
-		}
-	}
-
-	/// <summary>
-	/// Reply for an exp purchase, with the updated user data and level list.
-	/// </summary>
-	public class SExpPurchase : BaseDataUC{
-		public SGameUserParam user_data;
-		public SUserLvData[] user_lv_list;
 	}
 }

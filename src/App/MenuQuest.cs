@@ -169,7 +169,7 @@ namespace App
                     }
 
                     /// <summary>
-                    /// iMonth is a calendar month (1 to 12). iSelectDay is 1-based, with -1 meaning
+                    /// iMonth is a calendar month (1 to 12). iSelectDay is 1-based, with -1 or 0 meaning
                     /// no day is selected. lQuestId picks the quest page to open, with -1 meaning
                     /// none.
                     /// </summary>

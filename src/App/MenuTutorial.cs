@@ -338,14 +338,14 @@ namespace App
                         {
                             break;
                         }
-                        // The window is hidden before the callback runs, and the screen fade set
-                        // up in openWindow is reversed after it.
+                        // The window is hidden and the screen fade set up in openWindow is
+                        // reversed before the callback runs, so a callback may open the next window.
                         m_WindowTask.SetActiveGameObject(false);
+                        App.Control.FadeIn(Color.black, 0.2f);
+                        m_Step = EStep.IDLE;
                         // Not null-checked, so every Set* caller must pass a non-null
                         // closeCallback.
                         m_Callback();
-                        App.Control.FadeIn(Color.black, 0.2f);
-                        m_Step = EStep.IDLE;
                         break;
                     }
                 }

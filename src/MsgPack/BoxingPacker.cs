@@ -148,6 +148,14 @@ namespace MsgPack
                         }
                     }
                 }
+                else if (o is string)
+                {
+                    writer.Write((string)o);
+                }
+                else
+                {
+                    throw new NotSupportedException();
+                }
             }
         }
 

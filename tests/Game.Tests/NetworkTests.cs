@@ -47,6 +47,17 @@ namespace Game.Tests
 			Assert.Equal(0, request.GetResponseData<App.Network.User.SResultLogin>().user_flgs);
 		}
 
+		// BoxingPacker writes a string as raw bytes, and refuses a type it has no form for instead of leaving it out.
+		[Fact]
+		public void BoxingPackerPacksStringsAndRefusesOtherObjects()
+		{
+			var packer = new MsgPack.BoxingPacker();
+			var unpacked = (object[])packer.Unpack(packer.Pack(new object[] { "ab", 1 }));
+			Assert.Equal(Encoding.UTF8.GetBytes("ab"), unpacked[0]);
+			Assert.Equal(1, unpacked[1]);
+			Assert.Throws<NotSupportedException>(() => packer.Pack(new object[] { 1.5m }));
+		}
+
 		static string seal(string signature, byte[] framed)
 		{
 			return Common.Utility.EncryptRc4FromBytes(Encoding.UTF8.GetBytes(signature + "\n").Concat(framed).ToArray(), s_m_aRc4Key);
